@@ -1,0 +1,37 @@
+using SOLLATRA.IO.Ports;
+using System;
+using System.Configuration;
+using System.Windows;
+
+namespace SOLLATRA
+{
+    public class SOLLATRAConfiguration
+    {
+        public const string ComPortConfigSectionName = "ComPortConfig";
+
+        private static System.Configuration.Configuration m_configFile;
+        public static System.Configuration.Configuration Current { get { return SOLLATRAConfiguration.m_configFile; } private set { SOLLATRAConfiguration.m_configFile = value; } }
+
+        static SOLLATRAConfiguration()
+        {
+            var path = System.Environment.CurrentDirectory + "\\SOLLATRA.config";
+            System.Configuration.ExeConfigurationFileMap cfm = new System.Configuration.ExeConfigurationFileMap();
+            cfm.ExeConfigFilename = path;
+
+            if (!System.IO.File.Exists(path))
+            {   //Create new configuration file
+                System.Windows.MessageBox.Show("Configuration Error! Program may not work as expected.");
+                SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
+
+                SOLLATRAConfiguration.Current.Sections.Add(ComPortConfigSectionName, new ComPortConfigSection());
+                SOLLATRAConfiguration.Current.Save();
+            }
+            else
+            {   //Configuration file exists
+                SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
+            }
+            
+        }
+    }
+
+}

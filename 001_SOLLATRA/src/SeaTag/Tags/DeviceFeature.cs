@@ -1,0 +1,120 @@
+using SOLLATRA.Hardware;
+using SOLLATRA.IO.Structure;
+using SOLLATRA.Util;
+using NLog;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO.Compression;
+using System.Security.Cryptography;
+using System.Threading.Tasks;
+
+namespace SOLLATRA.SeaTag.Tags
+{
+    /// <summary>
+    /// Reading, writing, verifying and validating are left to concrete features.
+    /// </summary>
+    public abstract class DeviceFeature : BindableObject, IDeviceComponent, IDSSComClient
+    {
+        #region Fields
+
+        protected NLog.Logger devLogger;
+        protected SOLLATRAComInterface coms;
+        private List<HardwareProperty> _properties;
+        bool _isValid = false;
+        private SOLLATRADevice _parent;
+
+        #endregion
+
+        protected List<HardwareProperty> properties
+        {
+            get
+            {
+                return _properties;
+            }
+            private set
+            {
+                _properties = value;
+            }
+        }
+        public abstract Task<bool> ReadAsync();
+        public abstract Task<bool> WriteAsync();
+        public abstract Task<bool> VerifyAsync();
+        public abstract bool Read();
+        public abstract bool Write();
+        public abstract bool Verify();
+        public abstract bool Validate();
+
+        public virtual SeaTagFeatureTypes FeatureType
+        {
+            get
+            {
+                return SeaTagFeatureTypes.None;
+            }
+        }
+
+        public SOLLATRADevice Parent
+        {
+            get
+            {
+                return _parent;
+            }
+            protected set
+            {
+                _parent = value;
+            }
+        }
+
+        /// <summary>
+        /// Throws if Parent is null; mirrors the parent device's link state.
+        /// </summary>
+        public bool IsComsValid
+        {
+            get { return Parent.IsComsValid; }
+        }
+
+
+        public bool IsValid
+        {
+            get { return _isValid; }
+            // Raises a change notification on every set, even when the value is unchanged.
+            protected set
+            {
+                _isValid = value;
+                onPropertyChanged("IsValid");
+            }
+        }
+
+        public DeviceFeature(SOLLATRADevice parent)
+        {
+            // Runs before Parent is set and calls the virtual ComponentID, so an override sees a
+            // not yet constructed subclass; parent must not be null.
+            devLogger =
+                    LogManager.GetLogger(string.Format("devLog_{0}.{1}", parent.DeviceID, ComponentID));
+            Parent = parent;
+            properties = new List<HardwareProperty>();
+        }
+
+        public virtual string ComponentID
+        {
+            get
+            {
+                return "SeaTagFeature";
+            }
+        }
+
+        /// <summary>
+        /// Hands the link to every property already in the list; properties added after this call
+        /// keep whatever interface they had.
+        /// </summary>
+        public virtual void SetInterface(SOLLATRAComInterface coms)
+        {
+            this.coms = coms;
+            foreach (HardwareProperty p in properties)
+            {
+                p.SetInterface(coms);
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Nito.AsyncEx;
+
+namespace SOLLATRA.Util {
+    public static class DateTimeExtensions {
+        public static bool Within(this DateTime @this, DateTime reference, TimeSpan span) {
+            DateTime start = reference.ToUniversalTime().Subtract(span);
+            DateTime end = reference.ToUniversalTime().Add(span);
+            return start <= @this && end >= @this;
+        }
+    }
+
+    public static class AsyncCollectionExtensions2 {
+        public static async Task<T> TakeAsync<T>(this AsyncCollection<T> collection, TimeSpan timeout) {
+            using (CancellationTokenSource cts = new CancellationTokenSource()) {
+                // The source is disposed only after the take finishes, because the await sits
+                // inside the using block.
+                cts.CancelAfter(timeout);
+                return await collection.TakeAsync(cts.Token);
+            }
+        }
+
+        public static async Task<AsyncCollection<T>.TakeResult> TryTakeAsync<T>(this AsyncCollection<T> collection, TimeSpan timeout) {
+            using (CancellationTokenSource cts = new CancellationTokenSource()) {
+                cts.CancelAfter(timeout);
+                return await collection.TryTakeAsync(cts.Token);
+            }
+        }
+    }
+
+    public class AsyncObjectWaitExTest<TriggerType> {
+        private long _waiting;
+        private AsyncCollection<TriggerType> _items;
+        private Predicate<TriggerType> _shouldTrigger;
+
+        public AsyncObjectWaitExTest(Predicate<TriggerType> shouldTrigger) {
+            _shouldTrigger = shouldTrigger;
+            _items = new AsyncCollection<TriggerType>(new ConcurrentQueue<TriggerType>(), 1);
+        }
+
+        public async Task<TriggerType> WaitOneAsync(TimeSpan timeout) {
+            // The counter spans the await and is decremented in finally, so a failed take still
+            // leaves it balanced.
+            Interlocked.Increment(ref _waiting);
+            try {
+                var result = await _items.TryTakeAsync(timeout);
+                return result.Item;
+            } finally {
+                Interlocked.Decrement(ref _waiting);
+            }
+        }
+
+        public bool TrySetOne(TriggerType trigger) {
+            // Nothing is added while any WaitOneAsync call is in progress.
+            if (Interlocked.Read(ref _waiting) != 0) return false;
+            if (!_shouldTrigger(trigger)) return false;
+            return _items.TryAdd(trigger);
+        }
+    }
+
+    public class DisposedEventArgs : EventArgs {
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Data;
+using SOLLATRA.IO.Formats.DollarSign;
+
+namespace SOLLATRA.SeaTag
+{
+  [ValueConversion(typeof(int), typeof(String))]
+  public class RLTCodeToStringConverter : IValueConverter
+  {
+    /// <summary>
+    /// Every defined code needs an entry here. A new enum member without one passes IsDefined and
+    /// then makes the lookup throw KeyNotFoundException.
+    /// </summary>
+    private Dictionary<SOLLATRASeaTagRTLCode, String> convert;
+    public RLTCodeToStringConverter()
+    {
+      convert = new Dictionary<SOLLATRASeaTagRTLCode, String>();
+      convert.Add(SOLLATRASeaTagRTLCode.ExtendedDarkness, "Extended Darkness Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.DeltaTTime, "Below Delta-T For Specified Time Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.MinTemp, "Minimum Temperature Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.Null, "Not Triggered");
+      convert.Add(SOLLATRASeaTagRTLCode.PowerLoss, "Processor Reset/Power Loss Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.ReachedTime, "Reached Specified Time Trigger");
+    }
+    public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+      if (value != null)
+      {
+        // Null and numbers with no matching enum member both fall through to "Bad RLTCode".
+        if (Enum.IsDefined(typeof(SOLLATRASeaTagRTLCode), value))
+        {
+          return convert[(SOLLATRASeaTagRTLCode)value];
+        }
+      }
+      return "Bad RLTCode";
+    }
+
+    /// <summary>
+    /// Labels cannot be converted back to codes, so bindings using this must be one-way.
+    /// </summary>
+    public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+      throw new NotSupportedException();
+    }
+  }
+}

@@ -1,0 +1,197 @@
+using SOLLATRA.AppStructure;
+using SOLLATRA.SeaTag;
+using SOLLATRA.SeaTag.Argos;
+using Microsoft.Win32;
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows;
+using Timer = System.Windows.Forms.Timer;
+
+namespace SeaWatch
+{
+    public partial class MainWindow
+    {
+        private enum CloseTypes
+        {
+            Minimize,
+            Close
+        }
+
+        private CloseTypes _closeAction;
+        private TrayIcon _icon;
+        private Timer UpdateTimer;
+
+        public MainWindowContext Context { get; set; }
+
+        public MainWindow()
+        {
+            var app = Application.Current as InstanceAwareApplication;
+            if (app.IsFirstInstance == false)
+            {
+                app.Shutdown();
+                return;
+            }
+
+            InitializeComponent();
+
+            UpdateTimer = new Timer();
+            UpdateTimer.Interval = (int)TimeSpan.FromHours(1).TotalMilliseconds;
+            UpdateTimer.Tick += UpdateTimer_Tick;
+            UpdateTimer.Start();
+
+            _closeAction = CloseTypes.Minimize;
+            this.Closing += MainWindow_Closing;
+            this.Closed += MainWindow_Closed;
+
+            _icon = new TrayIcon();
+            _icon.AddContextMenuItem("Shutdown SeaWatch", Icon_Shutdown_Clicked);
+            _icon.AddContextMenuItem("Show SeaWatch Config", Icon_Show_Clicked);
+
+            ConnectorUI.UsernameChanged += ConnectorUI_UsernameChanged;
+            ArgosConnector.Instance.Password = Properties.Settings.Default.Password;
+            ArgosConnector.Instance.Username = Properties.Settings.Default.Username;
+
+            ConnectorUI.DataContext = ArgosConnector.Instance;
+            ConnectorUI.UpdatePassword();
+
+            var updateProgressIndicator = new Progress<string>();
+            updateProgressIndicator.ProgressChanged += StatusUpdater_ProgressChanged;
+            ManagerUI.UpdateTracker = updateProgressIndicator;
+            ManagerUI.model.DoRecovery = Properties.Settings.Default.RecoveryMode;
+            ManagerUI.Settings = Properties.Settings.Default;
+
+            Context = new MainWindowContext();
+            this.DataContext = Context;
+
+            Microsoft.Win32.SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
+            Microsoft.Win32.SystemEvents.SessionEnding += new SessionEndingEventHandler(SystemEvents_SessionEnding);
+
+            Dispatcher.BeginInvoke(new Action(() => {
+                ConnectorUI.UsernameChanged += ConnectorUI_UsernameChanged;
+                ArgosConnector.Instance.Password = Properties.Settings.Default.Password;
+                ArgosConnector.Instance.Username = Properties.Settings.Default.Username;
+
+                ConnectorUI.DataContext = ArgosConnector.Instance;
+                ConnectorUI.UpdatePassword();
+                //exit recovery mode if necessary
+                if (Properties.Settings.Default.RecoveryMode)
+                {
+                    if (Directory.Exists(SeaWatchArchive.updateTempDir))
+                    {
+                        var existingDirs = Directory.GetFiles(SeaWatchArchive.updateTempDir);
+                        if (existingDirs.Length > 0)
+                        {
+                            var platformNumber = Path.GetFileNameWithoutExtension(existingDirs[0]);
+                            _icon.UpdateNotification(string.Format("Unexpected shutdown. Platform {0} reverted", platformNumber));
+                        }
+                        Directory.Delete(SeaWatchArchive.updateTempDir, true);
+                    }
+                    Properties.Settings.Default.RecoveryMode = false;
+                    Properties.Settings.Default.Save();
+                }
+            }));                
+        }
+
+        private void SystemEvents_SessionEnding(object sender, SessionEndingEventArgs e)
+        {
+            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
+            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Save();
+        }
+
+        private void SystemEvents_PowerModeChanged(object sender, PowerModeChangedEventArgs e)
+        {
+            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
+            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Save();
+        }
+
+        private void ConnectorUI_UsernameChanged(object sender, EventArgs e)
+        {
+            ManagerUI.ClearAvailable();
+            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
+            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Save();
+        }
+
+        async void UpdateTimer_Tick(object sender, EventArgs e)
+        {
+            await ManagerUI.UpdateSelectedPlatformsAsync();
+            await ManagerUI.ProcessArchives();
+            Context.LastUpdate = DateTime.Now;
+        }
+
+        void StatusUpdater_ProgressChanged(object sender, string e)
+        {
+            StatusRun.Text = e;
+            _icon.UpdateNotification(e);
+        }        
+
+        void Icon_Shutdown_Clicked(object sender, EventArgs args)
+        {
+            _closeAction = CloseTypes.Close;
+            this.Close();
+        }
+
+        private void Icon_Show_Clicked(object sender, EventArgs e)
+        {
+            this.Show();
+            this.Focus();
+        }
+
+        private void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (_closeAction == CloseTypes.Minimize)
+            {
+                //save settings
+                Properties.Settings.Default.Save();
+
+                e.Cancel = true;
+                this.Hide();
+            }
+        }
+
+        private void MainWindow_Closed(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
+            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Save();
+
+            _icon.Dispose();
+        }
+
+        private void Menu_Shutdown_Click(object sender, RoutedEventArgs e)
+        {
+            UpdateTimer.Stop();
+            this.Icon_Shutdown_Clicked(sender, e);
+        }
+
+        private void Menu_Version_Click(object sender, RoutedEventArgs e)
+        {
+            StringBuilder sb = new StringBuilder();
+            Assembly mainWindow = Assembly.GetAssembly(typeof(MainWindow));
+            Assembly sollatra = Assembly.GetAssembly(typeof(SeaTagArchiveManager));
+            Assembly sollatraUi = Assembly.GetAssembly(typeof(ArgosConnectorUI));
+
+            sb.AppendFormat("SeaWatch Version:         {0}\n", mainWindow.GetName().Version);
+            sb.AppendFormat("SOLLATRA Library Version:       {0}\n", sollatra.GetName().Version);
+            sb.AppendFormat("SOLLATRA UI Library Version: {0}\n", sollatraUi.GetName().Version);
+
+            MessageBox.Show(sb.ToString());
+        }
+
+        private void ManagerUI_Loaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void Menu_About_Click(object sender, RoutedEventArgs e)
+        {
+            About aboutWindow = new About();
+            aboutWindow.ShowDialog();
+        }
+    }
+}
