@@ -24,20 +24,27 @@ namespace SOLLATRA.Util {
             }
         }
 
-        public static async Task<AsyncCollection<T>.TakeResult> TryTakeAsync<T>(this AsyncCollection<T> collection, TimeSpan timeout) {
+        /// <summary>
+        /// Takes an item within the timeout, or gives default(T) when none arrives in time.
+        /// </summary>
+        public static async Task<T> TryTakeAsync<T>(this AsyncCollection<T> collection, TimeSpan timeout) {
             using (CancellationTokenSource cts = new CancellationTokenSource()) {
                 cts.CancelAfter(timeout);
-                return await collection.TryTakeAsync(cts.Token);
+                try {
+                    return await collection.TakeAsync(cts.Token);
+                } catch (OperationCanceledException) {
+                    return default(T);
+                }
             }
         }
     }
 
-    public class AsyncObjectWaitExTest<TriggerType> {
+    public class AsyncObjectWaitEx<TriggerType> {
         private long _waiting;
         private AsyncCollection<TriggerType> _items;
         private Predicate<TriggerType> _shouldTrigger;
 
-        public AsyncObjectWaitExTest(Predicate<TriggerType> shouldTrigger) {
+        public AsyncObjectWaitEx(Predicate<TriggerType> shouldTrigger) {
             _shouldTrigger = shouldTrigger;
             _items = new AsyncCollection<TriggerType>(new ConcurrentQueue<TriggerType>(), 1);
         }
@@ -47,8 +54,7 @@ namespace SOLLATRA.Util {
             // leaves it balanced.
             Interlocked.Increment(ref _waiting);
             try {
-                var result = await _items.TryTakeAsync(timeout);
-                return result.Item;
+                return await _items.TryTakeAsync(timeout);
             } finally {
                 Interlocked.Decrement(ref _waiting);
             }
@@ -58,7 +64,13 @@ namespace SOLLATRA.Util {
             // Nothing is added while any WaitOneAsync call is in progress.
             if (Interlocked.Read(ref _waiting) != 0) return false;
             if (!_shouldTrigger(trigger)) return false;
-            return _items.TryAdd(trigger);
+            // A cancelled token makes the add give up at once when the collection is full.
+            try {
+                _items.Add(trigger, new CancellationToken(true));
+                return true;
+            } catch (OperationCanceledException) {
+                return false;
+            }
         }
     }
 

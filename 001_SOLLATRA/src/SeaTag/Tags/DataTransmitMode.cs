@@ -8,7 +8,7 @@ namespace SOLLATRA.SeaTag.Tags
     /// Helper class to track SeaTag's Data transmission mode and emit useful notifications as flags are toggled.  The Model object
     /// emits useful notifications that map well to MVM bindings.
     /// </summary>
-    public class DataTransmitMode : ModelObject
+    public class DataTransmitMode : BindableObject
     {
         /// <summary>
         /// Mode and all the Transmit properties read this one field, so setting Mode also changes

@@ -1,5 +1,4 @@
 using SOLLATRA.Hardware;
-using SOLLATRA.IO.Formats.ASCII;
 using SOLLATRA.IO.Formats.DollarSign;
 using System;
 using System.Collections.Generic;

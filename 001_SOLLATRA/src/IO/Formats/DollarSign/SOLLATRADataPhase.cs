@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using SOLLATRA.ServiceManagement.Data;
 using SOLLATRA.IO.Tokenization;
 
 namespace SOLLATRA.IO.Formats.DollarSign

@@ -1,5 +1,4 @@
 using System;
-using SOLLATRA.ServiceManagement.Data;
 using SOLLATRA.IO.Tokenization;
 
 namespace SOLLATRA.IO.Formats.DollarSign

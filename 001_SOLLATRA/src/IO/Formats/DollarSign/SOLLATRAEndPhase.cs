@@ -1,4 +1,3 @@
-using SOLLATRA.ServiceManagement.Data;
 using SOLLATRA.IO.Tokenization;
 
 namespace SOLLATRA.IO.Formats.DollarSign

@@ -1,0 +1,36 @@
+namespace SOLLATRA.IO.Tokenization
+{
+    /// <summary>
+    /// A phase's verdict on one character: what happens to the sentence, the phase and the
+    /// character.
+    /// </summary>
+    public sealed class TokenizerValidationResult
+    {
+        public TokenizerSentenceAtion SentenceAction { get; private set; }
+        public TokenizerPhaseAction PhaseAction { get; private set; }
+        public TokenizerCharacterAction CharacterAction { get; private set; }
+
+        private TokenizerValidationResult(TokenizerSentenceAtion sentence, TokenizerPhaseAction phase,
+            TokenizerCharacterAction character)
+        {
+            SentenceAction = sentence;
+            PhaseAction = phase;
+            CharacterAction = character;
+        }
+
+        public static TokenizerValidationResult Create(TokenizerSentenceAtion sentence,
+            TokenizerPhaseAction phase, TokenizerCharacterAction character)
+        {
+            return new TokenizerValidationResult(sentence, phase, character);
+        }
+
+        /// <summary>
+        /// Fails the sentence and drops the character.
+        /// </summary>
+        public static TokenizerValidationResult CreateFailure()
+        {
+            return new TokenizerValidationResult(TokenizerSentenceAtion.Fail,
+                TokenizerPhaseAction.Continue, TokenizerCharacterAction.Ignore);
+        }
+    }
+}
