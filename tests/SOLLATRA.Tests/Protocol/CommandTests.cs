@@ -1,0 +1,40 @@
+using System;
+using SOLLATRA.IO.Formats.DollarSign;
+using Xunit;
+
+namespace SOLLATRA.Tests.Protocol
+{
+    public class CommandTests
+    {
+        [Fact]
+        public void BuiltCommandParsesBackWithValidChecksum()
+        {
+            var cmd = new SOLLATRACommand(0, 1, "GT", "SN");
+            Assert.StartsWith("$1,0,GT,SN,*", cmd.CommandText);
+            Assert.EndsWith("\r\n", cmd.CommandText);
+
+            var parsed = new SOLLATRACommand(cmd.CommandText);
+            Assert.True(parsed.IsChecksumValid);
+            Assert.True(parsed.Equals(cmd));
+        }
+
+        [Fact]
+        public void ChangedFieldOrForeignChecksumIsInvalid()
+        {
+            var cmd = new SOLLATRACommand(0, 1, "ST", "SN", "12");
+            var tampered = new SOLLATRACommand(cmd.CommandText.Replace(",12,", ",13,"));
+            Assert.False(tampered.IsChecksumValid);
+
+            // Without a checksum the parsed sentence computes its own.
+            var bare = new SOLLATRACommand("$1,0,OK\r\n");
+            Assert.True(bare.IsChecksumValid);
+        }
+
+        [Fact]
+        public void TextThatIsNoSentenceIsRefused()
+        {
+            Assert.Throws<ArgumentException>(() => new SOLLATRACommand("1,0,OK\r\n"));
+            Assert.Throws<ArgumentException>(() => new SOLLATRACommand("$1,0,ok\r\n"));
+        }
+    }
+}
