@@ -21,10 +21,10 @@ namespace SOLLATRA.SeaTag
     {
         #region diagnostics
 
-        public static string LogFolder = @"Logs\";
-        public static string ArchiveFolder = LogFolder + @"Archives\";
-        public static string ArgosFolder = LogFolder + @"ArgosLogs\";
-        public static string SeaTagFolder = LogFolder + @"SeaTagLogs\";
+        public static string LogFolder = "Logs" + Path.DirectorySeparatorChar;
+        public static string ArchiveFolder = LogFolder + "Archives" + Path.DirectorySeparatorChar;
+        public static string ArgosFolder = LogFolder + "ArgosLogs" + Path.DirectorySeparatorChar;
+        public static string SeaTagFolder = LogFolder + "SeaTagLogs" + Path.DirectorySeparatorChar;
 
         #endregion
 
@@ -204,7 +204,8 @@ namespace SOLLATRA.SeaTag
 
                                 if (satPass.location != null)
                                 {
-                                    mainSw.Write("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},",
+                                    // Eleven cells as in the branch below: no GDOP in the schema.
+                                    mainSw.Write("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},",
                                                                                 satPass.location.longitude,
                                                                                 "Unused",
                                                                                 satPass.location.diagnostic.latitude2,
@@ -214,7 +215,8 @@ namespace SOLLATRA.SeaTag
                                                                                 satPass.location.diagnostic.errorRadius,
                                                                                 satPass.location.diagnostic.semiMajor,
                                                                                 satPass.location.diagnostic.semiMinor,
-                                                                                satPass.location.diagnostic.orientation
+                                                                                satPass.location.diagnostic.orientation,
+                                                                                "Unused"
                                                                             );
                                 }
                                 else
@@ -560,7 +562,7 @@ namespace SOLLATRA.SeaTag
         #region Private methods
 
         // temp storage location for updating logs
-        public static string updateTempDir { get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\SeaWatch\\updateDir"; } }
+        public static string updateTempDir { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SeaWatch", "updateDir"); } }
 
         /// <summary>
         /// Works in a scratch folder. The current entry becomes .bak and the previous .bak is first
@@ -580,15 +582,15 @@ namespace SOLLATRA.SeaTag
             updateZip.Dispose();
 
             // rotate out the archive location
-            File.Move(updateTempDir + "\\" + ArchiveEntryName + ".bak", updateTempDir + "\\" + ArchiveEntryName + ".bak.old");
-            File.Move(updateTempDir + "\\" + ArchiveEntryName, updateTempDir + "\\" + ArchiveEntryName + ".bak");
+            File.Move(Path.Combine(updateTempDir, ArchiveEntryName) + ".bak", Path.Combine(updateTempDir, ArchiveEntryName) + ".bak.old");
+            File.Move(Path.Combine(updateTempDir, ArchiveEntryName), Path.Combine(updateTempDir, ArchiveEntryName) + ".bak");
 
             // Write the new file to the directory
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
 
             XmlSerializer serializer = new XmlSerializer(typeof(data));
-            using (FileStream wrStream = new FileStream(updateTempDir + "\\" + ArchiveEntryName + ".new", FileMode.Create))
+            using (FileStream wrStream = new FileStream(Path.Combine(updateTempDir, ArchiveEntryName) + ".new", FileMode.Create))
             {
                 using (XmlWriter wr = XmlWriter.Create(wrStream, settings))
                 {
@@ -599,10 +601,10 @@ namespace SOLLATRA.SeaTag
             }
 
             // move the newly written file to the correct name
-            File.Move(updateTempDir + "\\" + ArchiveEntryName + ".new", updateTempDir + "\\" + ArchiveEntryName);
+            File.Move(Path.Combine(updateTempDir, ArchiveEntryName) + ".new", Path.Combine(updateTempDir, ArchiveEntryName));
 
             // remove the old backup
-            File.Delete(updateTempDir + "\\" + ArchiveEntryName + ".bak.old");
+            File.Delete(Path.Combine(updateTempDir, ArchiveEntryName) + ".bak.old");
 
             // remove the old zip file
             // setup a new one from the directory
@@ -619,8 +621,8 @@ namespace SOLLATRA.SeaTag
             // The archive is reopened so that the entries are added to an archive that has already
             // been saved empty.
             updateZip = ZipFile.Open(ArchivePath, ZipArchiveMode.Update);
-            updateZip.CreateEntryFromFile(updateTempDir + "\\" + ArchiveEntryName, ArchiveEntryName);
-            updateZip.CreateEntryFromFile(updateTempDir + "\\" + ArchiveEntryName + ".bak", ArchiveEntryName + ".bak");
+            updateZip.CreateEntryFromFile(Path.Combine(updateTempDir, ArchiveEntryName), ArchiveEntryName);
+            updateZip.CreateEntryFromFile(Path.Combine(updateTempDir, ArchiveEntryName) + ".bak", ArchiveEntryName + ".bak");
             updateZip.Dispose();
 
             Directory.Delete(updateTempDir, true);
