@@ -14,13 +14,13 @@ namespace SOLLATRA.SeaTag
     {
       switch(feature.FeatureType)
       {
-        case SeaTagFeatureTypes.Universal:
+        case SeaTagFeatureTypes.UniversalTagFeature:
           return new UniversalFeatureUI(feature as UniversalFeature);
         case SeaTagFeatureTypes.Argos:
           return new ArgosFeatureUI(feature as ArgosFeature);
-        case SeaTagFeatureTypes.Log:
+        case SeaTagFeatureTypes.LogTagFeature:
           return new LogFeatureUI(feature as LogFeature);
-        case SeaTagFeatureTypes.AcousticRecorder:
+        case SeaTagFeatureTypes.AcousticRecorderFeature:
           return new AcousticRecorderFeatureUI(feature as AcousticRecorderFeature);
         case SeaTagFeatureTypes.AbsoluteMissionTime:
           return new AbsoluteMissionTimeFeatureUI(feature as AbsoluteMissionTimeFeature);

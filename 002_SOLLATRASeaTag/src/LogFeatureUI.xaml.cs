@@ -4,7 +4,6 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using SOLLATRA.IO.Events;
 using SOLLATRA.IO.Structure;
 using SOLLATRA.SeaTag.Packets;
 using SOLLATRA.SeaTag.Tags;
@@ -49,7 +48,7 @@ namespace SOLLATRA.SeaTag
       SaveFileDialog saveFileDialog = new SaveFileDialog();
 
       //fetch the device model and serial number to populate the default file name
-      UniversalFeature universal_f = Feature.Parent.FindFeature(SeaTagFeatureTypes.Universal) as UniversalFeature;
+      UniversalFeature universal_f = Feature.Parent.FindFeature(SeaTagFeatureTypes.UniversalTagFeature) as UniversalFeature;
 
       DateTime time = DateTime.Now;
 
@@ -69,7 +68,7 @@ namespace SOLLATRA.SeaTag
         using (StreamWriter writer = File.CreateText(saveFileDialog.FileName))
         {
           //Start a SOLLATRA session
-          using (Task<SOLLATRAComInterface> session = Feature.Parent.BeginComsSection())
+          using (SOLLATRAComInterface session = await Feature.Parent.BeginComsSection())
           {
             //Start the SOLLATRA log read command
             if (await Feature.StartLogRead())

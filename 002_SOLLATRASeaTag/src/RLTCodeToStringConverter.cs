@@ -16,12 +16,12 @@ namespace SOLLATRA.SeaTag
     public RLTCodeToStringConverter()
     {
       convert = new Dictionary<SOLLATRASeaTagRTLCode, String>();
-      convert.Add(SOLLATRASeaTagRTLCode.ExtendedDarkness, "Extended Darkness Trigger");
-      convert.Add(SOLLATRASeaTagRTLCode.DeltaTTime, "Below Delta-T For Specified Time Trigger");
-      convert.Add(SOLLATRASeaTagRTLCode.MinTemp, "Minimum Temperature Trigger");
-      convert.Add(SOLLATRASeaTagRTLCode.Null, "Not Triggered");
-      convert.Add(SOLLATRASeaTagRTLCode.PowerLoss, "Processor Reset/Power Loss Trigger");
-      convert.Add(SOLLATRASeaTagRTLCode.ReachedTime, "Reached Specified Time Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.RLT_DARK, "Extended Darkness Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.RLT_DT, "Below Delta-T For Specified Time Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.RLT_MINT, "Minimum Temperature Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.RLT_NONE, "Not Triggered");
+      convert.Add(SOLLATRASeaTagRTLCode.RLT_RESET, "Processor Reset/Power Loss Trigger");
+      convert.Add(SOLLATRASeaTagRTLCode.RLT_TIME, "Reached Specified Time Trigger");
     }
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {

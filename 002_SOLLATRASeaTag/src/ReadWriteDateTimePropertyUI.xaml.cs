@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -22,6 +23,20 @@ namespace SOLLATRA.SeaTag
     public ReadWriteDateTimePropertyUI()
     {
       InitializeComponent();
+    }
+
+    /// <summary>
+    /// Takes edited text as a DateTime, read as the property shows it (ValueString, the current
+    /// culture); text that is not a date shows the property's value again.
+    /// </summary>
+    private void Value_ui_LostFocus(object sender, RoutedEventArgs e)
+    {
+      if (TargetProperty == null || Value_ui.Text == TargetProperty.ValueString)
+        return;
+      DateTime value;
+      if (DateTime.TryParse(Value_ui.Text, out value))
+        TargetProperty.Value = value;
+      Value_ui.GetBindingExpression(TextBox.TextProperty).UpdateTarget();
     }
 
   }

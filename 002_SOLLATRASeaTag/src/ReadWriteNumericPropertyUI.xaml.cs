@@ -39,5 +39,19 @@ namespace SOLLATRA.SeaTag
     {
       InitializeComponent();
     }
+
+    /// <summary>
+    /// Takes edited text as an int kept within MinimumValue and MaximumValue; text that is not a
+    /// number shows the property's value again.
+    /// </summary>
+    private void Value_ui_LostFocus(object sender, RoutedEventArgs e)
+    {
+      if (TargetProperty == null || Value_ui.Text == TargetProperty.ValueString)
+        return;
+      int value;
+      if (int.TryParse(Value_ui.Text, out value))
+        TargetProperty.Value = Math.Min(Math.Max(value, MinimumValue), MaximumValue);
+      Value_ui.GetBindingExpression(TextBox.TextProperty).UpdateTarget();
+    }
   }
 }
