@@ -418,12 +418,12 @@ namespace SOLLATRA.Legacy.Communication.Commands
             // Each call reads a new part. The parser state carries over between calls, so a
             // sentence may be split across parts.
             buffer = new System.IO.StringReader(Part);
-            char curChar = '\0';
+            // The last character of the previous part is where this part goes on from, so a comma
+            // at the start of a part is caught as a repeat too.
+            char curChar = state.curIn;
             
             while (buffer.Peek() != eop)
             {
-                // lastIn only tracks characters within this part. At the start of a part it is
-                // '\0`, so a comma at the start of a part is not caught as a repeat.
                 state.lastIn = curChar;
                 curChar = (char)buffer.Read();
                 state.curIn = curChar;

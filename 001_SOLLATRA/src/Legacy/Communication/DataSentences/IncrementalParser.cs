@@ -184,8 +184,6 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
 		public void ParseParts()
 		{
-			bool canWipe = false;
-
 			while (_parts.Count > 0)
 			{
 				StringReader sr = new StringReader(_parts.Dequeue());
@@ -226,7 +224,6 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 							{
 								// A prefix start inside data restarts parsing at that character
 								// instead of discarding it.
-								canWipe = true;
 								_curState = State.Error;
 								goto case State.Error;
 							}
@@ -276,9 +273,12 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 								}
 
 								// A failed suffix match drops back to data and rewinds the field
-								// position by the characters taken as suffix.
+								// position by the characters taken as suffix; the character that
+								// broke the match is then taken as data.
 								_fieldPos -= (_suffixPos + 1);
+								_suffixPos = 0;
 								_curState = State.Data;
+								goto case State.Data;
 							}
 							else
 							{
@@ -287,10 +287,13 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
 								if (_suffixPos == _suffix.Length)
 								{
-									// The assembled sentence is validated again by Parse, which
-									// throws on length or field violations instead of raising
-									// Failure.
-									_onSuccess(this.Parse(_output.ToString()).ToList());
+									// The assembled sentence is validated again; one that breaks
+									// the length or field limits is reported through Failure.
+									IList<string> data;
+									if (TryParse(_output.ToString(), out data))
+										_onSuccess(data.ToList());
+									else
+										_onFailure(_output.ToString());
 									_reset();
 								}
 								else break;
@@ -307,13 +310,14 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 							while (cur != _prefix[0] && sr.Peek() != -1)
 								cur = (char)sr.Read();
 
+							bool restart = cur == _prefix[0];
 							_reset();
 
-							if (canWipe)
+							if (restart)
 							{
 								cur = _prefix[0];
-								// The prefix character that caused the error is replayed as the
-								// first character of a new sentence.
+								// The prefix character that caused the error, or that the skip
+								// stopped at, is replayed as the first character of a new sentence.
 								goto case State.Prefix;
 							}
 

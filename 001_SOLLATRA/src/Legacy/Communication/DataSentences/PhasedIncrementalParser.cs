@@ -160,7 +160,9 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
             _WaitHandles = new Queue<AutoResetEvent>();
             _curPhase = -1;
             _curPos = -1;
+            _curFieldPos = -1;
             _curPartPos = -1;
+            _prefixPos = -1;
         }
 
         private void ParseParts()
