@@ -14,13 +14,13 @@ namespace SOLLATRA
 
         static SOLLATRAConfiguration()
         {
-            var path = System.Environment.CurrentDirectory + "\\SOLLATRA.config";
+            var path = System.IO.Path.Combine(System.Environment.CurrentDirectory, "SOLLATRA.config");
             System.Configuration.ExeConfigurationFileMap cfm = new System.Configuration.ExeConfigurationFileMap();
             cfm.ExeConfigFilename = path;
 
             if (!System.IO.File.Exists(path))
             {   //Create new configuration file
-                System.Windows.MessageBox.Show("Configuration Error! Program may not work as expected.");
+                ShowConfigurationError();
                 SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
 
                 SOLLATRAConfiguration.Current.Sections.Add(ComPortConfigSectionName, new ComPortConfigSection());
@@ -31,6 +31,26 @@ namespace SOLLATRA
                 SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
             }
             
+        }
+
+        /// <summary>
+        /// Kept out of the static constructor so that the constructor runs where WPF is missing
+        /// (Mono) as long as the file exists.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowConfigurationError()
+        {
+            System.Windows.MessageBox.Show("Configuration Error! Program may not work as expected.");
+        }
+
+        /// <summary>
+        /// Makes the configuration file at path (relative to the current directory) the current one.
+        /// </summary>
+        public static void Load(string path)
+        {
+            System.Configuration.ExeConfigurationFileMap cfm = new System.Configuration.ExeConfigurationFileMap();
+            cfm.ExeConfigFilename = System.IO.Path.GetFullPath(path);
+            SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
         }
     }
 

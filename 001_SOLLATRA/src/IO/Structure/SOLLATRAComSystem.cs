@@ -101,16 +101,20 @@ namespace SOLLATRA.IO.Structure {
             }
             public override Task<SOLLATRACommand> WaitForAsync(Func<SOLLATRACommand, bool> pred,
                                                           TimeSpan timeout) {
-                return _system._chain.Gate.WaitForAsync(pred, timeout);
+                // The gate ends the wait on the tokenizer's thread; the caller goes on from the
+                // thread pool, so that thread stays free for the next reply (and its disposal).
+                return _system._chain.Gate.WaitForAsync(pred, timeout)
+                    .ContinueWith(t => t, TaskScheduler.Default).Unwrap();
             }
 
             protected override void Dispose(bool disposing) {
                 if (disposing) {
-                    // Releasing the AsyncLock wakes the next waiting claim, and clearing the field
-                    // makes IsReady true again.
-                    lock (_system._currentLock) {
-                        _system._currentLock.Dispose();
+                    // Clearing the field makes IsReady true again; it is cleared before the
+                    // AsyncLock is released, since that wakes the next waiting claim, which sets it.
+                    lock (_system._lockLock) {
+                        IDisposable held = _system._currentLock;
                         _system._currentLock = null;
+                        held.Dispose();
                     }
                     _system.onPropertyChanged("IsReady");
                 }

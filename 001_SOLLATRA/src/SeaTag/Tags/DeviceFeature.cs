@@ -103,6 +103,63 @@ namespace SOLLATRA.SeaTag.Tags
         }
 
         /// <summary>
+        /// Reads each property, logging each result; IsValid is true only if all succeeded.
+        /// </summary>
+        protected async Task<bool> ReadPropertiesAsync(IEnumerable<HardwareProperty> props)
+        {
+            bool all = true;
+            devLogger.Info("");
+            devLogger.Info($"-{ComponentID}-");
+            foreach (HardwareProperty prop in props)
+            {
+                bool r = await prop.ReadAsync();
+                if (r) devLogger.Info($"{prop.ComponentID} Retrived: {prop.ValueString}");
+                else devLogger.Info($"{prop.ComponentID} Retrival Failure");
+                all &= r;
+            }
+            IsValid = all;
+            return all;
+        }
+
+        /// <summary>
+        /// Writes each property, logging each result; IsValid is true only if all succeeded.
+        /// </summary>
+        protected async Task<bool> WritePropertiesAsync(IEnumerable<HardwareProperty> props)
+        {
+            bool all = true;
+            devLogger.Info("");
+            devLogger.Info($"-{ComponentID}-");
+            foreach (HardwareProperty prop in props)
+            {
+                bool r = await prop.WriteAsync();
+                if (r) devLogger.Info("{0} Set: {1}", prop.ComponentID, prop.ValueString);
+                else devLogger.Info("{0} Set Failure.", prop.ComponentID);
+                all &= r;
+            }
+            IsValid = all;
+            return all;
+        }
+
+        /// <summary>
+        /// Verifies each property, logging each result; IsValid is true only if all matched.
+        /// </summary>
+        protected async Task<bool> VerifyPropertiesAsync(IEnumerable<HardwareProperty> props)
+        {
+            bool all = true;
+            devLogger.Info("");
+            devLogger.Info($"-{ComponentID}-");
+            foreach (HardwareProperty prop in props)
+            {
+                bool r = await prop.VerifyAsync();
+                if (r) devLogger.Info("{0} Verified: {1}", prop.ComponentID, prop.ValueString);
+                else devLogger.Info("{0} Verification Failure: Got {1} Expected {2}", prop.ComponentID, prop.ValueString, prop.LastVerifyResult);
+                all &= r;
+            }
+            IsValid = all;
+            return all;
+        }
+
+        /// <summary>
         /// Hands the link to every property already in the list; properties added after this call
         /// keep whatever interface they had.
         /// </summary>

@@ -1,0 +1,86 @@
+using SOLLATRA.IO.Formats.DollarSign;
+using System;
+using System.Globalization;
+
+namespace SOLLATRA.SeaTag.Tags
+{
+    /// <summary>
+    /// Converters between data-field text and property values. Each reader gives null for text it
+    /// can't parse (the access method then keeps the text).
+    /// </summary>
+    internal static class SeaTagFieldConverters
+    {
+        /// <summary>
+        /// Whole seconds, e.g. "90" is 00:01:30.
+        /// </summary>
+        public static object ReadSeconds(SOLLATRACommand cmd)
+        {
+            uint seconds;
+            if (uint.TryParse(cmd.Data[1], out seconds)) return TimeSpan.FromSeconds(seconds);
+            return null;
+        }
+
+        public static string WriteSeconds(object obj)
+        {
+            return ((uint)((TimeSpan)obj).TotalSeconds).ToString();
+        }
+
+        /// <summary>
+        /// "1" is true, "0" false.
+        /// </summary>
+        public static object ReadFlag(SOLLATRACommand cmd)
+        {
+            if (cmd.Data[1] == "1") return true;
+            if (cmd.Data[1] == "0") return false;
+            return null;
+        }
+
+        public static string WriteFlag(object obj)
+        {
+            return (bool)obj ? "1" : "0";
+        }
+
+        /// <summary>
+        /// A date and time as digits in the given format (a data field carries no '/', ':' or
+        /// space), e.g. yyyyMMddHHmmss gives "20240315143000".
+        /// </summary>
+        public static Func<SOLLATRACommand, object> DateTimeReader(string format)
+        {
+            return cmd =>
+            {
+                DateTime time;
+                if (DateTime.TryParseExact(cmd.Data[1], format, CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
+                    return time;
+                return null;
+            };
+        }
+
+        public static Func<object, string> DateTimeWriter(string format)
+        {
+            return obj => ((DateTime)obj).ToString(format, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// An enum member from its number, e.g. "2" is TSTATE_READY.
+        /// </summary>
+        public static object ReadEnum<T>(SOLLATRACommand cmd) where T : struct
+        {
+            int value;
+            if (int.TryParse(cmd.Data[1], out value)) return (T)Enum.ToObject(typeof(T), value);
+            return null;
+        }
+
+        public static string WriteEnum(object obj)
+        {
+            return Convert.ToInt32(obj).ToString();
+        }
+
+        /// <summary>
+        /// The field's text as it is.
+        /// </summary>
+        public static object ReadText(SOLLATRACommand cmd)
+        {
+            return cmd.Data[1];
+        }
+    }
+}
