@@ -10,8 +10,6 @@ namespace SOLLATRA.IO.Tokenization
     {
         private readonly List<KeyValuePair<string, string>> _phases = new List<KeyValuePair<string, string>>();
 
-        public int Count { get { return _phases.Count; } }
-
         /// <summary>
         /// Content of the completed phase with this id; null when no such phase completed.
         /// </summary>
@@ -31,11 +29,6 @@ namespace SOLLATRA.IO.Tokenization
             foreach (var p in _phases)
                 dict[p.Key] = p.Value;
             return dict;
-        }
-
-        public override string ToString()
-        {
-            return string.Concat(_phases.Select(p => p.Value));
         }
     }
 }
