@@ -33,13 +33,15 @@ namespace MicroMARSDock
 
         /// <summary>
         /// Reads every feature of the tag, then lists a panel for each; the panels of an earlier
-        /// read are replaced, not repeated.
+        /// read are replaced, not repeated. Write sends what the panels hold, so it waits for a
+        /// read that filled them.
         /// </summary>
         private async void Read_Click(object sender, RoutedEventArgs e)
         {
-            await this._context.Tag.ReadAsync();
+            bool read = await this._context.Tag.ReadAsync();
             this._context.Features.Clear();
             this._context.UpdateFeatures(this);
+            this.WriteButton.IsEnabled = read;
         }
 
         /// <summary>

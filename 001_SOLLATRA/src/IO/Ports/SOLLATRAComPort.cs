@@ -91,26 +91,28 @@ namespace SOLLATRA.IO.Ports
                 if (_port != null && _port.IsOpen) return TryOpenResult.AlreadyOpen;
                 if (_name == null) return TryOpenResult.InvalidConfig;
 
-                var port = new SerialPort(_name.Name, _baudRate)
-                {
-                    Encoding = Encoding.ASCII,
-                    ReadTimeout = 100,
-                    WriteTimeout = 500,
-                    DtrEnable = true,
-                    RtsEnable = true
-                };
+                SerialPort port = null;
                 try
                 {
+                    // Built inside the try: a baud rate <= 0 throws from the constructor.
+                    port = new SerialPort(_name.Name, _baudRate)
+                    {
+                        Encoding = Encoding.ASCII,
+                        ReadTimeout = 100,
+                        WriteTimeout = 500,
+                        DtrEnable = true,
+                        RtsEnable = true
+                    };
                     port.Open();
                 }
                 catch (UnauthorizedAccessException)
                 {
-                    port.Dispose();
+                    port?.Dispose();
                     return TryOpenResult.OpenElsewhere;
                 }
                 catch (Exception e) when (e is IOException || e is ArgumentException)
                 {
-                    port.Dispose();
+                    port?.Dispose();
                     return TryOpenResult.InvalidConfig;
                 }
                 _port = port;
