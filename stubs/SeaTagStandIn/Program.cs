@@ -114,7 +114,6 @@ namespace SeaTagStandIn
 
         private static void Answer(SOLLATRACommand request)
         {
-            request.Checksum = request.Checksum?.TrimStart('*');
             Console.WriteLine("> " + request.CommandTextNoEnd);
             if (request.Destination != _id) return;
 

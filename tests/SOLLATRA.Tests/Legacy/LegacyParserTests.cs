@@ -122,6 +122,24 @@ namespace SOLLATRA.Tests.Legacy
             Assert.Equal(new[] { "12|AB|x1", "7|CD" }, ok);
             Assert.Equal(new[] { "X", "$12,A\r\n" }, failed);
         }
+
+        [Theory]
+        [InlineData("#")]
+        [InlineData("<E>")]
+        public void IncrementalParserEndsTheSentenceOnItsLastSuffixCharacter(string suffix)
+        {
+            var ok = new List<string>();
+            var failed = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.Suffix = suffix;
+            parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
+            parser.Failure += (s, e) => failed.Add(e.FailedSentence);
+
+            parser.AddPart("$12,AB" + suffix + "$7,CD" + suffix);
+
+            Assert.Equal(new[] { "12|AB", "7|CD" }, ok);
+            Assert.Empty(failed);
+        }
     }
 
     public class StaticParserTests
@@ -154,6 +172,19 @@ namespace SOLLATRA.Tests.Legacy
 
             Assert.Equal(new[] { "12|AB", "1|2|3", "1\rXY|AB" }, ok);
             Assert.Equal(new[] { "", "$1\r\n" }, failed);
+        }
+
+        [Fact]
+        public void IncrementalParserEndsTheSentenceOnAOneCharacterSuffix()
+        {
+            var ok = new List<string>();
+            var parser = WithLimits(new IncrementalParser());
+            parser.Suffix = "#";
+            parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
+
+            parser.AddPart("$12,AB#$1,2#");
+
+            Assert.Equal(new[] { "12|AB", "1|2" }, ok);
         }
 
         [Theory]

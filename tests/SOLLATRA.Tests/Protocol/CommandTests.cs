@@ -19,6 +19,16 @@ namespace SOLLATRA.Tests.Protocol
         }
 
         [Fact]
+        public void CommandWithoutDataParsesBackWithoutData()
+        {
+            var cmd = new SOLLATRACommand(15, 3, "ID");
+            var parsed = new SOLLATRACommand(cmd.CommandText);
+            Assert.Empty(parsed.Data);
+            Assert.True(parsed.IsChecksumValid);
+            Assert.True(cmd.Equals((SOLLATRACommand)cmd.Clone()));
+        }
+
+        [Fact]
         public void ChangedFieldOrForeignChecksumIsInvalid()
         {
             var cmd = new SOLLATRACommand(0, 1, "ST", "SN", "12");

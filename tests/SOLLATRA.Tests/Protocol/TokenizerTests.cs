@@ -48,7 +48,8 @@ namespace SOLLATRA.Tests.Protocol
             Assert.Equal("0", got.Source);
             Assert.Equal("RT", got.Command);
             Assert.Equal(new[] { "SN", "1234" }, got.Data);
-            Assert.Equal("*" + sent.ComputedChecksum, got.Checksum);
+            Assert.Equal(sent.ComputedChecksum, got.Checksum);
+            Assert.True(got.IsChecksumValid);
             Assert.Empty(_events);
         }
 
@@ -70,7 +71,7 @@ namespace SOLLATRA.Tests.Protocol
             var sum = NextCommand();
             Assert.Equal("NO", sum.Command);
             Assert.Empty(sum.Data);
-            Assert.Equal("*42", sum.Checksum);
+            Assert.Equal("42", sum.Checksum);
         }
 
         [Fact]

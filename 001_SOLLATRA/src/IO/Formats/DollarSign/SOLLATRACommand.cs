@@ -212,7 +212,8 @@ namespace SOLLATRA.IO.Formats.DollarSign
             // Without a checksum phase Checksum stays null; it is not computed here.
             if (components.ContainsKey(SOLLATRATokenizerPhases.ChecksumPhase.PhaseID))
             {
-                Checksum = validatorSuccess.Result[SOLLATRATokenizerPhases.ChecksumPhase.PhaseID];
+                // The checksum phase keeps the leading '*'; the command holds the digits alone.
+                Checksum = validatorSuccess.Result[SOLLATRATokenizerPhases.ChecksumPhase.PhaseID].TrimStart('*');
             }
 
             // Only the count of Data_ keys is used. Fields are then read as Data_0 upward, so
@@ -253,8 +254,8 @@ namespace SOLLATRA.IO.Formats.DollarSign
             _dst = m.Groups["Destination"].Value;
             _xsum = m.Groups["Checksum"].Value;
             _cmd = m.Groups["Command"].Value;
-            // With no data fields the empty group splits to one empty string, not an empty array.
-            _data = m.Groups["Data"].Value.Split(new char[] {','});
+            // With no data fields the Data group is unmatched and the command has no data.
+            _data = m.Groups["Data"].Success ? m.Groups["Data"].Value.Split(new char[] {','}) : new string[0];
 
             // A sentence without a checksum gets one computed from its own fields, so it validates
             // unless those fields change.

@@ -249,13 +249,16 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 							}
 
 							// The suffix's first character both ends the last field and begins
-							// suffix matching, so it must not appear in field data.
+							// suffix matching, so it must not appear in field data. A
+							// one-character suffix completes the sentence here.
 							if (cur == _suffix[0])
 							{
 								_fieldPos = -1;
 								_curField++;
 								_suffixPos++;
 								_curState = State.Suffix;
+								if (_suffixPos == _suffix.Length)
+									_complete();
 							}
 
 							break;
@@ -286,16 +289,7 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 								_output.Append(cur);
 
 								if (_suffixPos == _suffix.Length)
-								{
-									// The assembled sentence is validated again; one that breaks
-									// the length or field limits is reported through Failure.
-									IList<string> data;
-									if (TryParse(_output.ToString(), out data))
-										_onSuccess(data.ToList());
-									else
-										_onFailure(_output.ToString());
-									_reset();
-								}
+									_complete();
 								else break;
 							}
 
@@ -325,6 +319,20 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// The assembled sentence is validated again; one that breaks the length or field limits
+		/// is reported through Failure.
+		/// </summary>
+		private void _complete()
+		{
+			IList<string> data;
+			if (TryParse(_output.ToString(), out data))
+				_onSuccess(data.ToList());
+			else
+				_onFailure(_output.ToString());
+			_reset();
 		}
 
 		protected void _reset()

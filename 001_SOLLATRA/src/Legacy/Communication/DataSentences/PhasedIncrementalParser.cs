@@ -233,19 +233,19 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                 {
                                     CurPhase = Phases[_curPhase];
                                     // The suffix's first character ends field parsing at once,
-                                    // before any phase check. A field character that equals
-                                    // Suffix[0] is only kept if the rest of the suffix fails to
-                                    // match.
+                                    // before any phase check, and is matched in the suffix state,
+                                    // so a one-character suffix completes the sentence here. A
+                                    // field character that equals Suffix[0] is only kept if the
+                                    // rest of the suffix fails to match.
                                     if (ThisPart[_curPartPos] == (Suffix[0]))
                                     {
                                         _state = ParserState.Suffix;
-                                        _suffixPos = 1;
+                                        _suffixPos = 0;
                                         if (CurPhase.IsCharacterValid(ThisPart[_curPartPos]))
                                         {
                                             _continueFieldIfInvalidSuffix = true;
                                         }
-                                        failed = true;
-                                        break;
+                                        goto case ParserState.Suffix;
                                     }
                                     isValid = CurPhase.IsCharacterValid(ThisPart[_curPartPos]);
                                     if (!isValid)
@@ -273,8 +273,7 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                             break;
 
                         case ParserState.Suffix:
-                            // _suffixPos starts at 1 because Suffix[0] was matched in the field
-                            // state.
+                            // _suffixPos starts at 0 on the character that left the field state.
                             if (ThisPart[_curPartPos] != Suffix[_suffixPos])
                             {
                                 if (_continueFieldIfInvalidSuffix)
@@ -289,10 +288,8 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                             else
                             {
                                 _suffixPos++;
-                                // Success fires when _suffixPos reaches Suffix.Length - 1. For a
-                                // two-character suffix, that happens right after the character
-                                // that matched Suffix[1].
-                                if (!(_suffixPos < Suffix.Length - 1))
+                                // Success fires once every suffix character has matched.
+                                if (!(_suffixPos < Suffix.Length))
                                 {
                                     try
                                     {
