@@ -1,7 +1,8 @@
 // STAND-IN: a simulated SeaTag on a serial line, for tests and development; not the tag's firmware.
 //
 // It opens a pseudo-terminal, prints the slave's path (the "serial port" to configure) as its first
-// line, and answers the $ sentences addressed to it, logging each exchange after that line:
+// line, and answers the $ sentences addressed to id 0 (DeviceProxy's), logging each exchange
+// after that line:
 //   GT,FIELD        -> RT,FIELD,value   from its field table (a field not in the table: no answer)
 //   ST,FIELD,value  -> OK,FIELD         and the table holds the new value
 //   AD,LR           -> OK,LR            log read: back to the first packet
@@ -9,7 +10,7 @@
 //   AD,LN           -> RT,LN,hex        the next logged packet, "00" past the end
 //   AD,E            -> OK,E             erases the log
 // Replies go from its id to the request's source, with SOLLATRACommand's checksum.
-// Usage: mono SeaTagStandIn.exe FIELDS-FILE [LOG-FILE] [--id N]
+// Usage: mono SeaTagStandIn.exe FIELDS-FILE [LOG-FILE]
 //   FIELDS-FILE: NAME=value lines (e.g. SN=1234); LOG-FILE: one hex packet a line.
 // It ends when its standard input ends.
 using SOLLATRA.IO.Formats.DollarSign;
@@ -43,30 +44,24 @@ namespace SeaTagStandIn
         private static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
         private static readonly List<string> Log = new List<string>();
         private static int _logIndex;
-        private static string _id = "0";
+        private const string Id = "0";
         private static int _master;
         private static readonly object WriteLock = new object();
 
         private static int Main(string[] args)
         {
-            var files = new List<string>();
-            for (int i = 0; i < args.Length; i++)
+            if (args.Length < 1)
             {
-                if (args[i] == "--id" && i + 1 < args.Length) _id = args[++i];
-                else files.Add(args[i]);
-            }
-            if (files.Count < 1)
-            {
-                Console.Error.WriteLine("usage: SeaTagStandIn.exe FIELDS-FILE [LOG-FILE] [--id N]");
+                Console.Error.WriteLine("usage: SeaTagStandIn.exe FIELDS-FILE [LOG-FILE]");
                 return 2;
             }
-            foreach (string line in File.ReadAllLines(files[0]).Select(l => l.Trim()))
+            foreach (string line in File.ReadAllLines(args[0]).Select(l => l.Trim()))
             {
                 int eq = line.IndexOf('=');
                 if (eq > 0 && !line.StartsWith("#")) Fields[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
             }
-            if (files.Count > 1)
-                Log.AddRange(File.ReadAllLines(files[1]).Select(l => l.Trim()).Where(l => l.Length > 0));
+            if (args.Length > 1)
+                Log.AddRange(File.ReadAllLines(args[1]).Select(l => l.Trim()).Where(l => l.Length > 0));
 
             string slave = OpenPty();
             Console.WriteLine(slave);
@@ -115,7 +110,7 @@ namespace SeaTagStandIn
         private static void Answer(SOLLATRACommand request)
         {
             Console.WriteLine("> " + request.CommandTextNoEnd);
-            if (request.Destination != _id) return;
+            if (request.Destination != Id) return;
 
             string[] d = request.Data;
             string key = d.Length > 0 ? d[0] : "";
@@ -165,7 +160,7 @@ namespace SeaTagStandIn
 
         private static void Reply(SOLLATRACommand request, string code, params string[] data)
         {
-            var reply = new SOLLATRACommand(_id, request.Source, code, data);
+            var reply = new SOLLATRACommand(Id, request.Source, code, data);
             Thread.Sleep(ReplyDelay);
             byte[] bytes = Encoding.ASCII.GetBytes(reply.CommandText);
             lock (WriteLock) write(_master, bytes, (IntPtr)bytes.Length);

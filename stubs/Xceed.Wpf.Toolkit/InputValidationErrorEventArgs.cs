@@ -5,15 +5,9 @@ using System;
 namespace Xceed.Wpf.Toolkit.Core.Input
 {
   /// <summary>
-  /// Raised with the error that made typed text unusable.
+  /// Raised when typed text is unusable.
   /// </summary>
   public class InputValidationErrorEventArgs : EventArgs
   {
-    public InputValidationErrorEventArgs(Exception exception)
-    {
-      Exception = exception;
-    }
-
-    public Exception Exception { get; private set; }
   }
 }

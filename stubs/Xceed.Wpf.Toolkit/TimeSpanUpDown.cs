@@ -64,7 +64,7 @@ namespace Xceed.Wpf.Toolkit
       if (!TimeSpan.TryParse(Text.Trim(), CultureInfo.InvariantCulture, out span))
       {
         ShowValue();
-        InputValidationError?.Invoke(this, new InputValidationErrorEventArgs(new FormatException($"'{Text}' is not a time span")));
+        InputValidationError?.Invoke(this, new InputValidationErrorEventArgs());
         return;
       }
       bool clipped = false;

@@ -19,7 +19,6 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
-#include <sys/stat.h>
 #include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
@@ -31,15 +30,12 @@ typedef uint16_t WCHAR;
 #define HANDLE_BASE 0x4B330000L
 #define INVALID_HANDLE_VALUE ((intptr_t)-1)
 
-#define GENERIC_READ 0x80000000u
-#define GENERIC_WRITE 0x40000000u
 #define OPEN_EXISTING 3u
 #define FILE_FLAG_WRITE_THROUGH 0x80000000u
 #define FILE_FLAG_NO_BUFFERING 0x20000000u
 
 /* Control codes as CTL_CODE(FILE_DEVICE_FILE_SYSTEM, n, METHOD_BUFFERED, FILE_ANY_ACCESS). */
 #define FSCTL_LOCK_VOLUME 0x00090018u
-#define FSCTL_UNLOCK_VOLUME 0x0009001Cu
 #define FSCTL_DISMOUNT_VOLUME 0x00090020u
 
 #define ERROR_INVALID_FUNCTION 1
@@ -106,12 +102,13 @@ static char *utf8(const WCHAR *s)
 EXPORT intptr_t CreateFileW(const WCHAR *name, DWORD access, DWORD share, void *security,
 	DWORD disposition, DWORD flags, intptr_t template_file)
 {
-	(void)share; (void)security; (void)template_file;
+	(void)access; (void)share; (void)security; (void)template_file;
 	if (name == NULL || disposition != OPEN_EXISTING) {
 		set_error(ERROR_INVALID_PARAMETER);
 		return INVALID_HANDLE_VALUE;
 	}
-	int oflags = (access & GENERIC_WRITE) ? ((access & GENERIC_READ) ? O_RDWR : O_WRONLY) : O_RDONLY;
+	/* Disk always asks for read and write access. */
+	int oflags = O_RDWR;
 	if (flags & FILE_FLAG_WRITE_THROUGH)
 		oflags |= O_DSYNC;
 	char *path = utf8(name);
@@ -139,25 +136,19 @@ EXPORT intptr_t CreateFileW(const WCHAR *name, DWORD access, DWORD share, void *
 	return h;
 }
 
+/* Disk only seeks from the start (FILE_BEGIN, 0). */
 EXPORT BOOL SetFilePointerEx(intptr_t h, int64_t distance, int64_t *new_pos, DWORD method)
 {
 	struct handle *e = get(h);
 	if (e == NULL)
 		return 0;
-	int64_t base = 0;
-	struct stat st;
 	int err = 0;
-	if (method == 1)
-		base = e->pos;
-	else if (method == 2) {
-		if (stat(e->path, &st) == 0) base = st.st_size; else err = win_error(errno);
-	}
-	else if (method != 0)
+	if (method != 0)
 		err = ERROR_INVALID_PARAMETER;
-	if (!err && base + distance < 0)
+	else if (distance < 0)
 		err = ERROR_NEGATIVE_SEEK;
 	if (!err) {
-		e->pos = base + distance;
+		e->pos = distance;
 		if (new_pos)
 			*new_pos = e->pos;
 	}
@@ -176,9 +167,7 @@ static BOOL transfer(intptr_t h, void *buffer, DWORD size, DWORD *done, int writ
 	ssize_t n = 0;
 	if (done)
 		*done = 0;
-	if ((e->oflags & O_ACCMODE) == (writing ? O_RDONLY : O_WRONLY))
-		err = ERROR_ACCESS_DENIED;
-	else if (e->nobuffering && (size % SECTOR_SIZE || e->pos % SECTOR_SIZE || (uintptr_t)buffer % SECTOR_SIZE))
+	if (e->nobuffering && (size % SECTOR_SIZE || e->pos % SECTOR_SIZE || (uintptr_t)buffer % SECTOR_SIZE))
 		err = ERROR_INVALID_PARAMETER;
 	else {
 		int fd = open(e->path, e->oflags);
@@ -213,8 +202,9 @@ EXPORT BOOL WriteFile(intptr_t h, const void *buffer, DWORD size, DWORD *written
 	return transfer(h, (void *)buffer, size, written, 1);
 }
 
-/* An image has no file system to dismount and no other user to lock out: the three volume
- * codes succeed on a valid handle, any other code is refused as Windows refuses an unknown one. */
+/* An image has no file system to dismount and no other user to lock out: the lock and dismount
+ * codes that Disk sends succeed on a valid handle, any other code is refused as Windows refuses
+ * an unknown one. */
 EXPORT BOOL DeviceIoControl(intptr_t h, DWORD code, void *in, DWORD in_size, void *out,
 	DWORD out_size, DWORD *returned, void *overlapped)
 {
@@ -223,7 +213,7 @@ EXPORT BOOL DeviceIoControl(intptr_t h, DWORD code, void *in, DWORD in_size, voi
 	if (e == NULL)
 		return 0;
 	pthread_mutex_unlock(&lock);
-	if (code != FSCTL_LOCK_VOLUME && code != FSCTL_UNLOCK_VOLUME && code != FSCTL_DISMOUNT_VOLUME) {
+	if (code != FSCTL_LOCK_VOLUME && code != FSCTL_DISMOUNT_VOLUME) {
 		set_error(ERROR_INVALID_FUNCTION);
 		return 0;
 	}

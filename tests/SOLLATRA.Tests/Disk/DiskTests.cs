@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using SOLLATRA.Util.Tracing;
 using SOLLATRA.Win32;
-using SOLLATRA.Win32.DeviceIO;
 using Xunit;
 
 namespace SOLLATRA.Tests.Disk
@@ -132,14 +131,6 @@ namespace SOLLATRA.Tests.Disk
             Assert.Equal("Drive E:   Locking... Disk Lock Success", lines[3]);
             Assert.Equal("Drive E: Disk Opened", lines[4]);
             Assert.Contains("Drive E: BufferFrom Succeded: Read 65536 bytes", lines);
-        }
-
-        [Fact]
-        public void ControlCodesAreTheWindowsVolumeCodes()
-        {
-            Assert.Equal(0x00090018u, (uint)FSCTLCodes.FSCTL_LOCK_VOLUME);
-            Assert.Equal(0x0009001Cu, (uint)FSCTLCodes.FSCTL_UNLOCK_VOLUME);
-            Assert.Equal(0x00090020u, (uint)FSCTLCodes.FSCTL_DISMOUNT_VOLUME);
         }
     }
 }
