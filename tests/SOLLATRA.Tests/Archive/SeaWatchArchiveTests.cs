@@ -17,6 +17,32 @@ namespace SOLLATRA.Tests.Archive
     [CollectionDefinition("Archive", DisableParallelization = true)]
     public class ArchiveCollection { }
 
+    /// <summary>
+    /// A fresh current directory with XDG_CONFIG_HOME pointed inside it, so SeaWatchArchive's
+    /// Logs folders and update folder lie in it; Dispose restores both and deletes it. Only for
+    /// collections that run alone (DisableParallelization): both settings are the process's.
+    /// </summary>
+    public sealed class ArchiveWorkDirectory : IDisposable
+    {
+        private readonly string _oldDirectory = Environment.CurrentDirectory;
+        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly string _work = Path.Combine(Path.GetTempPath(), "pkt-archive-" + Guid.NewGuid().ToString("N"));
+
+        public ArchiveWorkDirectory()
+        {
+            Directory.CreateDirectory(_work);
+            Environment.CurrentDirectory = _work;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_work, "config"));
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _oldDirectory;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
+            Directory.Delete(_work, true);
+        }
+    }
+
     [Collection("Archive")]
     public class SeaWatchArchiveTests : IDisposable
     {
@@ -27,15 +53,10 @@ namespace SOLLATRA.Tests.Archive
         private const string Depth = "013039";
         private static readonly DateTime T0 = new DateTime(2020, 1, 1, 0, 0, 0);
 
-        private readonly string _oldDirectory = Environment.CurrentDirectory;
-        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly string _work = Path.Combine(Path.GetTempPath(), "pkt-archive-" + Guid.NewGuid().ToString("N"));
+        private readonly ArchiveWorkDirectory _work = new ArchiveWorkDirectory();
 
         public SeaWatchArchiveTests()
         {
-            Directory.CreateDirectory(_work);
-            Environment.CurrentDirectory = _work;
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_work, "config"));
             // As SeaTagArchiveManager creates them before it opens an archive.
             Directory.CreateDirectory(SeaWatchArchive.ArchiveFolder);
             Directory.CreateDirectory(SeaWatchArchive.ArgosFolder);
@@ -44,9 +65,7 @@ namespace SOLLATRA.Tests.Archive
 
         public void Dispose()
         {
-            Environment.CurrentDirectory = _oldDirectory;
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
-            Directory.Delete(_work, true);
+            _work.Dispose();
         }
 
         [Fact]

@@ -72,8 +72,8 @@ namespace SOLLATRA.Tests.Argos
     }
 
     /// <summary>
-    /// The Argos tests change the current directory (the archives' Logs folders are relative to
-    /// it), so they run alone, after the parallel collections.
+    /// The Argos tests change the current directory and XDG_CONFIG_HOME (ArchiveWorkDirectory), so
+    /// they run alone, after the parallel collections.
     /// </summary>
     [CollectionDefinition("Argos", DisableParallelization = true)]
     public class ArgosCollection : ICollectionFixture<ArgosStandIn> { }

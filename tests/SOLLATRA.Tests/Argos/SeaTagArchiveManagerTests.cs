@@ -1,6 +1,7 @@
 using SOLLATRA.SeaTag;
 using SOLLATRA.SeaTag.Argos;
 using SOLLATRA.SeaTag.Argos.Schema;
+using SOLLATRA.Tests.Archive;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -27,8 +28,7 @@ namespace SOLLATRA.Tests.Argos
         private const string Eng42 = "10002A00010000000000000000000000000000";
 
         private readonly ArgosStandIn _service;
-        private readonly string _oldDirectory = Environment.CurrentDirectory;
-        private readonly string _workDirectory = Path.Combine(Path.GetTempPath(), "argos-work-" + Guid.NewGuid().ToString("N"));
+        private readonly ArchiveWorkDirectory _work = new ArchiveWorkDirectory();
         private readonly Texts _texts = new Texts();
 
         public SeaTagArchiveManagerTests(ArgosStandIn service)
@@ -36,14 +36,11 @@ namespace SOLLATRA.Tests.Argos
             _service = service;
             ArgosConnector.Instance.Username = ArgosStandIn.User;
             ArgosConnector.Instance.Password = ArgosStandIn.Pass;
-            Directory.CreateDirectory(_workDirectory);
-            Environment.CurrentDirectory = _workDirectory;
         }
 
         public void Dispose()
         {
-            Environment.CurrentDirectory = _oldDirectory;
-            Directory.Delete(_workDirectory, true);
+            _work.Dispose();
         }
 
         [Fact]
@@ -136,27 +133,21 @@ namespace SOLLATRA.Tests.Argos
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "5001.xml"), "<data version=\"1.0\" />");
             File.WriteAllText(Path.Combine(folder, "5001.xml.bak"), previousLog);
-            try
-            {
-                // An archive that still holds its log is left as it is.
-                _texts.Clear();
-                new SeaTagArchiveManager() { UpdateTracker = _texts, DoRecovery = true };
-                Assert.Empty(_texts);
-                Assert.Equal(previousLog, EntryText(5001));
 
-                using (ZipArchive zip = ZipFile.Open(archivePath, ZipArchiveMode.Update))
-                {
-                    while (zip.Entries.Count != 0)
-                        zip.Entries.First().Delete();
-                }
-                new SeaTagArchiveManager() { UpdateTracker = _texts, DoRecovery = true };
-                Assert.Equal(new[] { "Platform 5001 reverted" }, _texts);
-                Assert.Equal(previousLog, EntryText(5001));
-            }
-            finally
+            // An archive that still holds its log is left as it is.
+            _texts.Clear();
+            new SeaTagArchiveManager() { UpdateTracker = _texts, DoRecovery = true };
+            Assert.Empty(_texts);
+            Assert.Equal(previousLog, EntryText(5001));
+
+            using (ZipArchive zip = ZipFile.Open(archivePath, ZipArchiveMode.Update))
             {
-                Directory.Delete(folder, true);
+                while (zip.Entries.Count != 0)
+                    zip.Entries.First().Delete();
             }
+            new SeaTagArchiveManager() { UpdateTracker = _texts, DoRecovery = true };
+            Assert.Equal(new[] { "Platform 5001 reverted" }, _texts);
+            Assert.Equal(previousLog, EntryText(5001));
         }
 
         private async Task<SeaTagArchiveManager> ChooseAsync(params int[] platformIds)
