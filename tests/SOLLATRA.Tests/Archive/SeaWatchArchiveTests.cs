@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using SOLLATRA.SeaTag;
 using SOLLATRA.SeaTag.Argos.Schema;
+using static SOLLATRA.Tests.Packets.PacketTests;
 using Xunit;
 
 namespace SOLLATRA.Tests.Archive
@@ -47,10 +48,6 @@ namespace SOLLATRA.Tests.Archive
     public class SeaWatchArchiveTests : IDisposable
     {
         private const int Id = 123;
-        private const string Geo1234 = "1004D200075E0C89C054600CE409C4FF6A0580";
-        private const string Geo1235BadSum = "1004D300075E0C89C054600CE409C4FF6A0580";
-        private const string Mod1234 = "1104D20000010200015FCD001EC89604D20FA001E6";
-        private const string Depth = "013039";
         private static readonly DateTime T0 = new DateTime(2020, 1, 1, 0, 0, 0);
 
         private readonly ArchiveWorkDirectory _work = new ArchiveWorkDirectory();

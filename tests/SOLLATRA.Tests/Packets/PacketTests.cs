@@ -9,17 +9,21 @@ namespace SOLLATRA.Tests.Packets
     {
         private static readonly string NL = Environment.NewLine;
 
+        // Depth 1234.5 m.
+        internal const string Depth = "013039";
         // Serial 1234, Argos no. 7, noon 2020-01-01 12:00:00 UTC, day 21600*2 s, 3.3 V, 2.5 V,
         // -1.5 deg C, status 5, checksum 0x80.
-        private const string Geo2Eng = "1004D200075E0C89C054600CE409C4FF6A0580";
+        internal const string Geo1234 = "1004D200075E0C89C054600CE409C4FF6A0580";
+        // Geo1234 with one changed bit in the body: serial 1235, and the checksum no longer fits.
+        internal const string Geo1235BadSum = "1004D300075E0C89C054600CE409C4FF6A0580";
         // Serial 1234, Argos no. 258, 90061 s elapsed, 30 days, 200*16 mV, 150*16 mV, 12.34 deg C,
         // 400 m, status 1, checksum 0xE6.
-        private const string ModEn3 = "1104D20000010200015FCD001EC89604D20FA001E6";
+        internal const string Mod1234 = "1104D20000010200015FCD001EC89604D20FA001E6";
 
         [Fact]
         public void LogPacketDecodesToItsCsvRow()
         {
-            Packet p = PacketFactory.ParsePacket("013039");
+            Packet p = PacketFactory.ParsePacket(Depth);
 
             Assert.IsType<PosDptPacket>(p);
             Assert.Equal("SDPT_POSDPT,\"depth daily avg. (m)\"" + NL, p.CSVHeaders);
@@ -30,8 +34,8 @@ namespace SOLLATRA.Tests.Packets
         [InlineData("00", PacketTypes.Empty, typeof(Packet))]
         [InlineData("020001", PacketTypes.SDPT_POSMAG, typeof(PosMagPacket))]
         [InlineData("03FF6A", PacketTypes.SDPT_POSTMP, typeof(PosTempPacket))]
-        [InlineData(Geo2Eng, PacketTypes.SDPT_GEO2ENG, typeof(Geo2EngPacket))]
-        [InlineData(ModEn3, PacketTypes.SDPT_MODEN3, typeof(ModEn3Packet))]
+        [InlineData(Geo1234, PacketTypes.SDPT_GEO2ENG, typeof(Geo2EngPacket))]
+        [InlineData(Mod1234, PacketTypes.SDPT_MODEN3, typeof(ModEn3Packet))]
         public void TypeBytePicksThePacketClass(string hex, PacketTypes type, Type cls)
         {
             Packet p = PacketFactory.ParsePacket(hex, PacketVersion.DSSLIB, 0);
@@ -44,7 +48,7 @@ namespace SOLLATRA.Tests.Packets
         [Fact]
         public void EngineeringLayoutsDecodeBigEndianWithScaleAndChecksum()
         {
-            var geo = (Geo2EngPacket)PacketFactory.ParsePacket(Geo2Eng);
+            var geo = (Geo2EngPacket)PacketFactory.ParsePacket(Geo1234);
             Assert.Equal("SDPT_GEO2ENG,\"tag serial number\",\"argos transmission number\",\"noon date and time\",\"day length\","
                 + "\"solar panel voltage (V)\",\"capacitor voltage (V)\",\"temperature (deg C)\",\"tag status bitfield (SAM)\","
                 + "\"checksum\",\"checksum valid\"" + NL, geo.CSVHeaders);
@@ -53,18 +57,18 @@ namespace SOLLATRA.Tests.Packets
             Assert.Equal(7, geo.ArgosTxSN);
             Assert.True(geo.IsChecksumOK);
 
-            var mod = (ModEn3Packet)PacketFactory.ParsePacket(ModEn3);
+            var mod = (ModEn3Packet)PacketFactory.ParsePacket(Mod1234);
             Assert.Equal("SDPT_MODEN3,1234,258,1.01:01:01,30,3.2,2.4,12.34,400,1,230,True" + NL, mod.CSVString);
             Assert.Equal(258, mod.ArgosTxSN);
 
-            // One changed bit in the body: the checksum no longer fits.
-            var bad = (IEngPacket)PacketFactory.ParsePacket("1004D300075E0C89C054600CE409C4FF6A0580");
+            var bad = (IEngPacket)PacketFactory.ParsePacket(Geo1235BadSum);
             Assert.False(bad.IsChecksumOK);
             Assert.Equal(1235, bad.TagSN);
         }
 
         [Theory]
         [InlineData(FieldWidth.U8, "FF", 1D, 255D)]
+        [InlineData(FieldWidth.U16, "FFFE", 1D, 65534D)]
         [InlineData(FieldWidth.U24, "FFFFFF", 0.000001D, 16.777215D)]
         [InlineData(FieldWidth.U32, "FFFFFFFF", 1D, 4294967295D)]
         [InlineData(FieldWidth.I8, "80", 1D, -128D)]
@@ -135,7 +139,7 @@ namespace SOLLATRA.Tests.Packets
         [Fact]
         public void AddEngInfoCopiesThePacketWithTheSignalStrength()
         {
-            var geo = (IEngPacket)PacketFactory.ParsePacket(Geo2Eng);
+            var geo = (IEngPacket)PacketFactory.ParsePacket(Geo1234);
             var withSig = (IEngPacket)geo.AddEngInfo(-118);
 
             Assert.Equal(-118, withSig.ArgosSigStr);
