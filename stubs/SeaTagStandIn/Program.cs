@@ -58,7 +58,7 @@ namespace SeaTagStandIn
             foreach (string line in File.ReadAllLines(args[0]).Select(l => l.Trim()))
             {
                 int eq = line.IndexOf('=');
-                if (eq > 0 && !line.StartsWith("#")) Fields[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+                if (eq > 0) Fields[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
             }
             if (args.Length > 1)
                 Log.AddRange(File.ReadAllLines(args[1]).Select(l => l.Trim()).Where(l => l.Length > 0));
