@@ -1,7 +1,6 @@
 using SOLLATRA.Hardware;
 using SOLLATRA.IO.Formats.DollarSign;
 using System;
-using System.Threading.Tasks;
 
 namespace SOLLATRA.SeaTag.Tags
 {
@@ -93,21 +92,6 @@ namespace SOLLATRA.SeaTag.Tags
         public override string ToString()
         {
             return ComponentID;
-        }
-
-        public override Task<bool> ReadAsync()
-        {
-            return ReadPropertiesAsync(properties);
-        }
-
-        public override Task<bool> WriteAsync()
-        {
-            return WritePropertiesAsync(properties);
-        }
-
-        public override Task<bool> VerifyAsync()
-        {
-            return VerifyPropertiesAsync(properties);
         }
 
         public override bool Read()

@@ -2,6 +2,7 @@ using SOLLATRA.Hardware;
 using SOLLATRA.IO.Structure;
 using SOLLATRA.Util;
 using NLog;
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO.Compression;
@@ -11,7 +12,9 @@ using System.Threading.Tasks;
 namespace SOLLATRA.SeaTag.Tags
 {
     /// <summary>
-    /// Reading, writing, verifying and validating are left to concrete features.
+    /// By default ReadAsync, WriteAsync and VerifyAsync run over every property, logging each
+    /// result and setting IsValid; the synchronous Read, Write, Verify and Validate are left to
+    /// concrete features.
     /// </summary>
     public abstract class DeviceFeature : BindableObject, IDeviceComponent, IDSSComClient
     {
@@ -36,9 +39,6 @@ namespace SOLLATRA.SeaTag.Tags
                 _properties = value;
             }
         }
-        public abstract Task<bool> ReadAsync();
-        public abstract Task<bool> WriteAsync();
-        public abstract Task<bool> VerifyAsync();
         public abstract bool Read();
         public abstract bool Write();
         public abstract bool Verify();
@@ -105,54 +105,48 @@ namespace SOLLATRA.SeaTag.Tags
         /// <summary>
         /// Reads each property, logging each result; IsValid is true only if all succeeded.
         /// </summary>
-        protected async Task<bool> ReadPropertiesAsync(IEnumerable<HardwareProperty> props)
+        public virtual Task<bool> ReadAsync()
         {
-            bool all = true;
-            devLogger.Info("");
-            devLogger.Info($"-{ComponentID}-");
-            foreach (HardwareProperty prop in props)
+            return ForEachPropertyAsync(prop => prop.ReadAsync(), (prop, r) =>
             {
-                bool r = await prop.ReadAsync();
                 if (r) devLogger.Info($"{prop.ComponentID} Retrived: {prop.ValueString}");
                 else devLogger.Info($"{prop.ComponentID} Retrival Failure");
-                all &= r;
-            }
-            IsValid = all;
-            return all;
+            });
         }
 
         /// <summary>
         /// Writes each property, logging each result; IsValid is true only if all succeeded.
         /// </summary>
-        protected async Task<bool> WritePropertiesAsync(IEnumerable<HardwareProperty> props)
+        public virtual Task<bool> WriteAsync()
         {
-            bool all = true;
-            devLogger.Info("");
-            devLogger.Info($"-{ComponentID}-");
-            foreach (HardwareProperty prop in props)
+            return ForEachPropertyAsync(prop => prop.WriteAsync(), (prop, r) =>
             {
-                bool r = await prop.WriteAsync();
                 if (r) devLogger.Info("{0} Set: {1}", prop.ComponentID, prop.ValueString);
                 else devLogger.Info("{0} Set Failure.", prop.ComponentID);
-                all &= r;
-            }
-            IsValid = all;
-            return all;
+            });
         }
 
         /// <summary>
         /// Verifies each property, logging each result; IsValid is true only if all matched.
         /// </summary>
-        protected async Task<bool> VerifyPropertiesAsync(IEnumerable<HardwareProperty> props)
+        public virtual Task<bool> VerifyAsync()
+        {
+            return ForEachPropertyAsync(prop => prop.VerifyAsync(), (prop, r) =>
+            {
+                if (r) devLogger.Info("{0} Verified: {1}", prop.ComponentID, prop.ValueString);
+                else devLogger.Info("{0} Verification Failure: Got {1} Expected {2}", prop.ComponentID, prop.ValueString, prop.LastVerifyResult);
+            });
+        }
+
+        private async Task<bool> ForEachPropertyAsync(Func<HardwareProperty, Task<bool>> op, Action<HardwareProperty, bool> log)
         {
             bool all = true;
             devLogger.Info("");
             devLogger.Info($"-{ComponentID}-");
-            foreach (HardwareProperty prop in props)
+            foreach (HardwareProperty prop in properties)
             {
-                bool r = await prop.VerifyAsync();
-                if (r) devLogger.Info("{0} Verified: {1}", prop.ComponentID, prop.ValueString);
-                else devLogger.Info("{0} Verification Failure: Got {1} Expected {2}", prop.ComponentID, prop.ValueString, prop.LastVerifyResult);
+                bool r = await op(prop);
+                log(prop, r);
                 all &= r;
             }
             IsValid = all;
