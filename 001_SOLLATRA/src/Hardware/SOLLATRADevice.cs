@@ -1,6 +1,7 @@
 using SOLLATRA.IO.Structure;
 using SOLLATRA.SeaTag.Tags;
 using SOLLATRA.Util;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -75,41 +76,34 @@ namespace SOLLATRA.Hardware
         /// <summary>
         /// Reads every component within one coms section; true when all succeed.
         /// </summary>
-        public async Task<bool> ReadAsync()
+        public Task<bool> ReadAsync()
         {
-            bool all = true;
-            using (await BeginComsSection())
-            {
-                foreach (IDeviceComponent component in _components)
-                    all &= await component.ReadAsync();
-            }
-            return all;
+            return ForAllAsync(component => component.ReadAsync());
         }
 
         /// <summary>
         /// Writes every component within one coms section; true when all succeed.
         /// </summary>
-        public async Task<bool> WriteAsync()
+        public Task<bool> WriteAsync()
         {
-            bool all = true;
-            using (await BeginComsSection())
-            {
-                foreach (IDeviceComponent component in _components)
-                    all &= await component.WriteAsync();
-            }
-            return all;
+            return ForAllAsync(component => component.WriteAsync());
         }
 
         /// <summary>
         /// Verifies every component within one coms section; true when all succeed.
         /// </summary>
-        public async Task<bool> VerifyAsync()
+        public Task<bool> VerifyAsync()
+        {
+            return ForAllAsync(component => component.VerifyAsync());
+        }
+
+        private async Task<bool> ForAllAsync(Func<IDeviceComponent, Task<bool>> op)
         {
             bool all = true;
             using (await BeginComsSection())
             {
                 foreach (IDeviceComponent component in _components)
-                    all &= await component.VerifyAsync();
+                    all &= await op(component);
             }
             return all;
         }
