@@ -102,7 +102,9 @@ namespace SOLLATRA.IO.Structure {
             public override Task<SOLLATRACommand> WaitForAsync(Func<SOLLATRACommand, bool> pred,
                                                           TimeSpan timeout) {
                 // The gate ends the wait on the tokenizer's thread; the caller goes on from the
-                // thread pool, so that thread stays free for the next reply (and its disposal).
+                // thread pool, so its code never holds up that thread, which must stay free to
+                // tokenize the next reply (a caller blocking there on a later reply would only see
+                // its wait time out).
                 return _system._chain.Gate.WaitForAsync(pred, timeout)
                     .ContinueWith(t => t, TaskScheduler.Default).Unwrap();
             }

@@ -112,11 +112,19 @@ namespace SOLLATRA.IO.Tokenization
             return _phases.FindIndex(p => p.PhaseID == phaseId);
         }
 
+        /// <summary>
+        /// Ends the worker once the queued text is tokenized. Called from a Success or Failure
+        /// handler, which runs on the worker, it returns at once: the worker cannot wait for itself,
+        /// and it still needs the queue to finish its loop after the handler returns.
+        /// </summary>
         public void Dispose()
         {
             _queue.CompleteAdding();
-            _worker.Join();
-            _queue.Dispose();
+            if (Thread.CurrentThread != _worker)
+            {
+                _worker.Join();
+                _queue.Dispose();
+            }
         }
     }
 }
