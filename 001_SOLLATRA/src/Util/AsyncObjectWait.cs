@@ -28,13 +28,10 @@ namespace SOLLATRA.Util {
         /// Takes an item within the timeout, or gives default(T) when none arrives in time.
         /// </summary>
         public static async Task<T> TryTakeAsync<T>(this AsyncCollection<T> collection, TimeSpan timeout) {
-            using (CancellationTokenSource cts = new CancellationTokenSource()) {
-                cts.CancelAfter(timeout);
-                try {
-                    return await collection.TakeAsync(cts.Token);
-                } catch (OperationCanceledException) {
-                    return default(T);
-                }
+            try {
+                return await collection.TakeAsync(timeout);
+            } catch (OperationCanceledException) {
+                return default(T);
             }
         }
     }
