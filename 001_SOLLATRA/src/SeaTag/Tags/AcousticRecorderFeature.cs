@@ -18,7 +18,7 @@ namespace SOLLATRA.SeaTag.Tags {
         /// Field value is whole seconds in Data[1], e.g. "90" becomes 00:01:30. Text that won't
         /// parse gives TimeSpan.MinValue rather than null.
         /// </summary>
-        private object timespanReader(SOLLATRACommand cmd) {
+        internal static object timespanReader(SOLLATRACommand cmd) {
             uint seconds;
             if (uint.TryParse(cmd.Data[1], out seconds)) {
                 return TimeSpan.FromSeconds(seconds);
@@ -29,7 +29,7 @@ namespace SOLLATRA.SeaTag.Tags {
         /// Fractional seconds are truncated by the uint cast, so 90.7 s is sent as "90". Anything
         /// that is not a TimeSpan is sent as "0".
         /// </summary>
-        private string timespanWriter(object obj) {
+        internal static string timespanWriter(object obj) {
             if (obj as TimeSpan? is TimeSpan timespan) {
                 return ((uint)timespan.TotalSeconds).ToString();
             } else return "0";

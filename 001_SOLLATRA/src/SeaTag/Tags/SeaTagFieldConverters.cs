@@ -11,21 +11,6 @@ namespace SOLLATRA.SeaTag.Tags
     internal static class SeaTagFieldConverters
     {
         /// <summary>
-        /// Whole seconds, e.g. "90" is 00:01:30.
-        /// </summary>
-        public static object ReadSeconds(SOLLATRACommand cmd)
-        {
-            uint seconds;
-            if (uint.TryParse(cmd.Data[1], out seconds)) return TimeSpan.FromSeconds(seconds);
-            return null;
-        }
-
-        public static string WriteSeconds(object obj)
-        {
-            return ((uint)((TimeSpan)obj).TotalSeconds).ToString();
-        }
-
-        /// <summary>
         /// "1" is true, "0" false.
         /// </summary>
         public static object ReadFlag(SOLLATRACommand cmd)
