@@ -15,20 +15,18 @@ namespace SOLLATRA
         static SOLLATRAConfiguration()
         {
             var path = System.IO.Path.Combine(System.Environment.CurrentDirectory, "SOLLATRA.config");
-            System.Configuration.ExeConfigurationFileMap cfm = new System.Configuration.ExeConfigurationFileMap();
-            cfm.ExeConfigFilename = path;
 
             if (!System.IO.File.Exists(path))
             {   //Create new configuration file
                 ShowConfigurationError();
-                SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
+                Load(path);
 
                 SOLLATRAConfiguration.Current.Sections.Add(ComPortConfigSectionName, new ComPortConfigSection());
                 SOLLATRAConfiguration.Current.Save();
             }
             else
             {   //Configuration file exists
-                SOLLATRAConfiguration.Current = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(cfm, System.Configuration.ConfigurationUserLevel.None);
+                Load(path);
             }
             
         }
