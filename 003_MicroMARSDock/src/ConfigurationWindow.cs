@@ -14,7 +14,6 @@ namespace SOLLATRA.UI
     public partial class ConfigurationWindow : Window
     {
         private bool _destroyed = false;
-        private bool _closed = false;
 
         public ConfigurationWindow()
         {
@@ -71,18 +70,19 @@ namespace SOLLATRA.UI
         /// </summary>
         public void Destroy()
         {
-            this._destroyed = true;
-            // Shutdown closes every window before App.OnExit calls this; a closed window is not
-            // closed again.
-            if (!this._closed)
+            // Shutdown closes every window before App.OnExit calls this, and OnClosed marks the
+            // window destroyed; a closed window is not closed again.
+            if (!this._destroyed)
             {
+                this._destroyed = true;
                 this.Close();
             }
         }
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            // Until destroyed, closing hides the window, so ConfigureComs shows the same one again.
+            // Until destroyed, closing hides the window, so ConfigureComs shows the same one again;
+            // when the program shuts down the window closes regardless.
             if (!this._destroyed)
             {
                 e.Cancel = true;
@@ -93,7 +93,7 @@ namespace SOLLATRA.UI
 
         protected override void OnClosed(EventArgs e)
         {
-            this._closed = true;
+            this._destroyed = true;
             base.OnClosed(e);
         }
     }
