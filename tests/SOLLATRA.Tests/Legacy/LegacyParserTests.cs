@@ -188,6 +188,20 @@ namespace SOLLATRA.Tests.Legacy
         }
 
         [Theory]
+        [InlineData("$1234,AB\r\n")]  // first field at the longest length
+        [InlineData("$1\rX,AB\r\n")]  // a broken suffix leaves its characters in the field
+        public void IncrementalParserCountsFieldLengthsAsStaticParserDoes(string sentence)
+        {
+            var ok = new List<string>();
+            var parser = WithLimits(new IncrementalParser());
+            parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
+
+            parser.AddPart(sentence);
+
+            Assert.Equal(new[] { String.Join("|", WithLimits(new StaticParser()).Parse(sentence)) }, ok);
+        }
+
+        [Theory]
         [InlineData("$\r\n")]                // shorter than the length range
         [InlineData("$1234,1234,1234\r\n")]  // longer than the length range
         [InlineData("#12,AB\r\n")]           // wrong prefix

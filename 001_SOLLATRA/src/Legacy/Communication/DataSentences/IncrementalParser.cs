@@ -210,7 +210,6 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 							if (this._prefixPos == _prefix.Length)
 							{
 								_curState = State.Data;
-								_fieldPos++;
 								_curField++;
 							}
 
@@ -248,13 +247,11 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 								_curField++;
 							}
 
-							// The suffix's first character both ends the last field and begins
-							// suffix matching, so it must not appear in field data. A
+							// The suffix's first character begins suffix matching; it stays
+							// counted in the last field until the whole suffix matches. A
 							// one-character suffix completes the sentence here.
 							if (cur == _suffix[0])
 							{
-								_fieldPos = -1;
-								_curField++;
 								_suffixPos++;
 								_curState = State.Suffix;
 								if (_suffixPos == _suffix.Length)
@@ -275,10 +272,10 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 									goto case State.Error;
 								}
 
-								// A failed suffix match drops back to data and rewinds the field
-								// position by the characters taken as suffix; the character that
-								// broke the match is then taken as data.
-								_fieldPos -= (_suffixPos + 1);
+								// A failed suffix match drops back to data: the characters taken
+								// as suffix stay counted in the field, and the character that
+								// broke the match is taken as data, which counts it again.
+								_fieldPos--;
 								_suffixPos = 0;
 								_curState = State.Data;
 								goto case State.Data;
