@@ -140,6 +140,19 @@ namespace SOLLATRA.Tests.Legacy
             Assert.Equal(new[] { "12|AB", "7|CD" }, ok);
             Assert.Empty(failed);
         }
+
+        [Fact]
+        public void IncrementalParserReadsTheCharacterThatBreaksTheSuffixAsFieldData()
+        {
+            var ok = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.Suffix = "Z#";
+            parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
+
+            parser.AddPart("$12,AZZ#");
+
+            Assert.Equal(new[] { "12|AZ" }, ok);
+        }
     }
 
     public class StaticParserTests

@@ -278,7 +278,10 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                             {
                                 if (_continueFieldIfInvalidSuffix)
                                 {
+                                    // The character that broke the match is read again as field data.
+                                    _continueFieldIfInvalidSuffix = false;
                                     _state = ParserState.Fields;
+                                    goto case ParserState.Fields;
                                 }
                                 else
                                 {
