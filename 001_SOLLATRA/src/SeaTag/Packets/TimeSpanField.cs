@@ -39,10 +39,5 @@ namespace SOLLATRA.SeaTag.Packets
             double count = stream.ReadUInt16() * _scale;
             Value = _units == TimeSpanUnits.Minutes ? TimeSpan.FromMinutes(count) : TimeSpan.FromSeconds(count);
         }
-
-        public override string ValueString
-        {
-            get { return _value == null ? "" : ((TimeSpan)_value).ToString("c", CultureInfo.InvariantCulture); }
-        }
     }
 }
