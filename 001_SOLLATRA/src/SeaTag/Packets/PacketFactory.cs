@@ -55,7 +55,7 @@ namespace SOLLATRA.SeaTag.Packets
         }
 
         /// <summary>
-        /// Lays out only the type field and fails with the given text, which the packet records.
+        /// Fails with the given text, which the packet records after the type field it keeps.
         /// </summary>
         private class FailedConstructor : PacketConstructor
         {
@@ -68,7 +68,6 @@ namespace SOLLATRA.SeaTag.Packets
 
             public override void CreateStructure(Packet p, PacketVersion version)
             {
-                p.fields.Add(new TypeField(0));
                 throw new NotSupportedException(_error);
             }
         }
