@@ -15,6 +15,21 @@ namespace SOLLATRA.SeaTag.Packets
         protected EngPacket(string hexData, PacketConstructor ctor, PacketVersion version) : base(hexData, ctor, version) { }
 
         /// <summary>
+        /// An engineering layout: TYPE8, SN16, the body's fields, XSUM8, CHECKSUMVALID; valid for
+        /// DSSLIB and SEALIB.
+        /// </summary>
+        protected static GeneralPacketConstructor Layout(params PacketFieldTypes[] body)
+        {
+            PacketFieldTypes[] layout = new[] { PacketFieldTypes.TYPE8, PacketFieldTypes.SN16 }
+                .Concat(body)
+                .Concat(new[] { PacketFieldTypes.XSUM8, PacketFieldTypes.CHECKSUMVALID })
+                .ToArray();
+            return GeneralPacketConstructor.Create(layout)
+                .AddVersion(PacketVersion.DSSLIB)
+                .AddVersion(PacketVersion.SEALIB);
+        }
+
+        /// <summary>
         /// A copy of this packet with a field ARGOS_SIGSTR holding sigStr, placed after the
         /// packet's own fields (before an error field, which stays last).
         /// </summary>
@@ -76,13 +91,10 @@ namespace SOLLATRA.SeaTag.Packets
         /// </summary>
         public Geo2EngPacket(string hexData, PacketVersion version) : base(hexData, ctor, version) { }
 
-        protected static GeneralPacketConstructor ctor = GeneralPacketConstructor.Create(
-                    PacketFieldTypes.TYPE8, PacketFieldTypes.SN16, PacketFieldTypes.ARGOS_TXSN16,
-                    PacketFieldTypes.NOON_UTC32, PacketFieldTypes.DAYLENGTH16, PacketFieldTypes.VSOL16,
-                    PacketFieldTypes.VCAP16, PacketFieldTypes.TEMP16, PacketFieldTypes.SSTAT8,
-                    PacketFieldTypes.XSUM8, PacketFieldTypes.CHECKSUMVALID)
-                .AddVersion(PacketVersion.DSSLIB)
-                .AddVersion(PacketVersion.SEALIB);
+        protected static GeneralPacketConstructor ctor = Layout(
+                    PacketFieldTypes.ARGOS_TXSN16, PacketFieldTypes.NOON_UTC32, PacketFieldTypes.DAYLENGTH16,
+                    PacketFieldTypes.VSOL16, PacketFieldTypes.VCAP16, PacketFieldTypes.TEMP16,
+                    PacketFieldTypes.SSTAT8);
     }
 
     /// <summary>
@@ -99,12 +111,9 @@ namespace SOLLATRA.SeaTag.Packets
         /// </summary>
         public ModEn3Packet(string hexData, PacketVersion version) : base(hexData, ctor, version) { }
 
-        protected static GeneralPacketConstructor ctor = GeneralPacketConstructor.Create(
-                    PacketFieldTypes.TYPE8, PacketFieldTypes.SN16, PacketFieldTypes.ARGOS_TXSN32,
-                    PacketFieldTypes.MES32, PacketFieldTypes.ARGOS_DDC16, PacketFieldTypes.VSOL_AVG8,
-                    PacketFieldTypes.VCAP_AVG8, PacketFieldTypes.TEMP_AVG16, PacketFieldTypes.DEPTH_MAX16,
-                    PacketFieldTypes.DSTAT8, PacketFieldTypes.XSUM8, PacketFieldTypes.CHECKSUMVALID)
-                .AddVersion(PacketVersion.DSSLIB)
-                .AddVersion(PacketVersion.SEALIB);
+        protected static GeneralPacketConstructor ctor = Layout(
+                    PacketFieldTypes.ARGOS_TXSN32, PacketFieldTypes.MES32, PacketFieldTypes.ARGOS_DDC16,
+                    PacketFieldTypes.VSOL_AVG8, PacketFieldTypes.VCAP_AVG8, PacketFieldTypes.TEMP_AVG16,
+                    PacketFieldTypes.DEPTH_MAX16, PacketFieldTypes.DSTAT8);
     }
 }
