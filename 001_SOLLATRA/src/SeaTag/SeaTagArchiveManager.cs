@@ -7,11 +7,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Configuration;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Xml;
-using System.Xml.Serialization;
 
 namespace SOLLATRA.SeaTag
 {
@@ -60,10 +57,10 @@ namespace SOLLATRA.SeaTag
 
         /// <summary>
         /// Set at start-up from Settings.RecoveryMode, while the update folder of the interrupted
-        /// write still exists. Setting it true reverts that platform's archive: if the write had
-        /// already emptied or broken the zip, it is rebuilt from the previous log the folder holds
-        /// (its .bak), and "Platform {0} reverted" is reported. An archive the write had not yet
-        /// touched still holds the previous log and is left as it is.
+        /// write still exists. Setting it true reverts that platform's archive (see
+        /// SeaWatchArchive.RevertInterruptedWrite): if the write had already emptied or broken the
+        /// zip, it is rebuilt from the previous log the folder holds. An archive the write had not
+        /// yet touched still holds the previous log and is left as it is. SeaWatch tells the user.
         /// </summary>
         public bool DoRecovery
         {
@@ -193,9 +190,8 @@ namespace SOLLATRA.SeaTag
         }
 
         /// <summary>
-        /// The update folder holds one platform's "{id}.xml" and its .bak (.bak.old, .new) steps.
-        /// Once they are complete, the write empties the zip and adds them back, so a zip without
-        /// a readable log means the crash came in that step, when the .bak is the previous log.
+        /// The update folder holds one platform's "{id}.xml" and its .bak (.bak.old, .new) steps;
+        /// that platform's archive reverts the write.
         /// </summary>
         private void RevertInterruptedWrite()
         {
@@ -208,42 +204,9 @@ namespace SOLLATRA.SeaTag
 
             string name = Path.GetFileName(files[0]);
             int platformId = int.Parse(name.Substring(0, name.IndexOf('.')));
-            string entryName = String.Format("{0}.xml", platformId);
-            string previous = Path.Combine(folder, entryName + ".bak");
-
             CreateLogFolders();
-            var archive = new SeaWatchArchive(platformId);
-            if (HoldsLog(archive.ArchivePath, entryName) || !File.Exists(previous))
-                return;
-
-            File.Delete(archive.ArchivePath);
-            using (ZipArchive zip = ZipFile.Open(archive.ArchivePath, ZipArchiveMode.Create))
-            {
-                zip.CreateEntryFromFile(previous, entryName);
-                zip.CreateEntryFromFile(previous, entryName + ".bak");
-            }
-            Report("Platform {0} reverted", platformId);
-        }
-
-        private static bool HoldsLog(string archivePath, string entryName)
-        {
-            try
-            {
-                using (ZipArchive zip = ZipFile.OpenRead(archivePath))
-                {
-                    ZipArchiveEntry entry = zip.GetEntry(entryName);
-                    if (entry == null)
-                        return false;
-                    using (XmlReader reader = XmlReader.Create(entry.Open()))
-                    {
-                        return new XmlSerializer(typeof(data)).Deserialize(reader) != null;
-                    }
-                }
-            }
-            catch (Exception ex) when (ex is InvalidDataException || ex is InvalidOperationException)
-            {
-                return false;
-            }
+            if (new SeaWatchArchive(platformId).RevertInterruptedWrite())
+                logger.Info("Platform {0} reverted", platformId);
         }
 
         private void Report(string format, params object[] args)

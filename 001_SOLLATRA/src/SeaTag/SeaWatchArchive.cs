@@ -557,6 +557,28 @@ namespace SOLLATRA.SeaTag
             // (-1, -1) means no archive file existed, so nothing was merged.
             return Tuple.Create(-1, -1);
         }
+
+        /// <summary>
+        /// Undoes a write that stopped after it had emptied or broken the zip. PowerSafeWriteLog
+        /// empties the zip only once the entry's .bak in the update folder is the previous log, so
+        /// the zip is rebuilt with that file as both the entry and its .bak. A zip that still
+        /// holds a readable log, or an update folder without that .bak, is left as it is. Returns
+        /// whether the zip was rebuilt.
+        /// </summary>
+        public bool RevertInterruptedWrite()
+        {
+            string previous = Path.Combine(updateTempDir, ArchiveEntryName) + ".bak";
+            if (!File.Exists(previous) || HoldsReadableLog())
+                return false;
+
+            File.Delete(ArchivePath);
+            using (ZipArchive zip = ZipFile.Open(ArchivePath, ZipArchiveMode.Create))
+            {
+                zip.CreateEntryFromFile(previous, ArchiveEntryName);
+                zip.CreateEntryFromFile(previous, ArchiveEntryName + ".bak");
+            }
+            return true;
+        }
         #endregion
 
         #region Private methods
@@ -628,6 +650,27 @@ namespace SOLLATRA.SeaTag
             Directory.Delete(updateTempDir, true);
 
             return true;
+        }
+
+        private bool HoldsReadableLog()
+        {
+            try
+            {
+                using (ZipArchive zip = ZipFile.OpenRead(ArchivePath))
+                {
+                    ZipArchiveEntry entry = zip.GetEntry(ArchiveEntryName);
+                    if (entry == null)
+                        return false;
+                    using (XmlReader reader = XmlReader.Create(entry.Open()))
+                    {
+                        return new XmlSerializer(typeof(data)).Deserialize(reader) != null;
+                    }
+                }
+            }
+            catch (Exception ex) when (ex is InvalidDataException || ex is InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

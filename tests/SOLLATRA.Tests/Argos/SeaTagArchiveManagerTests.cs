@@ -132,12 +132,11 @@ namespace SOLLATRA.Tests.Argos
             string folder = SeaWatchArchive.updateTempDir;
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "5001.xml"), "<data version=\"1.0\" />");
-            File.WriteAllText(Path.Combine(folder, "5001.xml.bak"), previousLog);
+            string bakLog = previousLog + "<!-- .bak -->";
+            File.WriteAllText(Path.Combine(folder, "5001.xml.bak"), bakLog);
 
             // An archive that still holds its log is left as it is.
-            _texts.Clear();
             new SeaTagArchiveManager() { UpdateTracker = _texts, DoRecovery = true };
-            Assert.Empty(_texts);
             Assert.Equal(previousLog, EntryText(5001));
 
             using (ZipArchive zip = ZipFile.Open(archivePath, ZipArchiveMode.Update))
@@ -146,8 +145,7 @@ namespace SOLLATRA.Tests.Argos
                     zip.Entries.First().Delete();
             }
             new SeaTagArchiveManager() { UpdateTracker = _texts, DoRecovery = true };
-            Assert.Equal(new[] { "Platform 5001 reverted" }, _texts);
-            Assert.Equal(previousLog, EntryText(5001));
+            Assert.Equal(bakLog, EntryText(5001));
         }
 
         private async Task<SeaTagArchiveManager> ChooseAsync(params int[] platformIds)
