@@ -158,15 +158,26 @@ namespace SOLLATRA.SeaTag
         }
 
         /// <summary>
-        /// An exception during the write leaves the archive as a crash would, so RecoveryMode
-        /// then stays set.
+        /// An exception during the write may leave the zip emptied, as a crash would; the previous
+        /// log is then put back at once and RecoveryMode cleared. It stays set only if that revert
+        /// fails too.
         /// </summary>
         private Tuple<int, int> WriteArchive(ArgosPlatform plat, platform newData)
         {
             CreateLogFolders();
             var archive = new SeaWatchArchive(plat.PlatformId);
             SetRecoveryMode(true);
-            Tuple<int, int> counts = archive.Update(newData, plat.ProgramNumber);
+            Tuple<int, int> counts;
+            try
+            {
+                counts = archive.Update(newData, plat.ProgramNumber);
+            }
+            catch
+            {
+                archive.RevertInterruptedWrite();
+                SetRecoveryMode(false);
+                throw;
+            }
             SetRecoveryMode(false);
             return counts;
         }
