@@ -143,11 +143,7 @@ namespace SOLLATRA.SeaTag
             {
                 try
                 {
-                    await Task.Run(() =>
-                    {
-                        CreateLogFolders();
-                        new SeaWatchArchive(plat.PlatformId).WriteCSVLogs(new SeaWatchArchive.ArchiveProcessOptions());
-                    });
+                    await Task.Run(() => new SeaWatchArchive(plat.PlatformId).WriteCSVLogs(new SeaWatchArchive.ArchiveProcessOptions()));
                     Report("Platform {0}: CSV logs written", plat.PlatformId);
                 }
                 catch (Exception ex)
@@ -164,7 +160,6 @@ namespace SOLLATRA.SeaTag
         /// </summary>
         private Tuple<int, int> WriteArchive(ArgosPlatform plat, platform newData)
         {
-            CreateLogFolders();
             var archive = new SeaWatchArchive(plat.PlatformId);
             SetRecoveryMode(true);
             Tuple<int, int> counts;
@@ -191,16 +186,6 @@ namespace SOLLATRA.SeaTag
         }
 
         /// <summary>
-        /// SeaWatchArchive's constructor needs the Archives folder; the CSVs go to the others.
-        /// </summary>
-        private static void CreateLogFolders()
-        {
-            Directory.CreateDirectory(SeaWatchArchive.ArchiveFolder);
-            Directory.CreateDirectory(SeaWatchArchive.ArgosFolder);
-            Directory.CreateDirectory(SeaWatchArchive.SeaTagFolder);
-        }
-
-        /// <summary>
         /// The update folder holds one platform's "{id}.xml" and its .bak (.bak.old, .new) steps;
         /// that platform's archive reverts the write.
         /// </summary>
@@ -215,7 +200,6 @@ namespace SOLLATRA.SeaTag
 
             string name = Path.GetFileName(files[0]);
             int platformId = int.Parse(name.Substring(0, name.IndexOf('.')));
-            CreateLogFolders();
             if (new SeaWatchArchive(platformId).RevertInterruptedWrite())
                 logger.Info("Platform {0} reverted", platformId);
         }

@@ -90,11 +90,12 @@ namespace SOLLATRA.SeaTag
 
         /// <summary>
         /// Creating an empty zip here lets Update and WriteCSVLogs assume the file exists. The
-        /// Archives folder must already exist.
+        /// Archives folder is created if missing.
         /// </summary>
         public SeaWatchArchive (int platformNumber)
         {
             platformId = platformNumber;
+            Directory.CreateDirectory(ArchiveFolder);
 
             // Generate Archive if necessary
             if (!File.Exists(ArchivePath))
@@ -114,6 +115,8 @@ namespace SOLLATRA.SeaTag
         /// <param name="options"></param>
         public void WriteCSVLogs(ArchiveProcessOptions options)
         {
+            Directory.CreateDirectory(ArgosFolder);
+            Directory.CreateDirectory(SeaTagFolder);
             XmlSerializer dataSerializer = new XmlSerializer(typeof(data));
 
             // The constructor always creates the archive file, so normally this is false only if
