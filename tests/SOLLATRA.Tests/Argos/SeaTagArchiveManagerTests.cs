@@ -119,6 +119,32 @@ namespace SOLLATRA.Tests.Argos
         }
 
         [Fact]
+        public async Task AWriteThatThrows_PutsThePreviousLogBack_AndClearsRecoveryMode()
+        {
+            _service.WritePlatform(4002, 77, (1, Depth1));
+            SeaTagArchiveManager manager = await ChooseAsync(4002);
+            await manager.UpdateSelectedPlatformsAsync();
+            string previousLog = EntryText(4002);
+            using (ZipArchive zip = ZipFile.Open(Path.Combine("Logs", "Archives", "4002.zip"), ZipArchiveMode.Update))
+            {
+                zip.GetEntry("4002.xml").Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("4002.xml").Open()))
+                    writer.Write("unreadable");
+            }
+            Directory.CreateDirectory(SeaWatchArchive.updateTempDir);
+            File.WriteAllText(Path.Combine(SeaWatchArchive.updateTempDir, "4002.xml.bak"), previousLog);
+            var settings = new RecordingSettings(() => HoldsLog(4002));
+            manager.Settings = settings;
+            _texts.Clear();
+
+            await manager.UpdateSelectedPlatformsAsync();
+
+            Assert.StartsWith("Platform 4002 update failed: ", Assert.Single(_texts));
+            Assert.Equal(new[] { true, false }, settings.Saves.Select(save => save.Item1));
+            Assert.Equal(previousLog, EntryText(4002));
+        }
+
+        [Fact]
         public async Task DoRecovery_RebuildsAnArchiveTheWriteHadEmptied_FromTheUpdateFolder()
         {
             _service.WritePlatform(5001, 77, (1, Depth1));
