@@ -26,6 +26,7 @@ namespace MicroMARSDock
             {
                 this.ConfigWindow = new ConfigurationWindow();
                 this.RawComsWindow = new DockRawComs();
+                this._isInitalized = true;
             }
         }
 
@@ -113,6 +114,8 @@ namespace MicroMARSDock
         public void UpdateFeatures(Window owner)
         {
             DeviceFeatureUIFactory factory = new DeviceFeatureUIFactory();
+            // The panels of an earlier call are replaced, not repeated.
+            this.Features.Clear();
             // Every component is cast to DeviceFeature, so a component of any other type throws
             // InvalidCastException.
             foreach (IDeviceComponent tf in this.Tag.Components)
@@ -123,8 +126,7 @@ namespace MicroMARSDock
                  );
             }
 
-            // Every entry in Features takes the owner's InputScope, including entries added before
-            // this call.
+            // Every entry in Features takes the owner's InputScope.
             foreach (FeatureUIConnector con in this.Features)
             {
                 con.Control.InputScope = owner.InputScope;

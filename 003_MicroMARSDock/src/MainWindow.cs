@@ -39,7 +39,6 @@ namespace MicroMARSDock
         private async void Read_Click(object sender, RoutedEventArgs e)
         {
             bool read = await this._context.Tag.ReadAsync();
-            this._context.Features.Clear();
             this._context.UpdateFeatures(this);
             this.WriteButton.IsEnabled = read;
         }

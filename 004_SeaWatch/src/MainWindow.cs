@@ -5,6 +5,7 @@ using Microsoft.Win32;
 using System;
 using System.IO;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows;
@@ -51,7 +52,7 @@ namespace SeaWatch
             _icon.AddContextMenuItem("Show SeaWatch Config", Icon_Show_Clicked);
 
             ConnectorUI.UsernameChanged += ConnectorUI_UsernameChanged;
-            ArgosConnector.Instance.Password = Properties.Settings.Default.Password;
+            ArgosConnector.Instance.Password = UnprotectPassword(Properties.Settings.Default.Password);
             ArgosConnector.Instance.Username = Properties.Settings.Default.Username;
 
             ConnectorUI.DataContext = ArgosConnector.Instance;
@@ -71,7 +72,7 @@ namespace SeaWatch
 
             Dispatcher.BeginInvoke(new Action(() => {
                 ConnectorUI.UsernameChanged += ConnectorUI_UsernameChanged;
-                ArgosConnector.Instance.Password = Properties.Settings.Default.Password;
+                ArgosConnector.Instance.Password = UnprotectPassword(Properties.Settings.Default.Password);
                 ArgosConnector.Instance.Username = Properties.Settings.Default.Username;
 
                 ConnectorUI.DataContext = ArgosConnector.Instance;
@@ -95,17 +96,40 @@ namespace SeaWatch
             }));                
         }
 
+        /// <summary>
+        /// The account password is saved in the user settings encrypted for the current user.
+        /// </summary>
+        private static string ProtectPassword(string password)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// A password saved before it was encrypted is read as it stands, and encrypted at the next save.
+        /// </summary>
+        private static string UnprotectPassword(string saved)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(saved), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+            {
+                return saved;
+            }
+        }
+
         private void SystemEvents_SessionEnding(object sender, SessionEndingEventArgs e)
         {
             Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
             Properties.Settings.Default.Save();
         }
 
         private void SystemEvents_PowerModeChanged(object sender, PowerModeChangedEventArgs e)
         {
             Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
             Properties.Settings.Default.Save();
         }
 
@@ -113,7 +137,7 @@ namespace SeaWatch
         {
             ManagerUI.ClearAvailable();
             Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
             Properties.Settings.Default.Save();
         }
 
@@ -157,7 +181,7 @@ namespace SeaWatch
         private void MainWindow_Closed(object sender, EventArgs e)
         {
             Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ArgosConnector.Instance.Password;
+            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
             Properties.Settings.Default.Save();
 
             _icon.Dispose();

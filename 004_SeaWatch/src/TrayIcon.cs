@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows;
 using Forms = System.Windows.Forms;
 
@@ -9,12 +10,25 @@ namespace SeaWatch
     {
         private Forms.NotifyIcon _icon;
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+
         public TrayIcon()
         {
             // NotifyIcon class is not dependent on having a main form
             // so we can create a new instance right here
             _icon = new Forms.NotifyIcon();
-            _icon.Icon = new Icon(System.Drawing.Icon.FromHandle(SeaWatch.Properties.Resources.PixelLogo16x16.GetHicon()), 16, 16);
+            // The tray keeps its own copy of the icon, so the bitmap, the icon over its handle and the
+            // handle itself are released here.
+            using (Bitmap logo = SeaWatch.Properties.Resources.PixelLogo16x16)
+            {
+                IntPtr handle = logo.GetHicon();
+                using (Icon logoIcon = System.Drawing.Icon.FromHandle(handle))
+                {
+                    _icon.Icon = new Icon(logoIcon, 16, 16);
+                }
+                DestroyIcon(handle);
+            }
             _icon.ContextMenu = new Forms.ContextMenu();
             _icon.Visible = true;
         }
@@ -30,7 +44,9 @@ namespace SeaWatch
         }            
         public void Dispose()
         {
+            Icon logoIcon = _icon.Icon;
             _icon.Dispose();
+            logoIcon.Dispose();
         }
 
         public void UpdateNotification(string message)
