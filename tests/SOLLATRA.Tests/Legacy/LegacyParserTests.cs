@@ -174,6 +174,7 @@ namespace SOLLATRA.Tests.Legacy
             var ok = new List<string>();
             var failed = new List<string>();
             var parser = WithLimits(new IncrementalParser());
+            parser.FailOnPrefixStart = true;
             parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
             parser.Failure += (s, e) => failed.Add(e.FailedSentence);
 
@@ -182,9 +183,12 @@ namespace SOLLATRA.Tests.Legacy
             // One field only: reported as a failure, and the next sentence still parses; a '\r'
             // that the '\n' of the suffix does not follow is data.
             parser.AddPart("$1\r\n$1\rXY,AB\r\n");
+            // After a '$' inside data, a later error with no '$' behind it starts no sentence.
+            parser.AddPart("$1$3,4\r\nX");
+            parser.AddPart("5,6\r\n");
 
-            Assert.Equal(new[] { "12|AB", "1|2|3", "1\rXY|AB" }, ok);
-            Assert.Equal(new[] { "", "$1\r\n" }, failed);
+            Assert.Equal(new[] { "12|AB", "1|2|3", "1\rXY|AB", "3|4" }, ok);
+            Assert.Equal(new[] { "", "$1\r\n", "$1", "", "" }, failed);
         }
 
         [Fact]
