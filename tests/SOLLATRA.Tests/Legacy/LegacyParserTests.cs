@@ -192,6 +192,23 @@ namespace SOLLATRA.Tests.Legacy
         }
 
         [Fact]
+        public void IncrementalParserTakesAPartAddedWhileParsingAfterThePartInHand()
+        {
+            var ok = new List<string>();
+            var parser = WithLimits(new IncrementalParser());
+            parser.Success += (s, e) =>
+            {
+                ok.Add(String.Join("|", e.Data));
+                if (ok.Count == 1)
+                    parser.AddPart("4\r\n");
+            };
+
+            parser.AddPart("$1,2\r\n$3,");
+
+            Assert.Equal(new[] { "1|2", "3|4" }, ok);
+        }
+
+        [Fact]
         public void IncrementalParserEndsTheSentenceOnAOneCharacterSuffix()
         {
             var ok = new List<string>();

@@ -107,8 +107,8 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 		}
 
 		/// <summary>
-		/// Pending chunks; only the caller whose enqueue made the count 1 drains the queue, so
-		/// others just append.
+		/// Pending chunks, the one being parsed included; only the caller whose enqueue made the
+		/// count 1 drains the queue, so others just append.
 		/// </summary>
 		protected Queue<string> _parts;
 		protected StringBuilder _output;
@@ -184,9 +184,12 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
 		public void ParseParts()
 		{
-			while (_parts.Count > 0)
+			string part;
+			lock (_parts) part = _parts.Count > 0 ? _parts.Peek() : null;
+
+			while (part != null)
 			{
-				StringReader sr = new StringReader(_parts.Dequeue());
+				StringReader sr = new StringReader(part);
 				int cur_int;
 
 				while (!((cur_int = sr.Read()) == -1))
@@ -315,6 +318,15 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 							break;
 					}
 				}
+
+				// The chunk leaves the queue only now, under the lock that AddPart takes; Flush
+				// may have emptied the queue meanwhile.
+				lock (_parts)
+				{
+					if (_parts.Count > 0)
+						_parts.Dequeue();
+					part = _parts.Count > 0 ? _parts.Peek() : null;
+				}
 			}
 		}
 
@@ -355,8 +367,9 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 		/// </summary>
 		public void Flush()
 		{
-			while (_parts.Count != 0)
-				_parts.Dequeue();
+			lock (_parts)
+				while (_parts.Count != 0)
+					_parts.Dequeue();
 
 			this._reset();
 		}
