@@ -58,6 +58,17 @@ namespace SOLLATRA.Tests.Legacy
             Assert.Single(_failed);
             Assert.Equal(new[] { "$1,2,AB\r\n" }, _ok);
         }
+
+        [Fact]
+        public void SentenceRestartedAtADollarCountsItsFieldsFromTheFirst()
+        {
+            var states = new List<string>();
+            var parser = NewParser();
+            parser.Failure += (s, e) => states.Add(e.failState.curField + " " + e.failState.FieldType);
+            parser.ParsePart("$1,$1x\r\n");
+
+            Assert.Equal(new[] { "2 Integer", "1 Integer" }, states);
+        }
     }
 
     public class PhasedParserTests

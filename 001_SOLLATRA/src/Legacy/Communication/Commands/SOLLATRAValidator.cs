@@ -231,7 +231,8 @@ namespace SOLLATRA.Legacy.Communication.Commands
                 output.Append('$');
                 state.lastIn = '$';
                 state.FieldContext = ParserContext.Destination;
-                state.curField = 0;
+                state.FieldType = ParserDataType.Integer;
+                state.curField = 1;
                 state.curChar = 1;
                 state.curFieldChar = 1;
             }
@@ -300,7 +301,7 @@ namespace SOLLATRA.Legacy.Communication.Commands
                 case ParserContext.Command:
                     if (cur == ',')
                     {
-                        // A comma or CR is accepted only after at least one command character.
+                        // A comma or CR is accepted only after the two command characters.
                         // curFieldChar is still one behind at this point, because ValidChar runs
                         // before AdvanceCharacter.
                         if (state.curFieldChar > 1)
