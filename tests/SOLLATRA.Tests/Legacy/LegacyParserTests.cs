@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SOLLATRA.Legacy.Communication;
 using SOLLATRA.Legacy.Communication.Commands;
 using SOLLATRA.Legacy.Communication.DataSentences;
 using Xunit;
@@ -260,6 +261,17 @@ namespace SOLLATRA.Tests.Legacy
             IList<string> data;
             Assert.False(WithLimits(new StaticParser()).TryParse(sentence, out data));
             Assert.Null(data);
+        }
+    }
+
+    public class PortNameTests
+    {
+        [Fact]
+        public void FriendlyNameGivesThePortItNames()
+        {
+            var port = new PortName("USB Serial Port (COM12)");
+            Assert.Equal(12, port.PortID);
+            Assert.Equal("COM12", port.SimpleName);
         }
     }
 }

@@ -54,15 +54,15 @@ namespace SOLLATRA.Legacy.Communication
             if (!SimpleName.Contains("COM"))
                 throw new IO.Ports.BadPortNameException("Port identifier must contain \"COM\"");
 
-            // Trim strips any run of 'C', 'O' and 'M' from both ends rather than a fixed prefix,
-            // so "COM12" gives "12". Any other text before "COM", such as a space, makes the parse
-            // fail.
-            string substring = SimpleName.Trim('C', 'O', 'M');
+            // The port identifier is "COM" and the digits after it, so a friendly name such as
+            // "USB Serial Port (COM12)" gives "COM12" and 12.
+            int start = SimpleName.IndexOf("COM");
+            string substring = new string(SimpleName.Skip(start + 3).TakeWhile(char.IsDigit).ToArray());
             int iResult;
             if (Int32.TryParse(substring, out iResult) == false)
                 throw new IO.Ports.BadPortNameException("Port identifier is invalid.");
 
-            this.SimpleName = SimpleName;
+            this.SimpleName = SimpleName.Substring(start, 3 + substring.Length);
             this.FriendlyName = SimpleName;
             this.PortID = iResult;
         }
