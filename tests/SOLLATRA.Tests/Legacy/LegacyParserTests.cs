@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SOLLATRA.Legacy.Communication;
 using SOLLATRA.Legacy.Communication.Commands;
 using SOLLATRA.Legacy.Communication.DataSentences;
 using Xunit;
@@ -57,6 +58,17 @@ namespace SOLLATRA.Tests.Legacy
 
             Assert.Single(_failed);
             Assert.Equal(new[] { "$1,2,AB\r\n" }, _ok);
+        }
+
+        [Fact]
+        public void SentenceRestartedAtADollarCountsItsFieldsFromTheFirst()
+        {
+            var states = new List<string>();
+            var parser = NewParser();
+            parser.Failure += (s, e) => states.Add(e.failState.curField + " " + e.failState.FieldType);
+            parser.ParsePart("$1,$1x\r\n");
+
+            Assert.Equal(new[] { "2 Integer", "1 Integer" }, states);
         }
     }
 
@@ -174,6 +186,7 @@ namespace SOLLATRA.Tests.Legacy
             var ok = new List<string>();
             var failed = new List<string>();
             var parser = WithLimits(new IncrementalParser());
+            parser.FailOnPrefixStart = true;
             parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
             parser.Failure += (s, e) => failed.Add(e.FailedSentence);
 
@@ -182,9 +195,29 @@ namespace SOLLATRA.Tests.Legacy
             // One field only: reported as a failure, and the next sentence still parses; a '\r'
             // that the '\n' of the suffix does not follow is data.
             parser.AddPart("$1\r\n$1\rXY,AB\r\n");
+            // After a '$' inside data, a later error with no '$' behind it starts no sentence.
+            parser.AddPart("$1$3,4\r\nX");
+            parser.AddPart("5,6\r\n");
 
-            Assert.Equal(new[] { "12|AB", "1|2|3", "1\rXY|AB" }, ok);
-            Assert.Equal(new[] { "", "$1\r\n" }, failed);
+            Assert.Equal(new[] { "12|AB", "1|2|3", "1\rXY|AB", "3|4" }, ok);
+            Assert.Equal(new[] { "", "$1\r\n", "$1", "", "" }, failed);
+        }
+
+        [Fact]
+        public void IncrementalParserTakesAPartAddedWhileParsingAfterThePartInHand()
+        {
+            var ok = new List<string>();
+            var parser = WithLimits(new IncrementalParser());
+            parser.Success += (s, e) =>
+            {
+                ok.Add(String.Join("|", e.Data));
+                if (ok.Count == 1)
+                    parser.AddPart("4\r\n");
+            };
+
+            parser.AddPart("$1,2\r\n$3,");
+
+            Assert.Equal(new[] { "1|2", "3|4" }, ok);
         }
 
         [Fact]
@@ -228,6 +261,17 @@ namespace SOLLATRA.Tests.Legacy
             IList<string> data;
             Assert.False(WithLimits(new StaticParser()).TryParse(sentence, out data));
             Assert.Null(data);
+        }
+    }
+
+    public class PortNameTests
+    {
+        [Fact]
+        public void FriendlyNameGivesThePortItNames()
+        {
+            var port = new PortName("USB Serial Port (COM12)");
+            Assert.Equal(12, port.PortID);
+            Assert.Equal("COM12", port.SimpleName);
         }
     }
 }
