@@ -1,5 +1,7 @@
 using System;
+using System.Threading.Tasks;
 using SOLLATRA.IO.Formats.DollarSign;
+using SOLLATRA.IO.Structure;
 using Xunit;
 
 namespace SOLLATRA.Tests.Protocol
@@ -45,6 +47,24 @@ namespace SOLLATRA.Tests.Protocol
         {
             Assert.Throws<ArgumentException>(() => new SOLLATRACommand("1,0,OK\r\n"));
             Assert.Throws<ArgumentException>(() => new SOLLATRACommand("$1,0,ok\r\n"));
+        }
+
+        [Fact]
+        public async Task GateWaitPassesOverOtherCommands()
+        {
+            var gate = new SOLLATRACommandGate();
+            var rt = gate.WaitForAsync(c => c.Command == "RT", TimeSpan.FromSeconds(5));
+            var ok = gate.WaitForAsync("OK", TimeSpan.FromSeconds(5));
+            gate.Recieve(new SOLLATRACommand(0, 1, "NO"));
+            gate.Recieve(new SOLLATRACommand(0, 1, "OK"));
+            gate.Recieve(new SOLLATRACommand(0, 1, "RT", "SN", "1234"));
+            Assert.Equal("RT", (await rt)?.Command);
+            Assert.Equal("OK", (await ok)?.Command);
+
+            // The old gate: a wait that times out is no success.
+            var old = new SOLLATRACommandGateOld();
+            old.AddTrigger("OK");
+            Assert.False(old.WaitFor("OK", 100, out _));
         }
     }
 }

@@ -19,13 +19,13 @@ namespace SOLLATRA.IO.Structure
         public abstract void Send(string data);
 
         /// <summary>
-        /// Awaits the next received command; null when it fails pred or none arrives in time.
+        /// Awaits the next received command that passes pred; null when none arrives in time.
         /// </summary>
         public abstract Task<SOLLATRACommand> WaitForAsync(Func<SOLLATRACommand, bool> pred, TimeSpan timeout);
 
         /// <summary>
-        /// Awaits the next received command; null unless it is the given response and arrives in
-        /// time.
+        /// Awaits the given response, passing over other commands; null when it does not arrive
+        /// in time.
         /// </summary>
         public Task<SOLLATRACommand> WaitForAsync(SOLLATRAStandardResponses response, TimeSpan timeout)
         {

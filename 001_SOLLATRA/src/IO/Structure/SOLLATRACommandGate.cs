@@ -26,9 +26,9 @@ namespace SOLLATRA.IO.Structure
 		{
 			try
 			{
-				// Only the first command after subscribing is examined; if it is not the requested
-				// response, the wait ends with null instead of trying the next one.
-				var x = await _subject.Synchronize().Timeout(timeout).Take(1);
+				// Commands other than the requested response are passed over; null when it does not
+				// arrive within the timeout.
+				var x = await _subject.Synchronize().Where(c => c.Command == response).Timeout(timeout).Take(1);
 				if (x.Command == response)
 					return x;
 			}
@@ -39,15 +39,14 @@ namespace SOLLATRA.IO.Structure
 		}
 
 		/// <summary>
-		/// Takes the first command within the timeout; if the predicate rejects it, the filtered
-		/// sequence is empty and awaiting it throws InvalidOperationException, which is mapped to
-		/// null.
+		/// Takes the first command that the predicate accepts within the timeout; null when none
+		/// arrives in time.
 		/// </summary>
 		public async Task<SOLLATRACommand> WaitForAsync(Func<SOLLATRACommand, bool> pred, TimeSpan timeout)
 		{
 			try
 			{
-				return (await _subject.Synchronize().Take(1).Timeout(timeout).Where(pred));
+				return (await _subject.Synchronize().Where(pred).Take(1).Timeout(timeout));
 			}
 			catch (TimeoutException)
 			{ }
@@ -110,7 +109,8 @@ namespace SOLLATRA.IO.Structure
 			{
 				task.Wait();
 				Out = task.Result;
-				return true;
+				// A wait that times out gives null.
+				return Out != null;
 			}
 			catch (AggregateException ex)
 			{
@@ -131,7 +131,7 @@ namespace SOLLATRA.IO.Structure
 			try
 			{
 				Out = task.Result;
-				return true;
+				return Out != null;
 			}
 			catch (AggregateException ex)
 			{
