@@ -154,6 +154,9 @@ namespace SOLLATRA.Tests.Tag
                 using (SOLLATRAComInterface coms = await second)
                 {
                     Assert.True(coms.IsValid);
+                    // A second dispose of the first interface leaves this claim standing.
+                    first.Dispose();
+                    Assert.False(bench.ComSystem.IsReady);
                 }
                 Assert.True(bench.ComSystem.IsReady);
             }

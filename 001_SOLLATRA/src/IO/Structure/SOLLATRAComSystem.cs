@@ -73,6 +73,7 @@ namespace SOLLATRA.IO.Structure {
         /// </summary>
         private class SOLLATRAComSystemInterface : SOLLATRAComInterface {
             private SOLLATRAComSystem _system;
+            private bool _disposed;
             public int SystemID {
                 get {
                     return _system.ID;
@@ -110,7 +111,9 @@ namespace SOLLATRA.IO.Structure {
             }
 
             protected override void Dispose(bool disposing) {
-                if (disposing) {
+                if (disposing && !_disposed) {
+                    // Once only: a second call would release the next holder's claim.
+                    _disposed = true;
                     // Clearing the field makes IsReady true again; it is cleared before the
                     // AsyncLock is released, since that wakes the next waiting claim, which sets it.
                     lock (_system._lockLock) {
