@@ -77,12 +77,13 @@ namespace SOLLATRA.Tests.Protocol
         [Fact]
         public void BadCharacterFailsSentenceAndDollarStartsNewOne()
         {
-            _tokenizer.Enqueue("$1,0,R#T\r\n$1,0,RT,SN$1,0,OK\r\n");
+            _tokenizer.Enqueue("$1,0,R#T\r\n$1,0,O\r\n$1,0,\r\n$1,0,RT,SN$1,0,OK\r\n");
 
             var failure = Assert.IsType<TokenizerFailureArgs>(Next());
             Assert.Equal("Command", failure.PhaseID);
             Assert.Equal('#', failure.Character);
-            // The characters after the failure up to the next '$' fail one by one.
+            // The characters after the failure up to the next '$' fail one by one; so do commands
+            // of fewer than two letters ending the line.
             object e;
             while ((e = Next()) is TokenizerFailureArgs) { }
             // The half sentence "$1,0,RT,SN" is dropped when the next '$' arrives.

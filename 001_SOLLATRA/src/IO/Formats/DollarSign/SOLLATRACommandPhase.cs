@@ -80,11 +80,12 @@ namespace SOLLATRA.IO.Formats.DollarSign
                 // complete
                 return CompleteResult;
             }
-            // The carriage return goes straight to the end phase without the MinLength check. So a
-            // one-letter command ending the line is accepted, while the same letter followed by a
-            // comma fails.
+            // The carriage return goes straight to the end phase once the command is long enough.
             if (c == '\r')
             {
+                if (currentContent.Length < MinLength)
+                    return FailureResult;
+
                 // The jump target is named before the jump result is returned. RewindOne makes the
                 // end phase read this carriage return as its first character.
                 JumpDestination = "End";
