@@ -98,6 +98,7 @@ namespace SOLLATRA
                             onProgressChanged(progwnd, p);
                         };
                     progwnd.Show();
+                    Exception failure = null;
                     try
                     {
                         // Op runs on a thread-pool thread; progress reports come back through
@@ -106,6 +107,7 @@ namespace SOLLATRA
                         await _doOp(prog, cts.Token);
                     }
                     catch (OperationCanceledException) { }
+                    catch (Exception ex) { failure = ex; }
                     // The cancel handler is detached first, otherwise this Close would itself be
                     // cancelled and the window would stay open.
                     progwnd.Closing -= cea;
@@ -113,7 +115,9 @@ namespace SOLLATRA
 
                     // A job that ignores the token still ends here as "Canceled" if the user tried
                     // to close the window, since only the request is checked.
-                    if (cts.IsCancellationRequested)
+                    if (failure != null)
+                        MessageBox.Show("Operation Failed: " + failure.Message);
+                    else if (cts.IsCancellationRequested)
                         MessageBox.Show("Operation Canceled");
                     else
                         MessageBox.Show("Operation Complete");
