@@ -10,7 +10,7 @@ namespace SOLLATRA.Util {
         public static bool Within(this DateTime @this, DateTime reference, TimeSpan span) {
             DateTime start = reference.ToUniversalTime().Subtract(span);
             DateTime end = reference.ToUniversalTime().Add(span);
-            return start <= @this && end >= @this;
+            return start <= @this.ToUniversalTime() && end >= @this.ToUniversalTime();
         }
     }
 
@@ -58,8 +58,8 @@ namespace SOLLATRA.Util {
         }
 
         public bool TrySetOne(TriggerType trigger) {
-            // Nothing is added while any WaitOneAsync call is in progress.
-            if (Interlocked.Read(ref _waiting) != 0) return false;
+            // Nothing is added unless a WaitOneAsync call is in progress.
+            if (Interlocked.Read(ref _waiting) == 0) return false;
             if (!_shouldTrigger(trigger)) return false;
             // A cancelled token makes the add give up at once when the collection is full.
             try {

@@ -84,7 +84,7 @@ namespace SOLLATRA.Util.RIFF
 
             // Open the file that we used to spool the samples into during
             // sample submission..
-            BinaryReader bSamples = new BinaryReader(new FileStream(_bufGUID.ToString() + ".tmp", FileMode.Open));
+            using BinaryReader bSamples = new BinaryReader(new FileStream(_bufGUID.ToString() + ".tmp", FileMode.Open));
             // leaveOpen is true, so disposing bOutput flushes it but leaves the caller's stream
             // open.
             BinaryWriter bOutput = new BinaryWriter(stream, System.Text.Encoding.Default, true);

@@ -65,6 +65,7 @@ namespace SOLLATRA.Util.Tracing
                     _listener.Flush();
                     _listener.Dispose();
                 }
+                IsDisposed = true;
             }
         }
 
