@@ -476,6 +476,7 @@ namespace SOLLATRA.SeaTag
 
                 dataEntry = zip.GetEntry(ArchiveEntryName);
 
+                using (zip)
                 using (dataReader = XmlReader.Create(dataEntry.Open()))
                 {
                     try
@@ -484,7 +485,7 @@ namespace SOLLATRA.SeaTag
                     }
                     catch (InvalidOperationException)
                     {
-                        logDat = null;
+                        throw;
                     }
                 }
 
@@ -549,8 +550,6 @@ namespace SOLLATRA.SeaTag
                 // Append the queued new entries and update the archive contents
 
                 logDat.program[0].platform[0].satellitePass = logDat.program[0].platform[0].satellitePass.Concat(adds.ToArray()).ToArray();
-                // dispose of archive ptr
-                zip.Dispose();
 
                 // Write out new version, recover if it fails
                 PowerSafeWriteLog(logDat);

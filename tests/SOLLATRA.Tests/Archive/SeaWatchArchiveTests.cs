@@ -93,6 +93,18 @@ namespace SOLLATRA.Tests.Archive
         }
 
         [Fact]
+        public void UpdateOfAnUnreadableLogThrowsItsErrorAndReleasesTheZip()
+        {
+            var archive = new SeaWatchArchive(Id);
+            using (ZipArchive zip = ZipFile.Open(archive.ArchivePath, ZipArchiveMode.Update))
+            using (var writer = new StreamWriter(zip.CreateEntry("123.xml").Open()))
+                writer.Write("<data><program>");
+
+            Assert.Throws<InvalidOperationException>(() => archive.Update(Platform(Pass("NP", Col(Geo1234, -115, 100))), 5));
+            using (new FileStream(archive.ArchivePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+
+        [Fact]
         public void WriteCsvLogsWritesArgosSeaTagAndStats()
         {
             var archive = new SeaWatchArchive(Id);
