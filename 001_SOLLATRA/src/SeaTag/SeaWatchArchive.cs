@@ -497,7 +497,7 @@ namespace SOLLATRA.SeaTag
 
                 // Both this line and the one above it read from logDat, so they depend on the
                 // deserialize step having produced a document.
-                var comparisonData = logDat.program[0].platform[0].satellitePass.Where(pass => pass.GetMinMsgDate() >= lastLoggedPass.AddDays(-11)).ToList();
+                var comparisonData = logDat.program[0].platform[0].satellitePass.Where(pass => pass.GetMinMsgDate().AddDays(11) >= lastLoggedPass).ToList();
 
                 List<satellitePass> adds = new List<satellitePass>();
                 // Loop through new data until we run out or we find a pass  time or content collision
@@ -712,8 +712,8 @@ namespace SOLLATRA.SeaTag
                 }
 
                 // Call a full match and break if we have seen all of the
-                // messages of the passed in list
-                if (messageMatchCount == passMessages.Count)
+                // messages of the passed in list; a pass without messages matches only a new pass without any
+                if (messageMatchCount == passMessages.Count && (passMessages.Count != 0 || newPassMessages.Count == 0))
                 {
                     ContentMatch = pass;
                     break;

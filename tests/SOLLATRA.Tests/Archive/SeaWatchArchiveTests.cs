@@ -93,6 +93,16 @@ namespace SOLLATRA.Tests.Archive
         }
 
         [Fact]
+        public void PassWithoutMessagesIsKeptBesideNewPasses()
+        {
+            var archive = new SeaWatchArchive(Id);
+            archive.Update(Platform(new satellitePass { satellite = "NK" }), 5);
+
+            Assert.Equal(Tuple.Create(2, 0), archive.Update(Platform(Pass("NP", Col(Geo1234, -115, 100)), Pass("MA", Col(Depth, -119, 300))), 5));
+            Assert.Equal(new[] { "NK", "NP", "MA" }, Entries()["123.xml"].program[0].platform[0].satellitePass.Select(p => p.satellite));
+        }
+
+        [Fact]
         public void UpdateOfAnUnreadableLogThrowsItsErrorAndReleasesTheZip()
         {
             var archive = new SeaWatchArchive(Id);
