@@ -451,7 +451,7 @@ namespace SOLLATRA.Win32
                 uint bytesRead;
 
                 // Dismounting comes before locking. Each failure path releases the handle and sets
-                // _openFailure, which keeps the object in the error state.
+                // _openFailure, which keeps the object in the error state until an open succeeds.
                 if (!Win32.DeviceIO.NativeMethods.DeviceIoControl(_hDrive.DangerousGetHandle(), (uint)FSCTLCodes.FSCTL_DISMOUNT_VOLUME, IntPtr.Zero, 0, IntPtr.Zero, 0, out bytesRead, null))
                 {
                     ErrorCode = (Marshal.GetLastWin32Error());
@@ -499,6 +499,7 @@ namespace SOLLATRA.Win32
             }
 
             IsOpen = success;
+            _openFailure = !success;
 
             return success;
 

@@ -100,15 +100,22 @@ namespace SOLLATRA.Tests.Disk
         }
 
         [Fact]
-        public void DiskWhoseImageCannotBeOpenedReportsTheError()
+        public void DiskWhoseImageCannotBeOpenedReportsTheErrorUntilItOpens()
         {
-            using (var disk = NewDisk(Path.Combine(_dir, "missing.img")))
+            string missing = Path.Combine(_dir, "missing.img");
+            using (var disk = NewDisk(missing))
             {
                 Assert.False(disk.TryOpen());
                 Assert.False(disk.IsOpen);
                 Assert.True(disk.HasError);
                 Assert.Equal(2, disk.ErrorCode); // ERROR_FILE_NOT_FOUND
                 Assert.Null(disk.AccessSector(0));
+
+                File.Copy(_image, missing);
+                disk.Close();
+                Assert.True(disk.TryOpen());
+                Assert.False(disk.HasError);
+                Assert.Equal(3, disk.AccessSector(3).ReadByte(0));
             }
         }
 
