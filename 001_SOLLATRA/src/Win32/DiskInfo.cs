@@ -22,19 +22,20 @@ namespace SOLLATRA.Win32
 		{
 			List<DiskInfo> disks = new List<DiskInfo>();
 			// Only USB drives that report a nonzero size are listed.
-			ManagementObjectSearcher diskSearcher = new ManagementObjectSearcher("\\root\\cimv2", "SELECT * FROM Win32_DiskDrive WHERE InterfaceType='USB' AND Size>0");
-			ManagementObjectSearcher diskPartitionSearcher = new ManagementObjectSearcher("\\root\\cimv2", "SELECT * FROM Win32_DiskDriveToDiskPartition");
-			ManagementObjectSearcher logicalPartitionSearcher = new ManagementObjectSearcher("\\root\\cimv2", "SELECT * FROM Win32_LogicalDiskToPartition");
+			using ManagementObjectSearcher diskSearcher = new ManagementObjectSearcher("\\root\\cimv2", "SELECT * FROM Win32_DiskDrive WHERE InterfaceType='USB' AND Size>0");
+			using ManagementObjectSearcher diskPartitionSearcher = new ManagementObjectSearcher("\\root\\cimv2", "SELECT * FROM Win32_DiskDriveToDiskPartition");
+			using ManagementObjectSearcher logicalPartitionSearcher = new ManagementObjectSearcher("\\root\\cimv2", "SELECT * FROM Win32_LogicalDiskToPartition");
 			// Keyed by partition DeviceID. Both association loops must fill it before the disk
 			// loop reads it.
 			Dictionary<string, DriveToDisk> partitions = new Dictionary<string, DriveToDisk>();
 
-			foreach (ManagementBaseObject link in logicalPartitionSearcher.Get())
+			using ManagementObjectCollection logicalLinks = logicalPartitionSearcher.Get();
+			foreach (ManagementBaseObject link in logicalLinks)
 			{
 				// Antecedent and Dependent hold WMI object paths, so each one is bound to a
 				// ManagementObject to read its DeviceID.
-				ManagementObject partition = new ManagementObject(link.Properties["Antecedent"].Value as string);
-				ManagementObject logicalDisk = new ManagementObject(link.Properties["Dependent"].Value as string);
+				using ManagementObject partition = new ManagementObject(link.Properties["Antecedent"].Value as string);
+				using ManagementObject logicalDisk = new ManagementObject(link.Properties["Dependent"].Value as string);
 				string partitionId = partition.Properties["DeviceID"].Value as string;
 				string logicalId = logicalDisk.Properties["DeviceID"].Value as string;
 				// A partition can turn up in either query first, so whichever loop sees it first
@@ -45,10 +46,11 @@ namespace SOLLATRA.Win32
 				link.Dispose();
 			}
 
-			foreach (ManagementBaseObject link in diskPartitionSearcher.Get())
+			using ManagementObjectCollection diskLinks = diskPartitionSearcher.Get();
+			foreach (ManagementBaseObject link in diskLinks)
 			{
-				ManagementObject physicalDisk = new ManagementObject(link.Properties["Antecedent"].Value as string);
-				ManagementObject partition = new ManagementObject(link.Properties["Dependent"].Value as string);
+				using ManagementObject physicalDisk = new ManagementObject(link.Properties["Antecedent"].Value as string);
+				using ManagementObject partition = new ManagementObject(link.Properties["Dependent"].Value as string);
 				string partitionId = partition.Properties["DeviceID"].Value as string;
 				string physicalId = physicalDisk.Properties["DeviceID"].Value as string;
 				if (!partitions.ContainsKey(partitionId))
@@ -57,7 +59,8 @@ namespace SOLLATRA.Win32
 				link.Dispose();
 			}
 
-			foreach (ManagementBaseObject drive in diskSearcher.Get())
+			using ManagementObjectCollection drives = diskSearcher.Get();
+			foreach (ManagementBaseObject drive in drives)
 			{
 				// Starting from Invalid leaves LogicalPath empty when no partition of this disk
 				// has a logical drive.
@@ -89,9 +92,6 @@ namespace SOLLATRA.Win32
 				drive.Dispose();
 			}
 
-			diskPartitionSearcher.Dispose();
-			diskSearcher.Dispose();
-			logicalPartitionSearcher.Dispose();
 			return disks;
 		}
 
