@@ -104,6 +104,9 @@ namespace SOLLATRA.Tests.Tag
             using (var bench = new TagBench(TagBench.Fields()))
             {
                 var recorder = bench.Feature<AcousticRecorderFeature>(SeaTagFeatureTypes.AcousticRecorderFeature);
+                // Before a read there is no mode: it fails validation and its write.
+                Assert.False(recorder.Validate());
+                Assert.False(await bench.InSession(recorder.WriteAsync));
                 Assert.True(await bench.InSession(recorder.ReadAsync));
 
                 recorder.RecordingMode.Value = RecordingMode.Off;

@@ -156,11 +156,11 @@ namespace SOLLATRA.SeaTag.Tags {
         }
         /// <summary>
         /// Checks that the fields the current mode depends on have values. Off, and any mode not
-        /// listed, always pass.
+        /// listed, always pass; no mode at all fails.
         /// </summary>
         public override bool Validate() {
-            RecordingMode mode = (RecordingMode)RecordingMode.Value;
-            bool valid = true;
+            RecordingMode? mode = RecordingMode.Value as RecordingMode?;
+            bool valid = mode != null;
             switch (mode) {
                 case SOLLATRA.IO.Formats.DollarSign.RecordingMode.Off:
                     valid &= true;
@@ -201,7 +201,7 @@ namespace SOLLATRA.SeaTag.Tags {
         public async override Task<bool> WriteAsync() {
             List<HardwareProperty> toWrite = new List<HardwareProperty>();
             toWrite.Add(RecordingMode);
-            switch ((RecordingMode)RecordingMode.Value) {
+            switch (RecordingMode.Value as RecordingMode?) {
                 case SOLLATRA.IO.Formats.DollarSign.RecordingMode.Off:
                     break;
                 case SOLLATRA.IO.Formats.DollarSign.RecordingMode.On:
@@ -213,7 +213,7 @@ namespace SOLLATRA.SeaTag.Tags {
                 case SOLLATRA.IO.Formats.DollarSign.RecordingMode.AcousticEvent:
                     toWrite.AddRange(new HardwareProperty[] { SampleFrequency, AcousticEventThreshold, SegmentSize });
                     break;
-                // A mode value with no named case writes every property, so nothing is left out.
+                // A mode value with no named case, or none, writes every property, so nothing is left out.
                 default:
                     toWrite.AddRange(properties);
                     break;
