@@ -125,6 +125,15 @@ namespace SOLLATRA.Tests.Tag
         }
 
         [Fact]
+        public void TransmitModeEqualsOnlyATrackerOfTheSameMode()
+        {
+            var mode = new DataTransmitMode(6);
+            Assert.True(mode.Equals(new DataTransmitMode(6)));
+            Assert.False(mode.Equals(null));
+            Assert.False(mode.Equals(6));
+        }
+
+        [Fact]
         public async Task UnansweredFieldFailsItsPropertyAndTheFeature()
         {
             var fields = TagBench.Fields();

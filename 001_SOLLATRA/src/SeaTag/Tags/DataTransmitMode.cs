@@ -191,14 +191,14 @@ namespace SOLLATRA.SeaTag.Tags
         public override bool Equals(object obj)
         {
             if (obj == null)
-                throw new NullReferenceException();
+                return false;
 
             var nObj = obj as DataTransmitMode;
 
             if (nObj != null)
                 return nObj._mode == _mode;
             else
-                throw new InvalidOperationException();
+                return false;
         }
 
         /// <summary>
