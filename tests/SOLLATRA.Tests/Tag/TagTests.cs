@@ -134,6 +134,18 @@ namespace SOLLATRA.Tests.Tag
         }
 
         [Fact]
+        public void TransmitModeTellsBindingsOfTheFlagsItChanges()
+        {
+            var mode = new DataTransmitMode(0);
+            var names = new System.Collections.Generic.List<string>();
+            mode.PropertyChanged += (sender, e) => names.Add(e.PropertyName);
+            mode.TransmitDaily = true;
+            mode.Mode = SOLLATRASeaTagDataTransmissionFlags.DATA_TX_SENSORS;
+            // An empty name stands for every property.
+            Assert.Equal(new[] { "Mode", "TransmitDaily", "" }, names);
+        }
+
+        [Fact]
         public async Task UnansweredFieldFailsItsPropertyAndTheFeature()
         {
             var fields = TagBench.Fields();

@@ -39,8 +39,9 @@ namespace SOLLATRA.SeaTag.Tags
             set
             {
                 _mode = value;
-                // Raised on every set, even when the new value equals the old one.
-                onPropertyChanged("Mode");
+                // Raised on every set, even when the new value equals the old one. The empty name
+                // tells bindings that Mode and every flag property changed.
+                onPropertyChanged(string.Empty);
             }
         }
 
@@ -63,9 +64,10 @@ namespace SOLLATRA.SeaTag.Tags
                 else
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_ARCHIVAL;
 
-                // Every flag setter reports the change under "Mode", never under its own property
+                // Every flag setter reports the change under "Mode" and under its own property
                 // name. It does so even when the bit was already in the requested state.
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitArchival");
             }
         }
 
@@ -83,6 +85,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_DAILY;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitDaily");
             }
         }
 
@@ -100,6 +103,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_SENSORS;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitSensors");
             }
         }
 
@@ -117,6 +121,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_HIST_DEPTH;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitDepthHistogram");
             }
         }
 
@@ -134,6 +139,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_HIST_ACTIV;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitAccelHistogram");
             }
         }
 
@@ -151,6 +157,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_ARCHIVAL_ACQTX;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitArchivalDuringAquisition");
             }
         }
 
@@ -168,6 +175,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_RT_POSDPT_ONLY;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitRealTimePositionDepthOnly");
             }
         }
 
@@ -185,6 +193,7 @@ namespace SOLLATRA.SeaTag.Tags
                     _mode &= ~SOLLATRASeaTagDataTransmissionFlags.DATA_TX_HRA_GSTAT;
 
                 onPropertyChanged("Mode");
+                onPropertyChanged("TransmitHighResolutionGForceStats");
             }
         }
 
