@@ -476,6 +476,7 @@ namespace SOLLATRA.SeaTag
 
                 dataEntry = zip.GetEntry(ArchiveEntryName);
 
+                using (zip)
                 using (dataReader = XmlReader.Create(dataEntry.Open()))
                 {
                     try
@@ -484,7 +485,7 @@ namespace SOLLATRA.SeaTag
                     }
                     catch (InvalidOperationException)
                     {
-                        logDat = null;
+                        throw;
                     }
                 }
 
@@ -496,7 +497,7 @@ namespace SOLLATRA.SeaTag
 
                 // Both this line and the one above it read from logDat, so they depend on the
                 // deserialize step having produced a document.
-                var comparisonData = logDat.program[0].platform[0].satellitePass.Where(pass => pass.GetMinMsgDate() >= lastLoggedPass.AddDays(-11)).ToList();
+                var comparisonData = logDat.program[0].platform[0].satellitePass.Where(pass => pass.GetMinMsgDate().AddDays(11) >= lastLoggedPass).ToList();
 
                 List<satellitePass> adds = new List<satellitePass>();
                 // Loop through new data until we run out or we find a pass  time or content collision
@@ -549,8 +550,6 @@ namespace SOLLATRA.SeaTag
                 // Append the queued new entries and update the archive contents
 
                 logDat.program[0].platform[0].satellitePass = logDat.program[0].platform[0].satellitePass.Concat(adds.ToArray()).ToArray();
-                // dispose of archive ptr
-                zip.Dispose();
 
                 // Write out new version, recover if it fails
                 PowerSafeWriteLog(logDat);
@@ -713,8 +712,8 @@ namespace SOLLATRA.SeaTag
                 }
 
                 // Call a full match and break if we have seen all of the
-                // messages of the passed in list
-                if (messageMatchCount == passMessages.Count)
+                // messages of the passed in list; a pass without messages matches only a new pass without any
+                if (messageMatchCount == passMessages.Count && (passMessages.Count != 0 || newPassMessages.Count == 0))
                 {
                     ContentMatch = pass;
                     break;

@@ -104,6 +104,9 @@ namespace SOLLATRA.Tests.Tag
             using (var bench = new TagBench(TagBench.Fields()))
             {
                 var recorder = bench.Feature<AcousticRecorderFeature>(SeaTagFeatureTypes.AcousticRecorderFeature);
+                // Before a read there is no mode: it fails validation and its write.
+                Assert.False(recorder.Validate());
+                Assert.False(await bench.InSession(recorder.WriteAsync));
                 Assert.True(await bench.InSession(recorder.ReadAsync));
 
                 recorder.RecordingMode.Value = RecordingMode.Off;
@@ -119,6 +122,27 @@ namespace SOLLATRA.Tests.Tag
                 Assert.True(await bench.InSession(recorder.ReadAsync));
                 Assert.Equal(TimeSpan.FromSeconds(30), recorder.DutyOn.Value);
             }
+        }
+
+        [Fact]
+        public void TransmitModeEqualsOnlyATrackerOfTheSameMode()
+        {
+            var mode = new DataTransmitMode(6);
+            Assert.True(mode.Equals(new DataTransmitMode(6)));
+            Assert.False(mode.Equals(null));
+            Assert.False(mode.Equals(6));
+        }
+
+        [Fact]
+        public void TransmitModeTellsBindingsOfTheFlagsItChanges()
+        {
+            var mode = new DataTransmitMode(0);
+            var names = new System.Collections.Generic.List<string>();
+            mode.PropertyChanged += (sender, e) => names.Add(e.PropertyName);
+            mode.TransmitDaily = true;
+            mode.Mode = SOLLATRASeaTagDataTransmissionFlags.DATA_TX_SENSORS;
+            // An empty name stands for every property.
+            Assert.Equal(new[] { "Mode", "TransmitDaily", "" }, names);
         }
 
         [Fact]
