@@ -153,6 +153,23 @@ namespace SOLLATRA.Tests.Legacy
 
             Assert.Equal(new[] { "12|AZ" }, ok);
         }
+
+        [Theory]
+        [InlineData("$a")]         // the first character after the prefix is not a digit
+        [InlineData("$1,A,")]      // CMD one letter short
+        [InlineData("$12345")]     // ID one digit too long
+        [InlineData("$12,AB,x-")]  // '-' fits neither optional phase
+        public void IncrementalParserFailsOnTheCharacterThatBreaksAPhase(string part)
+        {
+            var failed = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.AddPhase(new ParserPhase("MORE", 1, 2, false, char.IsDigit));
+            parser.Failure += (s, e) => failed.Add(e.FailedSentence);
+
+            parser.AddPart(part);
+
+            Assert.Equal(new[] { part }, failed);
+        }
     }
 
     public class StaticParserTests

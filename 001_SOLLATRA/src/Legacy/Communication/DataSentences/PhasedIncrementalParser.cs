@@ -185,17 +185,19 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                     if (_curPos > MaxLength)
                     {
                         onError(output.ToString(), "Sentence too long");
+                        continue;
                     }
                     switch (_state)
                     {
                         case (ParserState.Prefix):
                             _prefixPos++;
-                            // Once every prefix character has matched, this character is counted
-                            // as the start of the fields. It is not checked against any phase.
+                            // Once every prefix character has matched, this character is the first
+                            // of the fields and is read as field data.
                             if (_prefixPos > Prefix.Length - 1)
                             {
                                 _state = ParserState.Fields;
                                 _curPhase = 0;
+                                goto case ParserState.Fields;
                             }
                             else if (ThisPart[_curPartPos] != Prefix[_prefixPos])
                             {
@@ -208,8 +210,8 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                             if (ThisPart[_curPartPos] == Delimter)
                             {
                                 // _curFieldPos now points at the delimiter, so the field holds
-                                // _curFieldPos characters. The +1 also counts the delimiter.
-                                if (_curFieldPos + 1 < Phases[_curPhase].MinLength)
+                                // _curFieldPos characters.
+                                if (_curFieldPos < Phases[_curPhase].MinLength)
                                 {
                                     onError(output.ToString(), "Field is too short");
                                 }
@@ -220,7 +222,9 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                         onError(output.ToString(), "Too many fields.");
                                 }
                             }
-                            else if (_curFieldPos > Phases[_curPhase].MaxLength)
+                            // A data character at position MaxLength is one too many; the suffix's
+                            // first character ends the field, so it may stand there.
+                            else if (_curFieldPos > Phases[_curPhase].MaxLength || _curFieldPos == Phases[_curPhase].MaxLength && ThisPart[_curPartPos] != Suffix[0])
                             {
                                 onError(output.ToString(), "Field Too Long");
                             }
@@ -256,11 +260,11 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                             break;
                                         }
                                         // An invalid character in an optional phase moves on to
-                                        // the next phase, which may accept it. The loop stops at
-                                        // the last phase.
+                                        // the next phase, which may accept it. The loop stops
+                                        // after the last phase.
                                         _curPhase++;
                                     }
-                                } while (!isValid && _curPhase < Phases.Count - 1);
+                                } while (!isValid && _curPhase < Phases.Count);
                                 if (failed)
                                 {
                                     failed = false;
