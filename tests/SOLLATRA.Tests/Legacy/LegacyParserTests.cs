@@ -170,6 +170,22 @@ namespace SOLLATRA.Tests.Legacy
 
             Assert.Equal(new[] { part }, failed);
         }
+
+        [Fact]
+        public void IncrementalParserPassesOnASuccessSubscribersExceptionAndGoesOn()
+        {
+            var ok = new List<string>();
+            var failed = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.Success += (s, e) => { ok.Add(String.Join("|", e.Data)); if (ok.Count == 1) throw new InvalidOperationException(); };
+            parser.Failure += (s, e) => failed.Add(e.FailedSentence);
+
+            Assert.Throws<InvalidOperationException>(() => parser.AddPart("$12,AB\r\n"));
+            parser.AddPart("$7,CD\r\n");
+
+            Assert.Equal(new[] { "12|AB", "7|CD" }, ok);
+            Assert.Empty(failed);
+        }
     }
 
     public class StaticParserTests

@@ -111,8 +111,6 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
         private void onSuccess(List<string> Data)
         {
-            if (OnSuccess != null)
-                OnSuccess(this, new IncrementalParserSuccessEventArgs(Data));
             _curPhase = -1;
             _curPos = -1;
             _curFieldPos = -1;
@@ -121,6 +119,10 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
             _state = ParserState.Prefix;
             _prefixPos = -1;
             _suffixPos = 0;
+            // Raised once the state is reset, so a subscriber that throws leaves the parser ready
+            // for the next sentence.
+            if (OnSuccess != null)
+                OnSuccess(this, new IncrementalParserSuccessEventArgs(Data));
         }
         #endregion
 
@@ -298,17 +300,21 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                 // Success fires once every suffix character has matched.
                                 if (!(_suffixPos < Suffix.Length))
                                 {
+                                    List<string> data;
                                     try
                                     {
                                         // The finished text is checked again by the base Parse.
                                         // Any exception it throws becomes a failure with the same
                                         // text.
-                                        onSuccess(Parse(output.ToString()));
+                                        data = Parse(output.ToString());
                                     }
                                     catch (Exception e)
                                     {
                                         onError(output.ToString(), e.Message);
+                                        break;
                                     }
+                                    // An exception from a Success subscriber goes on to the caller.
+                                    onSuccess(data);
                                 }
                             }
                             break;
