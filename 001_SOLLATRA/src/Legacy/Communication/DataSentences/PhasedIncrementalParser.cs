@@ -24,7 +24,8 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
         IncrementalParserSuccessHandler OnSuccess;
         IncrementalParserFailureHandler OnFailure;
         /// <summary>
-        /// Holds parts waiting to be parsed. AddPart parses directly only when this queue is empty.
+        /// Holds the part being parsed and those waiting behind it. AddPart parses directly only
+        /// when this queue is empty.
         /// </summary>
         Queue<string> _parts;
         ParserState _state;
@@ -127,22 +128,49 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
         #endregion
 
         /// <summary>
-        /// When no parts are waiting, the part is parsed on this thread straight away. Otherwise
-        /// the call blocks until ParseParts signals its handle, and only then queues the part.
+        /// When no parts are queued, the part is parsed on this thread straight away. Otherwise
+        /// the part is queued and the call blocks until ParseParts has parsed it and signals its
+        /// handle.
         /// </summary>
         public void AddPart(string Part)
         {
-            AutoResetEvent w = new AutoResetEvent(false);
-            _WaitHandles.Enqueue(w);
-            if (_parts.Count == 0)
+            using (AutoResetEvent w = new AutoResetEvent(false))
             {
-                _parts.Enqueue(Part);
-                ParseParts();
-            }
-            else
-            {
-                w.WaitOne();
-                _parts.Enqueue(Part);
+                bool parse;
+                lock (_parts)
+                {
+                    _WaitHandles.Enqueue(w);
+                    parse = _parts.Count == 0;
+                    _parts.Enqueue(Part);
+                }
+                if (!parse)
+                {
+                    w.WaitOne();
+                    // Still at the head of the queue: the caller parsing before it threw and handed
+                    // the parsing on to this one.
+                    lock (_parts)
+                        parse = _WaitHandles.Count != 0 && _WaitHandles.Peek() == w;
+                }
+                if (parse)
+                {
+                    try
+                    {
+                        ParseParts();
+                    }
+                    catch
+                    {
+                        // ParseParts threw (a subscriber did, say): the part it was on is dropped
+                        // and its caller released, and the next caller waiting parses the rest.
+                        lock (_parts)
+                        {
+                            _parts.Dequeue();
+                            _WaitHandles.Dequeue().Set();
+                            if (_WaitHandles.Count != 0)
+                                _WaitHandles.Peek().Set();
+                        }
+                        throw;
+                    }
+                }
             }
         }
 
@@ -169,14 +197,17 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
         private void ParseParts()
         {
-            while (_parts.Count > 0)
+            bool more = true;
+            while (more)
             {
-                if (_WaitHandles.Count != 0)
-                    _WaitHandles.Dequeue().Set();
                 // The part position starts at -1 for each new part, because the loop increments it
                 // before reading.
                 _curPartPos = -1;
-                string ThisPart = _parts.Dequeue();
+                // The part stays at the head of the queue until it is parsed, so an AddPart on
+                // another thread meanwhile queues behind it.
+                string ThisPart;
+                lock (_parts)
+                    ThisPart = _parts.Peek();
                 while (_curPartPos < ThisPart.Length - 1)
                 {
                     _curPartPos++;                          // advance our current position in the current part
@@ -319,6 +350,12 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                             }
                             break;
                     }
+                }
+                lock (_parts)
+                {
+                    _parts.Dequeue();
+                    _WaitHandles.Dequeue().Set();
+                    more = _parts.Count > 0;
                 }
             }
         }
