@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using SOLLATRA.Legacy.Communication;
 using SOLLATRA.Legacy.Communication.Commands;
 using SOLLATRA.Legacy.Communication.DataSentences;
 using Xunit;
@@ -261,6 +264,55 @@ namespace SOLLATRA.Tests.Legacy
             IList<string> data;
             Assert.False(WithLimits(new StaticParser()).TryParse(sentence, out data));
             Assert.Null(data);
+        }
+    }
+
+    public class SerialPortExTests
+    {
+        [DllImport("libc")] private static extern int posix_openpt(int flags);
+        [DllImport("libc")] private static extern int grantpt(int fd);
+        [DllImport("libc")] private static extern int unlockpt(int fd);
+        [DllImport("libc")] private static extern IntPtr ptsname(int fd);
+        [DllImport("libc")] private static extern int symlink(string target, string link);
+        [DllImport("libc")] private static extern int close(int fd);
+
+        [Fact]
+        public void PortWithoutANameOpensNothing()
+        {
+            using (var port = new SerialPortEx())
+            {
+                port.Open();
+                Assert.False(port.IsOpen);
+            }
+        }
+
+        [Fact]
+        public void WriteThatTimesOutRaisesNoDataTx()
+        {
+            // Nobody reads the pty's master end, so a long write fills it and times out. A port
+            // name reads COMn, so a link of that name in the working folder leads to the pty.
+            int master = posix_openpt(0x102); // O_RDWR | O_NOCTTY
+            grantpt(master);
+            unlockpt(master);
+            string link = "COM" + System.Diagnostics.Process.GetCurrentProcess().Id;
+            symlink(Marshal.PtrToStringAnsi(ptsname(master)), link);
+            try
+            {
+                using (var port = new SerialPortEx(new PortName(link)))
+                {
+                    bool sent = false;
+                    port.DataTx += (s, e) => sent = true;
+                    port.Open();
+                    Assert.True(port.IsOpen);
+                    port.Write(new string('x', 200000));
+                    Assert.False(sent);
+                }
+            }
+            finally
+            {
+                File.Delete(link);
+                close(master);
+            }
         }
     }
 }

@@ -282,10 +282,9 @@ namespace SOLLATRA.Legacy.Communication
             // event.
             if (!IsOpen)return;
             if (!TxEnabled) return;
-            // A write timeout is swallowed, yet DataTx below is still raised as if the text had
-            // been sent.
+            // A write that times out is dropped too, with no DataTx event.
             try { _port.Write(Data); }
-            catch (TimeoutException) { }
+            catch (TimeoutException) { return; }
             // DataTx reports the text re-encoded with the port's encoding, not bytes read back
             // from the device.
             OnDataTx(_port.Encoding.GetBytes(Data));
@@ -307,9 +306,9 @@ namespace SOLLATRA.Legacy.Communication
         /// </summary>
         public async Task ReassignAsync(PortName Name) { if (IsOpen) await CloseAsync(); this.Name = Name; _port.PortName = _name.SimpleName; }
         /// <summary>
-        /// Port constructor
+        /// Port constructor for no port (NullPort), until Reassign names one
         /// </summary>
-        public SerialPortEx() { }
+        public SerialPortEx() : this(PortName.NullPort) { }
         /// <summary>
         /// Port constructor requiring port number
         /// </summary>
@@ -318,8 +317,6 @@ namespace SOLLATRA.Legacy.Communication
         {
             // Name is set first because the port is created from the stored copy's SimpleName.
             this.Name = Name;
-            // The parameterless constructor never creates this port, so every member that touches
-            // the port throws on such an instance.
             _port = new SerialPort(_name.SimpleName);//Default parameters
             _port.DataReceived += new SerialDataReceivedEventHandler(_internal_data_rx);
             // Timeouts are in milliseconds; 100 ms keeps a stalled write short.
