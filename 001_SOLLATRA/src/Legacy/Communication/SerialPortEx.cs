@@ -157,15 +157,17 @@ namespace SOLLATRA.Legacy.Communication
                                         + "'{13b66731-2122-4dac-831e-c60e713ff306}'";
                 // The searchers are swapped relative to the query names: objs is filled with the
                 // second query's class first, then the first.
-                var searcher = new System.Management.ManagementObjectSearcher(queryString2);
-                var searcher2 = new System.Management.ManagementObjectSearcher(queryString);
+                using var searcher = new System.Management.ManagementObjectSearcher(queryString2);
+                using var searcher2 = new System.Management.ManagementObjectSearcher(queryString);
+                using var found2 = searcher2.Get();
+                using var found = searcher.Get();
                 List<System.Management.ManagementObject> objs = new List<System.Management.ManagementObject>();
-                foreach (var queryObj in searcher2.Get())
+                foreach (var queryObj in found2)
                 {
                     System.Management.ManagementObject obj = (System.Management.ManagementObject)queryObj;
                     objs.Add(obj);
                 }
-                foreach (var queryObj in searcher.Get())
+                foreach (var queryObj in found)
                 {
                     System.Management.ManagementObject obj = (System.Management.ManagementObject)queryObj;
                     objs.Add(obj);
@@ -232,6 +234,7 @@ namespace SOLLATRA.Legacy.Communication
                         names_registry.Remove(com_name);
                     }
                 }
+                objs.ForEach(o => o.Dispose());
                 //Insert NullPort Suitable for grouping (ComboBox)
                 names.Insert(0, PortName.NullPort);
                 //Sort alphabetically
