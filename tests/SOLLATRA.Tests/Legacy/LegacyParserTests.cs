@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
 using SOLLATRA.Legacy.Communication;
 using SOLLATRA.Legacy.Communication.Commands;
 using SOLLATRA.Legacy.Communication.DataSentences;
@@ -165,6 +167,39 @@ namespace SOLLATRA.Tests.Legacy
 
             Assert.Equal(new[] { "12|AZ" }, ok);
         }
+
+        [Theory]
+        [InlineData("$a")]         // the first character after the prefix is not a digit
+        [InlineData("$1,A,")]      // CMD one letter short
+        [InlineData("$12345")]     // ID one digit too long
+        [InlineData("$12,AB,x-")]  // '-' fits neither optional phase
+        public void IncrementalParserFailsOnTheCharacterThatBreaksAPhase(string part)
+        {
+            var failed = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.AddPhase(new ParserPhase("MORE", 1, 2, false, char.IsDigit));
+            parser.Failure += (s, e) => failed.Add(e.FailedSentence);
+
+            parser.AddPart(part);
+
+            Assert.Equal(new[] { part }, failed);
+        }
+
+        [Fact]
+        public void IncrementalParserPassesOnASuccessSubscribersExceptionAndGoesOn()
+        {
+            var ok = new List<string>();
+            var failed = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.Success += (s, e) => { ok.Add(String.Join("|", e.Data)); if (ok.Count == 1) throw new InvalidOperationException(); };
+            parser.Failure += (s, e) => failed.Add(e.FailedSentence);
+
+            Assert.Throws<InvalidOperationException>(() => parser.AddPart("$12,AB\r\n"));
+            parser.AddPart("$7,CD\r\n");
+
+            Assert.Equal(new[] { "12|AB", "7|CD" }, ok);
+            Assert.Empty(failed);
+        }
     }
 
     public class StaticParserTests
@@ -272,6 +307,55 @@ namespace SOLLATRA.Tests.Legacy
             var port = new PortName("USB Serial Port (COM12)");
             Assert.Equal(12, port.PortID);
             Assert.Equal("COM12", port.SimpleName);
+        }
+    }
+
+    public class SerialPortExTests
+    {
+        [DllImport("libc")] private static extern int posix_openpt(int flags);
+        [DllImport("libc")] private static extern int grantpt(int fd);
+        [DllImport("libc")] private static extern int unlockpt(int fd);
+        [DllImport("libc")] private static extern IntPtr ptsname(int fd);
+        [DllImport("libc")] private static extern int symlink(string target, string link);
+        [DllImport("libc")] private static extern int close(int fd);
+
+        [Fact]
+        public void PortWithoutANameOpensNothing()
+        {
+            using (var port = new SerialPortEx())
+            {
+                port.Open();
+                Assert.False(port.IsOpen);
+            }
+        }
+
+        [Fact]
+        public void WriteThatTimesOutRaisesNoDataTx()
+        {
+            // Nobody reads the pty's master end, so a long write fills it and times out. A port
+            // name reads COMn, so a link of that name in the working folder leads to the pty.
+            int master = posix_openpt(0x102); // O_RDWR | O_NOCTTY
+            grantpt(master);
+            unlockpt(master);
+            string link = "COM" + System.Diagnostics.Process.GetCurrentProcess().Id;
+            symlink(Marshal.PtrToStringAnsi(ptsname(master)), link);
+            try
+            {
+                using (var port = new SerialPortEx(new PortName(link)))
+                {
+                    bool sent = false;
+                    port.DataTx += (s, e) => sent = true;
+                    port.Open();
+                    Assert.True(port.IsOpen);
+                    port.Write(new string('x', 200000));
+                    Assert.False(sent);
+                }
+            }
+            finally
+            {
+                File.Delete(link);
+                close(master);
+            }
         }
     }
 }

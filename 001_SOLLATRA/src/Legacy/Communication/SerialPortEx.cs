@@ -157,15 +157,17 @@ namespace SOLLATRA.Legacy.Communication
                                         + "'{13b66731-2122-4dac-831e-c60e713ff306}'";
                 // The searchers are swapped relative to the query names: objs is filled with the
                 // second query's class first, then the first.
-                var searcher = new System.Management.ManagementObjectSearcher(queryString2);
-                var searcher2 = new System.Management.ManagementObjectSearcher(queryString);
+                using var searcher = new System.Management.ManagementObjectSearcher(queryString2);
+                using var searcher2 = new System.Management.ManagementObjectSearcher(queryString);
+                using var found2 = searcher2.Get();
+                using var found = searcher.Get();
                 List<System.Management.ManagementObject> objs = new List<System.Management.ManagementObject>();
-                foreach (var queryObj in searcher2.Get())
+                foreach (var queryObj in found2)
                 {
                     System.Management.ManagementObject obj = (System.Management.ManagementObject)queryObj;
                     objs.Add(obj);
                 }
-                foreach (var queryObj in searcher.Get())
+                foreach (var queryObj in found)
                 {
                     System.Management.ManagementObject obj = (System.Management.ManagementObject)queryObj;
                     objs.Add(obj);
@@ -232,6 +234,7 @@ namespace SOLLATRA.Legacy.Communication
                         names_registry.Remove(com_name);
                     }
                 }
+                objs.ForEach(o => o.Dispose());
                 //Insert NullPort Suitable for grouping (ComboBox)
                 names.Insert(0, PortName.NullPort);
                 //Sort alphabetically
@@ -282,10 +285,9 @@ namespace SOLLATRA.Legacy.Communication
             // event.
             if (!IsOpen)return;
             if (!TxEnabled) return;
-            // A write timeout is swallowed, yet DataTx below is still raised as if the text had
-            // been sent.
+            // A write that times out is dropped too, with no DataTx event.
             try { _port.Write(Data); }
-            catch (TimeoutException) { }
+            catch (TimeoutException) { return; }
             // DataTx reports the text re-encoded with the port's encoding, not bytes read back
             // from the device.
             OnDataTx(_port.Encoding.GetBytes(Data));
@@ -307,9 +309,9 @@ namespace SOLLATRA.Legacy.Communication
         /// </summary>
         public async Task ReassignAsync(PortName Name) { if (IsOpen) await CloseAsync(); this.Name = Name; _port.PortName = _name.SimpleName; }
         /// <summary>
-        /// Port constructor
+        /// Port constructor for no port (NullPort), until Reassign names one
         /// </summary>
-        public SerialPortEx() { }
+        public SerialPortEx() : this(PortName.NullPort) { }
         /// <summary>
         /// Port constructor requiring port number
         /// </summary>
@@ -318,8 +320,6 @@ namespace SOLLATRA.Legacy.Communication
         {
             // Name is set first because the port is created from the stored copy's SimpleName.
             this.Name = Name;
-            // The parameterless constructor never creates this port, so every member that touches
-            // the port throws on such an instance.
             _port = new SerialPort(_name.SimpleName);//Default parameters
             _port.DataReceived += new SerialDataReceivedEventHandler(_internal_data_rx);
             // Timeouts are in milliseconds; 100 ms keeps a stalled write short.

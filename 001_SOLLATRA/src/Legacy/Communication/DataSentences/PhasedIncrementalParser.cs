@@ -24,7 +24,8 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
         IncrementalParserSuccessHandler OnSuccess;
         IncrementalParserFailureHandler OnFailure;
         /// <summary>
-        /// Holds parts waiting to be parsed. AddPart parses directly only when this queue is empty.
+        /// Holds the part being parsed and those waiting behind it. AddPart parses directly only
+        /// when this queue is empty.
         /// </summary>
         Queue<string> _parts;
         ParserState _state;
@@ -111,8 +112,6 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
         private void onSuccess(List<string> Data)
         {
-            if (OnSuccess != null)
-                OnSuccess(this, new IncrementalParserSuccessEventArgs(Data));
             _curPhase = -1;
             _curPos = -1;
             _curFieldPos = -1;
@@ -121,26 +120,57 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
             _state = ParserState.Prefix;
             _prefixPos = -1;
             _suffixPos = 0;
+            // Raised once the state is reset, so a subscriber that throws leaves the parser ready
+            // for the next sentence.
+            if (OnSuccess != null)
+                OnSuccess(this, new IncrementalParserSuccessEventArgs(Data));
         }
         #endregion
 
         /// <summary>
-        /// When no parts are waiting, the part is parsed on this thread straight away. Otherwise
-        /// the call blocks until ParseParts signals its handle, and only then queues the part.
+        /// When no parts are queued, the part is parsed on this thread straight away. Otherwise
+        /// the part is queued and the call blocks until ParseParts has parsed it and signals its
+        /// handle.
         /// </summary>
         public void AddPart(string Part)
         {
-            AutoResetEvent w = new AutoResetEvent(false);
-            _WaitHandles.Enqueue(w);
-            if (_parts.Count == 0)
+            using (AutoResetEvent w = new AutoResetEvent(false))
             {
-                _parts.Enqueue(Part);
-                ParseParts();
-            }
-            else
-            {
-                w.WaitOne();
-                _parts.Enqueue(Part);
+                bool parse;
+                lock (_parts)
+                {
+                    _WaitHandles.Enqueue(w);
+                    parse = _parts.Count == 0;
+                    _parts.Enqueue(Part);
+                }
+                if (!parse)
+                {
+                    w.WaitOne();
+                    // Still at the head of the queue: the caller parsing before it threw and handed
+                    // the parsing on to this one.
+                    lock (_parts)
+                        parse = _WaitHandles.Count != 0 && _WaitHandles.Peek() == w;
+                }
+                if (parse)
+                {
+                    try
+                    {
+                        ParseParts();
+                    }
+                    catch
+                    {
+                        // ParseParts threw (a subscriber did, say): the part it was on is dropped
+                        // and its caller released, and the next caller waiting parses the rest.
+                        lock (_parts)
+                        {
+                            _parts.Dequeue();
+                            _WaitHandles.Dequeue().Set();
+                            if (_WaitHandles.Count != 0)
+                                _WaitHandles.Peek().Set();
+                        }
+                        throw;
+                    }
+                }
             }
         }
 
@@ -167,14 +197,17 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
         private void ParseParts()
         {
-            while (_parts.Count > 0)
+            bool more = true;
+            while (more)
             {
-                if (_WaitHandles.Count != 0)
-                    _WaitHandles.Dequeue().Set();
                 // The part position starts at -1 for each new part, because the loop increments it
                 // before reading.
                 _curPartPos = -1;
-                string ThisPart = _parts.Dequeue();
+                // The part stays at the head of the queue until it is parsed, so an AddPart on
+                // another thread meanwhile queues behind it.
+                string ThisPart;
+                lock (_parts)
+                    ThisPart = _parts.Peek();
                 while (_curPartPos < ThisPart.Length - 1)
                 {
                     _curPartPos++;                          // advance our current position in the current part
@@ -185,17 +218,19 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                     if (_curPos > MaxLength)
                     {
                         onError(output.ToString(), "Sentence too long");
+                        continue;
                     }
                     switch (_state)
                     {
                         case (ParserState.Prefix):
                             _prefixPos++;
-                            // Once every prefix character has matched, this character is counted
-                            // as the start of the fields. It is not checked against any phase.
+                            // Once every prefix character has matched, this character is the first
+                            // of the fields and is read as field data.
                             if (_prefixPos > Prefix.Length - 1)
                             {
                                 _state = ParserState.Fields;
                                 _curPhase = 0;
+                                goto case ParserState.Fields;
                             }
                             else if (ThisPart[_curPartPos] != Prefix[_prefixPos])
                             {
@@ -208,8 +243,8 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                             if (ThisPart[_curPartPos] == Delimter)
                             {
                                 // _curFieldPos now points at the delimiter, so the field holds
-                                // _curFieldPos characters. The +1 also counts the delimiter.
-                                if (_curFieldPos + 1 < Phases[_curPhase].MinLength)
+                                // _curFieldPos characters.
+                                if (_curFieldPos < Phases[_curPhase].MinLength)
                                 {
                                     onError(output.ToString(), "Field is too short");
                                 }
@@ -220,7 +255,9 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                         onError(output.ToString(), "Too many fields.");
                                 }
                             }
-                            else if (_curFieldPos > Phases[_curPhase].MaxLength)
+                            // A data character at position MaxLength is one too many; the suffix's
+                            // first character ends the field, so it may stand there.
+                            else if (_curFieldPos > Phases[_curPhase].MaxLength || _curFieldPos == Phases[_curPhase].MaxLength && ThisPart[_curPartPos] != Suffix[0])
                             {
                                 onError(output.ToString(), "Field Too Long");
                             }
@@ -256,11 +293,11 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                             break;
                                         }
                                         // An invalid character in an optional phase moves on to
-                                        // the next phase, which may accept it. The loop stops at
-                                        // the last phase.
+                                        // the next phase, which may accept it. The loop stops
+                                        // after the last phase.
                                         _curPhase++;
                                     }
-                                } while (!isValid && _curPhase < Phases.Count - 1);
+                                } while (!isValid && _curPhase < Phases.Count);
                                 if (failed)
                                 {
                                     failed = false;
@@ -294,21 +331,31 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
                                 // Success fires once every suffix character has matched.
                                 if (!(_suffixPos < Suffix.Length))
                                 {
+                                    List<string> data;
                                     try
                                     {
                                         // The finished text is checked again by the base Parse.
                                         // Any exception it throws becomes a failure with the same
                                         // text.
-                                        onSuccess(Parse(output.ToString()));
+                                        data = Parse(output.ToString());
                                     }
                                     catch (Exception e)
                                     {
                                         onError(output.ToString(), e.Message);
+                                        break;
                                     }
+                                    // An exception from a Success subscriber goes on to the caller.
+                                    onSuccess(data);
                                 }
                             }
                             break;
                     }
+                }
+                lock (_parts)
+                {
+                    _parts.Dequeue();
+                    _WaitHandles.Dequeue().Set();
+                    more = _parts.Count > 0;
                 }
             }
         }
