@@ -256,6 +256,24 @@ namespace SOLLATRA.Tests.Legacy
         }
 
         [Fact]
+        public void IncrementalParserGoesOnAfterASuccessSubscriberThrows()
+        {
+            var ok = new List<string>();
+            var parser = WithLimits(new IncrementalParser());
+            parser.Success += (s, e) =>
+            {
+                ok.Add(String.Join("|", e.Data));
+                if (ok.Count == 1)
+                    throw new InvalidOperationException();
+            };
+
+            Assert.Throws<InvalidOperationException>(() => parser.AddPart("$1,2\r\n"));
+            parser.AddPart("$3,4\r\n");
+
+            Assert.Equal(new[] { "1|2", "3|4" }, ok);
+        }
+
+        [Fact]
         public void IncrementalParserEndsTheSentenceOnAOneCharacterSuffix()
         {
             var ok = new List<string>();

@@ -179,7 +179,19 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 			}
 
 			if (flush)
-				ParseParts();
+			{
+				try
+				{
+					ParseParts();
+				}
+				catch
+				{
+					// A Success or Failure subscriber threw: the parser starts over, so the parts
+					// added after it are parsed.
+					Flush();
+					throw;
+				}
+			}
 		}
 
 		public void ParseParts()

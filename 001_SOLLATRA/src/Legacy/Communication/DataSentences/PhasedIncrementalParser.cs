@@ -14,7 +14,7 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
     /// </summary>
     [Obsolete("Use SOLLATRA.Core.PhasedValidator")]
     /// <summary>
-    /// PhasedIncrementalParser is a non Thread Safe Phased Parser. It reads in data in increments rather than complete 
+    /// PhasedIncrementalParser is a Phased Parser whose parts, added from any thread, are parsed in turn. It reads in data in increments rather than complete 
     /// strings. Once its done reading in the sentence completely, it invokes a OnSuccess delegate's EventHandler with
     /// the Parsed Sentence. If anything goes wrong, then it invokes a OnFailure delegate's EventHandler with the sentence
     /// it had so far.
