@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using SOLLATRA.Util;
 using SOLLATRA.Util.RIFF;
 using SOLLATRA.Util.Tracing;
@@ -10,13 +11,13 @@ namespace SOLLATRA.Tests.Util
     public class ReleaseTests
     {
         [Fact]
-        public void TriggerReleasesTheWaitInProgress()
+        public async Task TriggerReleasesTheWaitInProgress()
         {
             var wait = new AsyncObjectWaitEx<string>(s => s == "OK");
             var got = wait.WaitOneAsync(TimeSpan.FromSeconds(5));
             Assert.False(wait.TrySetOne("NO"));
             Assert.True(wait.TrySetOne("OK"));
-            Assert.Equal("OK", got.Result);
+            Assert.Equal("OK", await got);
         }
 
         [Fact]
