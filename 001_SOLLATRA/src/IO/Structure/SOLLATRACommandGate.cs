@@ -22,20 +22,11 @@ namespace SOLLATRA.IO.Structure
 			_subject = new Subject<SOLLATRACommand>();
 		}
 
-		public async Task<SOLLATRACommand> WaitForAsync(string response, TimeSpan timeout)
+		public Task<SOLLATRACommand> WaitForAsync(string response, TimeSpan timeout)
 		{
-			try
-			{
-				// Commands other than the requested response are passed over; null when it does not
-				// arrive within the timeout.
-				var x = await _subject.Synchronize().Where(c => c.Command == response).Timeout(timeout).Take(1);
-				if (x.Command == response)
-					return x;
-			}
-			catch (TimeoutException)
-			{ }
-
-			return null;
+			// Commands other than the requested response are passed over; null when it does not
+			// arrive within the timeout.
+			return WaitForAsync(c => c.Command == response, timeout);
 		}
 
 		/// <summary>
