@@ -8,15 +8,15 @@ namespace SOLLATRA.Util
     /// </summary>
     public class Ping : ICloneable
     {
-        private uint nc;
+        private uint _toa;
 
         /// <summary>
         /// Gets or sets the TOA attribute.
         /// </summary>
         public uint TOA
         {
-            get => nc;
-            set => nc = value;
+            get => _toa;
+            set => _toa = value;
         }
 
         /// <summary>
@@ -37,26 +37,26 @@ namespace SOLLATRA.Util
             return soundSpeed * (timeDiff) * 0.000001;
         }
 
-        private uint nd;
+        private uint _signalStrength;
 
         /// <summary>
         /// Gets or sets the SignalStrength attribute.
         /// </summary>
         public uint SignalStrength
         {
-            get => nd;
-            set => nd = value;
+            get => _signalStrength;
+            set => _signalStrength = value;
         }
 
-        private bool ne;
+        private bool _isValid;
 
         /// <summary>
         /// Gets or sets whether this Ping object is valid.
         /// </summary>
         public bool IsValid
         {
-            get => ne;
-            protected set => ne = value;
+            get => _isValid;
+            protected set => _isValid = value;
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace SOLLATRA.Util
         {
             // A SyncPeriod of zero throws DivideByZeroException. Example: TOA 2,750,000,
             // SyncPeriod 1,000,000 and Offset 250,000 give 500,000.
-            return (uint)(TOA % SyncPeriod - Offset);
+            return TOA % SyncPeriod - Offset;
         }
 
         /// <summary>

@@ -29,26 +29,26 @@ namespace SOLLATRA.Util.RIFF
         }
         #endregion
 
-        private bool nk;
+        private bool _isOpen;
 
         /// <summary>
         /// Gets the IsOpen property.
         /// </summary>
         public bool IsOpen
         {
-            get => nk;
-            private set => nk = value;
+            get => _isOpen;
+            private set => _isOpen = value;
         }
 
-        private ushort nl;
+        private ushort _sampleDepth;
 
         /// <summary>
         /// Gets the sample depth specified in the Ctor.
         /// </summary>
         public ushort SampleDepth
         {
-            get => nl;
-            private set => nl = value;
+            get => _sampleDepth;
+            private set => _sampleDepth = value;
         }
 
         /// <summary>
@@ -235,12 +235,12 @@ namespace SOLLATRA.Util.RIFF
                 throw new ObjectDisposedException("RIFF_FileBufferedWaveDataChunk");
         }
 
-        private bool nm;
+        private bool _isDisposed;
 
         public bool IsDisposed
         {
-            get => nm;
-            protected set => nm = value;
+            get => _isDisposed;
+            protected set => _isDisposed = value;
         }
 
         #region IDisposable Implementation

@@ -11,7 +11,7 @@ namespace SOLLATRA.Util.Tracing
     {
         private TraceListener _listener;
 
-        private bool nu;
+        private bool _isDisposed;
 
         /// <summary>
         /// Returns a new instance of the NullTracer
@@ -24,8 +24,8 @@ namespace SOLLATRA.Util.Tracing
 
         public bool IsDisposed
         {
-            get => nu;
-            protected set => nu = value;
+            get => _isDisposed;
+            protected set => _isDisposed = value;
         }
 
         public static ITracer NullTracer
@@ -33,12 +33,12 @@ namespace SOLLATRA.Util.Tracing
             get { return _nullTracer; }
         }
 
-        private bool nv;
+        private bool _autoFlush;
 
         public bool AutoFlush
         {
-            get => nv;
-            set => nv = value;
+            get => _autoFlush;
+            set => _autoFlush = value;
         }
 
         #region Construction and Destruction
