@@ -122,9 +122,9 @@ namespace SOLLATRA.Util
         /// The finalizer passes false, so the stream is disposed only through an explicit Dispose
         /// call.
         /// </summary>
-        protected virtual void Dispose(bool final)
+        protected virtual void Dispose(bool disposing)
         {
-            if (final)
+            if (disposing)
             {
                 _baseStream.Dispose();
             }

@@ -8,7 +8,6 @@ using FileAccess = SOLLATRA.Win32.FileIO.FileAccess;
 using FileAttributes = SOLLATRA.Win32.FileIO.FileAttributes;
 using FileShare = SOLLATRA.Win32.FileIO.FileShare;
 using CreationDisposition = SOLLATRA.Win32.FileIO.CreationDisposition;
-using UMALStd = System.IO.FileAccess;
 using SOLLATRA.Util;
 using SOLLATRA.Util.Tracing;
 using SOLLATRA.Win32.FileIO;
@@ -48,12 +47,12 @@ namespace SOLLATRA.Win32
         /// First sector held by the current page. With 512-byte sectors, page 3 starts at
         /// 3*65536/512 = sector 384.
         /// </summary>
-        private ulong _firstSectorInPage { get { return (uint)((_curPageIdx * DRIVE_PAGEBUFFER_SIZE) / _sectorSize); } }
+        private ulong _firstSectorInPage { get { return (_curPageIdx * DRIVE_PAGEBUFFER_SIZE) / _sectorSize; } }
         /// <summary>
         /// Last sector held by the current page. With 512-byte sectors, page 3 ends at 4*65536/512
         /// - 1 = sector 511.
         /// </summary>
-        private ulong _lastSectorInPage { get { return (uint)(((_curPageIdx + 1) * DRIVE_PAGEBUFFER_SIZE) / _sectorSize)-1; } }
+        private ulong _lastSectorInPage { get { return ((_curPageIdx + 1) * DRIVE_PAGEBUFFER_SIZE) / _sectorSize - 1; } }
 
         private bool _needsFlush;
 
@@ -210,7 +209,7 @@ namespace SOLLATRA.Win32
         /// to another page refills the same memory, so accessors obtained earlier then show
         /// different sectors.
         /// </summary>
-        public UnmanagedMemoryAccessor AccessSector(ulong sectorIdx, UMALStd method = UMALStd.Read)
+        public UnmanagedMemoryAccessor AccessSector(ulong sectorIdx, System.IO.FileAccess method = System.IO.FileAccess.Read)
         {
             _throwIfDisposed();
 
@@ -267,7 +266,7 @@ namespace SOLLATRA.Win32
                     // The page is marked dirty when write access is granted, not when data is
                     // actually written. Any write-capable access therefore causes the page to be
                     // flushed on the next buffer miss or on close.
-                    if (method.HasFlag(UMALStd.Write))
+                    if (method.HasFlag(System.IO.FileAccess.Write))
                     {
                         _needsFlush = true;
                     }
@@ -302,7 +301,7 @@ namespace SOLLATRA.Win32
         /// Same steps as AccessSector, but returns a stream over the sector instead of an accessor.
         /// </summary>
         [GitHubIssueReference("SOLLATRALib", "master", 9)]
-        public UnmanagedMemoryStream StreamSector(ulong sectorIdx, UMALStd method = UMALStd.Read)
+        public UnmanagedMemoryStream StreamSector(ulong sectorIdx, System.IO.FileAccess method = System.IO.FileAccess.Read)
         {
             _throwIfDisposed();
 
@@ -354,7 +353,7 @@ namespace SOLLATRA.Win32
 
                     // Like AccessSector, the page is marked dirty as soon as write access is
                     // requested.
-                    if (method.HasFlag(UMALStd.Write))
+                    if (method.HasFlag(System.IO.FileAccess.Write))
                     {
                         _needsFlush = true;
                     }
