@@ -11,33 +11,10 @@ namespace SOLLATRA.ArgosConnectorService {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://service.dataxmldistribution.argos.cls.fr/types")]
     public class DixException : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
-        
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler handler;
-                do {
-                    handler = current;
-                    System.ComponentModel.PropertyChangedEventHandler targetValue;
-                    targetValue = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(handler, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, targetValue, handler);
-                } while (current != handler);
-                }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler handler;
-                do {
-                    handler = current;
-                    System.ComponentModel.PropertyChangedEventHandler targetValue;
-                    targetValue = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(handler, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, targetValue, handler);
-                } while (current != handler);
-                }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }

@@ -17,8 +17,6 @@ namespace SOLLATRA.ArgosConnectorService {
         
         private bool endDateFieldSpecified;
 
-        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
-        
         [System.Xml.Serialization.XmlElementAttribute(Order=0)]
         public System.DateTime startDate {
             get {
@@ -52,31 +50,10 @@ namespace SOLLATRA.ArgosConnectorService {
             }
         }
         
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
-            add {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler handler;
-                do {
-                    handler = current;
-                    System.ComponentModel.PropertyChangedEventHandler targetValue;
-                    targetValue = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(handler, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, targetValue, handler);
-                } while (current != handler);
-                }
-            remove {
-                System.ComponentModel.PropertyChangedEventHandler current = this.propertyChanged;
-                System.ComponentModel.PropertyChangedEventHandler handler;
-                do {
-                    handler = current;
-                    System.ComponentModel.PropertyChangedEventHandler targetValue;
-                    targetValue = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(handler, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.propertyChanged, targetValue, handler);
-                } while (current != handler);
-                }
-        }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         protected void RaisePropertyChanged(string propertyName) {
-            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.propertyChanged;
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
