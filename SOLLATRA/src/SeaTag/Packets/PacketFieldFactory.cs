@@ -105,7 +105,7 @@ namespace SOLLATRA.SeaTag.Packets
                 // Each bin byte is a fraction of 255, so a raw 255 reads as 100% and a raw 51 as
                 // 51 * 100 / 255 = 20%. The label and description both carry the bin number from
                 // extraData, so an empty extraData gives the label "BIN_".
-                case PacketFieldTypes.BIN_X: return new DoubleField(string.Format("BIN_{0}", extraData), string.Format("\"bin #{0} (% of time)\"", extraData), ordinal, 100D / (double)byte.MaxValue, FieldWidth.U8);
+                case PacketFieldTypes.BIN_X: return new DoubleField(string.Format("BIN_{0}", extraData), string.Format("\"bin #{0} (% of time)\"", extraData), ordinal, 100D / byte.MaxValue, FieldWidth.U8);
                 case PacketFieldTypes.SN16: return new DoubleField("SN16", "\"tag serial number\"", ordinal, 1D, FieldWidth.U16);
                 case PacketFieldTypes.TEMP_MAX16: return new DoubleField("TEMP_MAX16", "\"temperature daily max (deg C)\"", ordinal, 0.01, FieldWidth.I16);
                 case PacketFieldTypes.TEMP_MIN16: return new DoubleField("TEMP_MIN16", "\"temperature daily min (deg C)\"", ordinal, 0.01, FieldWidth.I16);

@@ -30,7 +30,7 @@ namespace SOLLATRA.SeaTag.Tags {
         /// that is not a TimeSpan is sent as "0".
         /// </summary>
         internal static string timespanWriter(object obj) {
-            if (obj as TimeSpan? is TimeSpan timespan) {
+            if (obj is TimeSpan timespan) {
                 return ((uint)timespan.TotalSeconds).ToString();
             } else return "0";
         }
@@ -42,7 +42,7 @@ namespace SOLLATRA.SeaTag.Tags {
         private object recordingModeReader(SOLLATRACommand cmd) {
             uint value;
             if (uint.TryParse(cmd.Data[1], out value)) {
-                return (RecordingMode)((int)value);
+                return (RecordingMode)value;
             } else return null;
         }
 
@@ -51,7 +51,7 @@ namespace SOLLATRA.SeaTag.Tags {
         /// empty string.
         /// </summary>
         private string recordingModeWriter(object obj) {
-            if (obj as RecordingMode? is RecordingMode mode) {
+            if (obj is RecordingMode mode) {
                 return ((uint)mode).ToString();
             } else return "";
         }
