@@ -298,23 +298,22 @@ namespace SOLLATRA.SeaTag
             // Repack them in a per-id basis
             Dictionary<int, _tagDatum> packData = new Dictionary<int, _tagDatum>();
 
-            foreach (var packRef in packets)
+            foreach (var pack in packets)
             {
-                var pack = packRef;
                 // The cast holds because only GEO2ENG and MODEN3 packets are kept above.
-                var id = (IEngPacket)pack.targetPacket;
+                var engPacket = (IEngPacket)pack.targetPacket;
 
                 // Add record for this tag if need be
-                if (!packData.ContainsKey(id.TagSN))
+                if (!packData.ContainsKey(engPacket.TagSN))
                 {
-                    packData.Add(id.TagSN, new _tagDatum());
+                    packData.Add(engPacket.TagSN, new _tagDatum());
                 }
 
                 // The signal levels are summed here; the average is taken when the row is written,
                 // by dividing by msgCount.
-                packData[id.TagSN].avgSigStr += pack.sourceCollect.level;
-                packData[id.TagSN].msgCount++;
-                packData[id.TagSN].validCount += id.IsChecksumOK ? 1 : 0;
+                packData[engPacket.TagSN].avgSigStr += pack.sourceCollect.level;
+                packData[engPacket.TagSN].msgCount++;
+                packData[engPacket.TagSN].validCount += engPacket.IsChecksumOK ? 1 : 0;
             }
 
 
@@ -399,7 +398,6 @@ namespace SOLLATRA.SeaTag
             }
             // Output the current list...
 
-            PacketTypes type;
             using (sw = new System.IO.StreamWriter(new System.IO.FileStream(SeaTagCSVPath, System.IO.FileMode.Create)))
             {
                 // Write a generic header to the start to identify this format/system...
@@ -408,10 +406,8 @@ namespace SOLLATRA.SeaTag
                 sw.WriteLine("Beginning of log");
 
                 // output a header for each packet type
-                foreach (var key in packets.Keys)
+                foreach (var type in packets.Keys)
                 {
-                    type = key;
-
                     // One header is written per packet type, taken from the first packet of that
                     // type. Headers come first and then all rows grouped by type, both in the
                     // dictionary's key order.
@@ -419,10 +415,8 @@ namespace SOLLATRA.SeaTag
                 }
 
                 // Now we need to output the CSVString!
-                foreach (var key in packets.Keys)
+                foreach (var type in packets.Keys)
                 {
-                    type = key;
-
                     foreach (var data in packets[type])
                     {
                         sw.Write(data.CSVString);
@@ -444,11 +438,6 @@ namespace SOLLATRA.SeaTag
             XmlSerializer dataSerializer = new XmlSerializer(typeof(data));
 
             XmlWriter dataWriter;
-            XmlReader dataReader;
-
-            // setup settings for indenting to make better generated xml documents
-            XmlWriterSettings settings = new XmlWriterSettings();
-            settings.Indent = true;
 
             // Initialize from the new data stream
             
@@ -468,25 +457,14 @@ namespace SOLLATRA.SeaTag
                 // Quantity of added/modified entries
                 int modCount = 0;
 
-                ZipArchiveEntry dataEntry;
-
                 // load the output XMLs
                 data logDat;
                 
 
-                dataEntry = zip.GetEntry(ArchiveEntryName);
-
                 using (zip)
-                using (dataReader = XmlReader.Create(dataEntry.Open()))
+                using (XmlReader dataReader = XmlReader.Create(logEntry.Open()))
                 {
-                    try
-                    {
-                        logDat = (data)dataSerializer.Deserialize(dataReader);
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        throw;
-                    }
+                    logDat = (data)dataSerializer.Deserialize(dataReader);
                 }
 
                 // Only the newest eleven days of logged passes are compared, measured back from
@@ -495,8 +473,6 @@ namespace SOLLATRA.SeaTag
                 // 40, only passes starting on day 29 or later are candidates.
                 var lastLoggedPass = logDat.program[0].platform[0].satellitePass.Select(pass => pass.GetMinMsgDate()).Max();
 
-                // Both this line and the one above it read from logDat, so they depend on the
-                // deserialize step having produced a document.
                 var comparisonData = logDat.program[0].platform[0].satellitePass.Where(pass => pass.GetMinMsgDate().AddDays(11) >= lastLoggedPass).ToList();
 
                 List<satellitePass> adds = new List<satellitePass>();
