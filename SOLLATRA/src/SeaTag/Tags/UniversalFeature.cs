@@ -92,21 +92,21 @@ namespace SOLLATRA.SeaTag.Tags
         {
             devLogger.Info("");
             devLogger.Info("-General Configuration-");
-            bool think = true, now = true;
+            bool all = true, r = true;
             foreach (HardwareProperty p in properties)
             {
 
-                now = await p.ReadAsync();
-                if (now) devLogger.Info(string.Format("{0} Retrived: {1}", p.ComponentID, p.ValueString));
+                r = await p.ReadAsync();
+                if (r) devLogger.Info(string.Format("{0} Retrived: {1}", p.ComponentID, p.ValueString));
                 else devLogger.Info(string.Format("{0} Retrival Failure", p.ComponentID, p.ValueString));
                 // Keep looping after a failure so every property is still attempted and logged.
                 // The result is true only when all succeed, and true when the list is empty.
-                think &= now;
+                all &= r;
             }
             // This overwrites the previous state, so a failed pass clears the validity set by an
             // earlier pass.
-            IsValid = think;
-            return think;
+            IsValid = all;
+            return all;
         }
 
         public override bool Write()
@@ -116,20 +116,20 @@ namespace SOLLATRA.SeaTag.Tags
 
         public override async Task<bool> WriteAsync()
         {
-            bool think = true, now = true;
+            bool all = true, r = true;
             devLogger.Info("");
             devLogger.Info("-General Configuration-");
             foreach (HardwareProperty p in properties)
             {
-                now = await p.WriteAsync();
-                if (now) devLogger.Info("{0} Set: {1}", p.ComponentID, p.ValueString);
+                r = await p.WriteAsync();
+                if (r) devLogger.Info("{0} Set: {1}", p.ComponentID, p.ValueString);
                 else devLogger.Info("{0} Set Failure.", p.ComponentID);
                 // Same all-must-pass rule as ReadAsync.
-                think &= now;
+                all &= r;
             }
 
-            IsValid = think;
-            return think;
+            IsValid = all;
+            return all;
         }
 
         public override bool Verify()
@@ -144,19 +144,19 @@ namespace SOLLATRA.SeaTag.Tags
 
         public override async Task<bool> VerifyAsync()
         {
-            bool think = true, now = true;
+            bool all = true, r = true;
             devLogger.Info("");
             devLogger.Info("-General Configuration-");
             foreach (HardwareProperty p in properties)
             {
-                now = await p.VerifyAsync();
-                if (now) devLogger.Info("{0} Verified: {1}", p.ComponentID, p.ValueString);
+                r = await p.VerifyAsync();
+                if (r) devLogger.Info("{0} Verified: {1}", p.ComponentID, p.ValueString);
                 else devLogger.Info("{0} Verification Failure: Got {1} Expected {2}", p.ComponentID, p.ValueString, p.LastVerifyResult.ToString());
                 // Same all-must-pass rule as ReadAsync.
-                think &= now;
+                all &= r;
             }
-            IsValid = think;
-            return think;
+            IsValid = all;
+            return all;
         }
         #endregion DeviceFeature Methods
 
