@@ -219,7 +219,7 @@ namespace SOLLATRA.IO.Formats.DollarSign
             // Only the count of Data_ keys is used. Fields are then read as Data_0 upward, so
             // indices must run contiguously from 0.
             int[] dataFields = 
-                components.Keys.Where(key => key.Contains("Data_")).Select(key => int.Parse(key.Remove(0, "Data_".Length))).ToArray();
+                components.Keys.Where(key => key.Contains(SOLLATRADataPhase.DataPhasePrefix)).Select(key => int.Parse(key.Remove(0, SOLLATRADataPhase.DataPhasePrefix.Length))).ToArray();
 
           
             if (dataFields.Length > 0)
@@ -227,7 +227,7 @@ namespace SOLLATRA.IO.Formats.DollarSign
                 _data = new String[dataFields.Length];
                 for (int i = 0; i < dataFields.Length; i++)
                 {
-                    _data[i] = components["Data_" + i.ToString()];
+                    _data[i] = components[SOLLATRADataPhase.DataPhasePrefix + i.ToString()];
                 }
             }
             else
