@@ -14,7 +14,7 @@ namespace SOLLATRA.Util {
         }
     }
 
-    public static class AsyncCollectionExtensions2 {
+    public static class AsyncCollectionExtensions {
         public static async Task<T> TakeAsync<T>(this AsyncCollection<T> collection, TimeSpan timeout) {
             using (CancellationTokenSource cts = new CancellationTokenSource()) {
                 // The source is disposed only after the take finishes, because the await sits
