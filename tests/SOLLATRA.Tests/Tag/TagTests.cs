@@ -47,7 +47,7 @@ namespace SOLLATRA.Tests.Tag
                 var mission = bench.Feature<AbsoluteMissionTimeFeature>(SeaTagFeatureTypes.AbsoluteMissionTime);
                 Assert.Equal(new DateTime(2024, 3, 15, 14, 30, 0), mission.Clock.Value);
                 Assert.Equal(SOLLATRASeaTagTState.TSTATE_READY, mission.TagState.Value);
-                Assert.Equal(SOLLATRASeaTagRTLCode.RLT_NONE, mission.ReleaseCode.Value);
+                Assert.Equal(SOLLATRASeaTagRLTCode.RLT_NONE, mission.ReleaseCode.Value);
                 Assert.Equal(-2, mission.ReleaseDeltaTTemperature.Value);
             }
         }

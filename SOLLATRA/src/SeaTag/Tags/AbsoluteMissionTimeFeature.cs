@@ -20,7 +20,7 @@ namespace SOLLATRA.SeaTag.Tags
         public HardwareProperty MissionEnd { get; protected set; }
         /// <summary>RLT_ENABLE, bool.</summary>
         public HardwareProperty ReleaseEnabled { get; protected set; }
-        /// <summary>RLT_CODE, SOLLATRASeaTagRTLCode.</summary>
+        /// <summary>RLT_CODE, SOLLATRASeaTagRLTCode.</summary>
         public HardwareProperty ReleaseCode { get; protected set; }
         /// <summary>RLT_MINT_TEMP, int.</summary>
         public HardwareProperty ReleaseMinTemperature { get; protected set; }
@@ -48,7 +48,7 @@ namespace SOLLATRA.SeaTag.Tags
                     SeaTagFieldConverters.ReadFlag, SeaTagFieldConverters.WriteFlag), 4);
             ReleaseCode = new HardwareProperty(parent, "Release Code",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.RLT_CODE, timeout,
-                    SeaTagFieldConverters.ReadEnum<SOLLATRASeaTagRTLCode>, SeaTagFieldConverters.WriteEnum), 4);
+                    SeaTagFieldConverters.ReadEnum<SOLLATRASeaTagRLTCode>, SeaTagFieldConverters.WriteEnum), 4);
             ReleaseMinTemperature = new HardwareProperty(parent, "Release Minimum Temperature",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.RLT_MINT_TEMP, timeout), 4);
             ReleaseDeltaTTemperature = new HardwareProperty(parent, "Release Delta-T Temperature",

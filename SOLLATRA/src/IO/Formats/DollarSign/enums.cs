@@ -186,7 +186,7 @@ namespace SOLLATRA.IO.Formats.DollarSign
 		HB
 	}
 
-	public enum SOLLATRASeaTagRTLCode
+	public enum SOLLATRASeaTagRLTCode
 	{
 		RLT_NONE,
 		RLT_TIME,
