@@ -87,15 +87,15 @@ namespace SOLLATRA.IO.Tokenization
 
                 switch (r.SentenceAction)
                 {
-                    case TokenizerSentenceAtion.Complete:
+                    case TokenizerSentenceAction.Complete:
                         Success?.Invoke(this, new TokenizerSuccessArgs(_result));
                         StartOver();
                         break;
-                    case TokenizerSentenceAtion.Fail:
+                    case TokenizerSentenceAction.Fail:
                         Failure?.Invoke(this, new TokenizerFailureArgs(_result, phase.PhaseID, c));
                         StartOver();
                         break;
-                    case TokenizerSentenceAtion.Reset:
+                    case TokenizerSentenceAction.Reset:
                         StartOver();
                         break;
                     default:

@@ -12,7 +12,7 @@ namespace SOLLATRA.IO.Tokenization
 		RewindOne
 	}
 
-	public enum TokenizerSentenceAtion
+	public enum TokenizerSentenceAction
 	{
 		Fail,
 		Continue,

@@ -6,11 +6,11 @@ namespace SOLLATRA.IO.Tokenization
     /// </summary>
     public sealed class TokenizerValidationResult
     {
-        public TokenizerSentenceAtion SentenceAction { get; private set; }
+        public TokenizerSentenceAction SentenceAction { get; private set; }
         public TokenizerPhaseAction PhaseAction { get; private set; }
         public TokenizerCharacterAction CharacterAction { get; private set; }
 
-        private TokenizerValidationResult(TokenizerSentenceAtion sentence, TokenizerPhaseAction phase,
+        private TokenizerValidationResult(TokenizerSentenceAction sentence, TokenizerPhaseAction phase,
             TokenizerCharacterAction character)
         {
             SentenceAction = sentence;
@@ -18,7 +18,7 @@ namespace SOLLATRA.IO.Tokenization
             CharacterAction = character;
         }
 
-        public static TokenizerValidationResult Create(TokenizerSentenceAtion sentence,
+        public static TokenizerValidationResult Create(TokenizerSentenceAction sentence,
             TokenizerPhaseAction phase, TokenizerCharacterAction character)
         {
             return new TokenizerValidationResult(sentence, phase, character);
@@ -29,7 +29,7 @@ namespace SOLLATRA.IO.Tokenization
         /// </summary>
         public static TokenizerValidationResult CreateFailure()
         {
-            return new TokenizerValidationResult(TokenizerSentenceAtion.Fail,
+            return new TokenizerValidationResult(TokenizerSentenceAction.Fail,
                 TokenizerPhaseAction.Continue, TokenizerCharacterAction.Ignore);
         }
     }

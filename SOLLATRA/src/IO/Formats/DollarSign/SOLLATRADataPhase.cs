@@ -14,7 +14,7 @@ namespace SOLLATRA.IO.Formats.DollarSign
         #region Internal Static Properties
 
         internal static TokenizerValidationResult ResetResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Reset,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Reset,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.RewindOne);
 
@@ -22,22 +22,22 @@ namespace SOLLATRA.IO.Formats.DollarSign
             TokenizerValidationResult.CreateFailure();
 
         internal static TokenizerValidationResult ContinueResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.Continue,
                 TokenizerCharacterAction.Add);
 
         internal static TokenizerValidationResult CompleteResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.Ignore);
 
         internal static TokenizerValidationResult JumpToChecksumResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.JumpAndSkip,
                 TokenizerCharacterAction.RewindOne);
 
         internal static TokenizerValidationResult JumpToEndResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.JumpAndComplete,
                 TokenizerCharacterAction.RewindOne);
         #endregion Internal Static Properties

@@ -12,7 +12,7 @@ namespace SOLLATRA.IO.Formats.DollarSign
         #region Internal Static Properties
 
         internal static TokenizerValidationResult ResetResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Reset,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Reset,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.RewindOne);
 
@@ -20,12 +20,12 @@ namespace SOLLATRA.IO.Formats.DollarSign
             TokenizerValidationResult.CreateFailure();
 
         internal static TokenizerValidationResult CompleteResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Complete,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Complete,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.Add);
 
         internal static TokenizerValidationResult ContinueResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.Continue,
                 TokenizerCharacterAction.Add);
 

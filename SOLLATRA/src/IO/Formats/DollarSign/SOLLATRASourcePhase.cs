@@ -13,7 +13,7 @@ namespace SOLLATRA.IO.Formats.DollarSign
         #region Internal Static Properties
 
         internal static TokenizerValidationResult ResetResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Reset,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Reset,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.RewindOne);
 
@@ -21,12 +21,12 @@ namespace SOLLATRA.IO.Formats.DollarSign
             TokenizerValidationResult.CreateFailure();
 
         internal static TokenizerValidationResult CompleteResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.Ignore);
 
         internal static TokenizerValidationResult ContinueResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.Continue,
                 TokenizerCharacterAction.Add);
 

@@ -12,12 +12,12 @@ namespace SOLLATRA.IO.Formats.DollarSign
         #region Internal Static Properties
 
         internal static TokenizerValidationResult ResetResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Reset,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Reset,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.RewindOne);
 
         internal static TokenizerValidationResult CompleteResult =
-            TokenizerValidationResult.Create(TokenizerSentenceAtion.Continue,
+            TokenizerValidationResult.Create(TokenizerSentenceAction.Continue,
                 TokenizerPhaseAction.Complete,
                 TokenizerCharacterAction.Add);
 
