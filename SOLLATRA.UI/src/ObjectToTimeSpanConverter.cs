@@ -5,7 +5,7 @@ using System.Windows.Data;
 namespace SOLLATRA.SeaTag
 {
   [ValueConversion(typeof(object), typeof(TimeSpan))]
-  public class ObjectToTimeSpanConveter : IValueConverter
+  public class ObjectToTimeSpanConverter : IValueConverter
   {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
