@@ -113,7 +113,6 @@ namespace MicroMARSDock
 
         public void UpdateFeatures(Window owner)
         {
-            DeviceFeatureUIFactory factory = new DeviceFeatureUIFactory();
             // The panels of an earlier call are replaced, not repeated.
             this.Features.Clear();
             // Every component is cast to DeviceFeature, so a component of any other type throws
