@@ -59,7 +59,7 @@ namespace SeaWatch
             ConnectorUI.UpdatePassword();
 
             var updateProgressIndicator = new Progress<string>();
-            updateProgressIndicator.ProgressChanged += StatusUpdater_ProgressChanged;
+            updateProgressIndicator.ProgressChanged += UpdateProgressIndicator_ProgressChanged;
             ManagerUI.UpdateTracker = updateProgressIndicator;
             ManagerUI.model.DoRecovery = Properties.Settings.Default.RecoveryMode;
             ManagerUI.Settings = Properties.Settings.Default;
@@ -82,10 +82,10 @@ namespace SeaWatch
                 {
                     if (Directory.Exists(SeaWatchArchive.updateTempDir))
                     {
-                        var existingDirs = Directory.GetFiles(SeaWatchArchive.updateTempDir);
-                        if (existingDirs.Length > 0)
+                        var existingFiles = Directory.GetFiles(SeaWatchArchive.updateTempDir);
+                        if (existingFiles.Length > 0)
                         {
-                            var platformNumber = Path.GetFileNameWithoutExtension(existingDirs[0]);
+                            var platformNumber = Path.GetFileNameWithoutExtension(existingFiles[0]);
                             _icon.UpdateNotification(string.Format("Unexpected shutdown. Platform {0} reverted", platformNumber));
                         }
                         Directory.Delete(SeaWatchArchive.updateTempDir, true);
@@ -148,7 +148,7 @@ namespace SeaWatch
             Context.LastUpdate = DateTime.Now;
         }
 
-        void StatusUpdater_ProgressChanged(object sender, string e)
+        void UpdateProgressIndicator_ProgressChanged(object sender, string e)
         {
             StatusRun.Text = e;
             _icon.UpdateNotification(e);
@@ -196,11 +196,11 @@ namespace SeaWatch
         private void Menu_Version_Click(object sender, RoutedEventArgs e)
         {
             StringBuilder sb = new StringBuilder();
-            Assembly mainWindow = Assembly.GetAssembly(typeof(MainWindow));
+            Assembly seaWatch = Assembly.GetAssembly(typeof(MainWindow));
             Assembly sollatra = Assembly.GetAssembly(typeof(SeaTagArchiveManager));
             Assembly sollatraUi = Assembly.GetAssembly(typeof(ArgosConnectorUI));
 
-            sb.AppendFormat("SeaWatch Version:         {0}\n", mainWindow.GetName().Version);
+            sb.AppendFormat("SeaWatch Version:         {0}\n", seaWatch.GetName().Version);
             sb.AppendFormat("SOLLATRA Library Version:       {0}\n", sollatra.GetName().Version);
             sb.AppendFormat("SOLLATRA UI Library Version: {0}\n", sollatraUi.GetName().Version);
 
