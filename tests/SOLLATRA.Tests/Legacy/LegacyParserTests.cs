@@ -80,7 +80,7 @@ namespace SOLLATRA.Tests.Legacy
         {
             parser.Prefix = "$";
             parser.Suffix = "\r\n";
-            parser.Delimter = ',';
+            parser.Delimiter = ',';
             parser.AddPhase(new ParserPhase("ID", 1, 4, true, char.IsDigit));
             parser.AddPhase(new ParserPhase("CMD", 2, 2, true, char.IsUpper));
             parser.AddPhase(new ParserPhase("OPT", 0, 3, false, char.IsLetterOrDigit));
@@ -208,7 +208,7 @@ namespace SOLLATRA.Tests.Legacy
         {
             parser.Prefix = "$";
             parser.Suffix = "\r\n";
-            parser.Delimeter = ',';
+            parser.Delimiter = ',';
             parser.SetLengthRange(5, 16);
             parser.SetFieldCountRange(2, 3);
             parser.SetFieldLengthRange(1, 4);

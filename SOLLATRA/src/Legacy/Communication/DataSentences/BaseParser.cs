@@ -44,14 +44,14 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 		}
 
 		protected char _delim;
-		public char Delimeter
+		public char Delimiter
 		{
 			get { return _delim; }
 			set { _delim = value; }
 		}
 
 		public abstract IList<string> Parse(string Sentence);
-		public abstract bool TryParse(string Sentece, out IList<string> Data);
+		public abstract bool TryParse(string Sentence, out IList<string> Data);
 
 		public int MaxLength { get; private set; }
 		public int MinLength { get; private set; }

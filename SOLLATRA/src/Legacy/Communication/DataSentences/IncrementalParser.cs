@@ -72,11 +72,11 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 		/// Only ArgumentException becomes false; a sentence shorter than prefix or suffix throws
 		/// ArgumentOutOfRangeException, which derives from it and so also returns false.
 		/// </summary>
-		public override bool TryParse(string Sentece, out IList<string> Data)
+		public override bool TryParse(string Sentence, out IList<string> Data)
 		{
 			try
 			{
-				Data = Parse(Sentece);
+				Data = Parse(Sentence);
 				return true;
 			}
 			catch (ArgumentException)

@@ -240,7 +240,7 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
                         case (ParserState.Fields):
                             _curFieldPos++;
-                            if (ThisPart[_curPartPos] == Delimter)
+                            if (ThisPart[_curPartPos] == Delimiter)
                             {
                                 // _curFieldPos now points at the delimiter, so the field holds
                                 // _curFieldPos characters.

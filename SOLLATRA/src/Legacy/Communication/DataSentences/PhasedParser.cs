@@ -25,7 +25,7 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
         protected List<ParserPhase> Phases;         /// <summary>A list of the ParserPhases that the sentence must parse.</summary>
         public string Prefix;                       /// <summary>The first string of characters the sentence must have.</summary>
         public string Suffix;                       /// <summary>The last string of characters the sentence must have.</summary>
-        public char Delimter;           /// <summary>The character used to mark the end of a Field.</summary>
+        public char Delimiter;           /// <summary>The character used to mark the end of a Field.</summary>
         protected bool _mustBeNonRequired = false;
 
         /// <summary>
@@ -145,13 +145,13 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
         /// <summary>
         /// Determines if the beginning of a sentence is valid according to this Parser's prefix.
         /// </summary>
-        /// <param name="Sentnece">The Sentence to check the beginning of</param>
+        /// <param name="Sentence">The Sentence to check the beginning of</param>
         /// <returns>If the sentence is valid.</returns>
-        protected bool HasPrefix(string Sentnece)
+        protected bool HasPrefix(string Sentence)
         {
             // Substring throws ArgumentOutOfRangeException when the sentence is shorter than the
             // prefix, so very short input fails with that exception and not with "No Prefix".
-            return Sentnece.Substring(0, Prefix.Length) == Prefix;
+            return Sentence.Substring(0, Prefix.Length) == Prefix;
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
             if (Sentence.Length > MaxLength)
                 throw new ArgumentException("Sentence too long");
             // An empty body still splits into one empty field, so the count is never zero.
-            List<string> FieldList = Trim(Sentence).Split(Delimter).ToList();
+            List<string> FieldList = Trim(Sentence).Split(Delimiter).ToList();
             if (FieldList.Count < RequiredPhases)
                 throw new ArgumentException("Too few fields");
             // A sentence may have fewer fields than phases only when the missing ones are
