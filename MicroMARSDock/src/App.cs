@@ -14,7 +14,7 @@ namespace MicroMARSDock
 {
     public partial class App : Application
     {
-        private bool _isInitalized = false;
+        private bool _isInitialized = false;
 
         /// <summary>
         /// Creates the configuration and raw communications windows. OnExit calls Destroy on
@@ -22,11 +22,11 @@ namespace MicroMARSDock
         /// </summary>
         public void MainWindowInitialize()
         {
-            if (!this._isInitalized)
+            if (!this._isInitialized)
             {
                 this.ConfigWindow = new ConfigurationWindow();
                 this.RawComsWindow = new DockRawComs();
-                this._isInitalized = true;
+                this._isInitialized = true;
             }
         }
 
