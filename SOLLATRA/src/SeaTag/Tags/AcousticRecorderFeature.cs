@@ -115,46 +115,6 @@ namespace SOLLATRA.SeaTag.Tags {
             throw new System.NotImplementedException();
         }
         /// <summary>
-        /// Keeps going after a failure so that every property gets a log line. IsValid is true only
-        /// if all of them verified.
-        /// </summary>
-        public async override Task<bool> VerifyAsync() {
-            devLogger.Info("");
-            devLogger.Info($"-{ComponentID}-");
-            bool r, all = true;
-            foreach (HardwareProperty prop in properties) {
-                r = await prop.VerifyAsync();
-                if (r) {
-                    devLogger.Info("{0} Verified: {1}", prop.ComponentID, prop.ValueString);
-                } else {
-                    devLogger.Info("{0} Verification Failure: Got {1} Expected {2}",
-                        prop.ComponentID, prop.ValueString, prop.LastVerifyResult.ToString());
-                }
-                all &= r;
-            }
-            IsValid = all;
-            return all;
-        }
-        /// <summary>
-        /// Reads every property even after a failure. IsValid is true only if all reads succeeded.
-        /// </summary>
-        public async override Task<bool> ReadAsync() {
-            bool r, all = true;
-            devLogger.Info("");
-            devLogger.Info($"-{ComponentID}-");
-            foreach (HardwareProperty prop in properties) {
-                r = await prop.ReadAsync();
-                if (r) {
-                    devLogger.Info($"{ prop.ComponentID} Retrived: {prop.ValueString}");
-                } else {
-                    devLogger.Info($"{ prop.ComponentID} Retrival Failure");
-                }
-                all &= r;
-            }
-            IsValid = all;
-            return all;
-        }
-        /// <summary>
         /// Checks that the fields the current mode depends on have values. Off, and any mode not
         /// listed, always pass; no mode at all fails.
         /// </summary>
