@@ -493,12 +493,12 @@ namespace SOLLATRA.Win32
                         _bufferFrom(0);
 
                         success = true;
+                        _openFailure = false;
                     }
                 }
             }
 
             IsOpen = success;
-            _openFailure = !success;
 
             return success;
 

@@ -84,6 +84,8 @@ namespace SOLLATRA.Util.RIFF
 
             // Open the file that we used to spool the samples into during
             // sample submission..
+            // The temp file is kept, so Write can be called again. If BeginSamples was never
+            // called, opening it throws FileNotFoundException.
             using BinaryReader bSamples = new BinaryReader(new FileStream(_bufGUID.ToString() + ".tmp", FileMode.Open));
             // leaveOpen is true, so disposing bOutput flushes it but leaves the caller's stream
             // open.
@@ -104,9 +106,6 @@ namespace SOLLATRA.Util.RIFF
             }
 
             bOutput.Dispose();
-            // The temp file is kept, so Write can be called again. If BeginSamples was never
-            // called, opening it throws FileNotFoundException.
-            bSamples.Dispose();
         }
         #endregion
 
