@@ -37,6 +37,11 @@ namespace SOLLATRA.SeaTag
         /// </summary>
         private string ArchiveEntryName { get { return String.Format("{0}.xml", platformId); } }
 
+        /// <summary>
+        /// Where PowerSafeWriteLog spools the entry (and its .bak, .bak.old, .new steps).
+        /// </summary>
+        private string UpdateEntryPath { get { return Path.Combine(updateTempDir, ArchiveEntryName); } }
+
         public string ArgosCSVPath { get { return String.Format(ArgosFolder + @"{0}_argos.csv", platformId); } }
         public string ArchivePath { get { return String.Format(ArchiveFolder + @"{0}.zip", platformId); } }
         public string SeaTagCSVPath { get { return String.Format(SeaTagFolder + @"{0}_seatag_processed.csv", platformId); } }
@@ -545,7 +550,7 @@ namespace SOLLATRA.SeaTag
         /// </summary>
         public bool RevertInterruptedWrite()
         {
-            string previous = Path.Combine(updateTempDir, ArchiveEntryName) + ".bak";
+            string previous = UpdateEntryPath + ".bak";
             if (!File.Exists(previous) || HoldsReadableLog())
                 return false;
 
@@ -582,15 +587,15 @@ namespace SOLLATRA.SeaTag
             updateZip.Dispose();
 
             // rotate out the archive location
-            File.Move(Path.Combine(updateTempDir, ArchiveEntryName) + ".bak", Path.Combine(updateTempDir, ArchiveEntryName) + ".bak.old");
-            File.Move(Path.Combine(updateTempDir, ArchiveEntryName), Path.Combine(updateTempDir, ArchiveEntryName) + ".bak");
+            File.Move(UpdateEntryPath + ".bak", UpdateEntryPath + ".bak.old");
+            File.Move(UpdateEntryPath, UpdateEntryPath + ".bak");
 
             // Write the new file to the directory
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
 
             XmlSerializer serializer = new XmlSerializer(typeof(data));
-            using (FileStream wrStream = new FileStream(Path.Combine(updateTempDir, ArchiveEntryName) + ".new", FileMode.Create))
+            using (FileStream wrStream = new FileStream(UpdateEntryPath + ".new", FileMode.Create))
             {
                 using (XmlWriter wr = XmlWriter.Create(wrStream, settings))
                 {
@@ -601,10 +606,10 @@ namespace SOLLATRA.SeaTag
             }
 
             // move the newly written file to the correct name
-            File.Move(Path.Combine(updateTempDir, ArchiveEntryName) + ".new", Path.Combine(updateTempDir, ArchiveEntryName));
+            File.Move(UpdateEntryPath + ".new", UpdateEntryPath);
 
             // remove the old backup
-            File.Delete(Path.Combine(updateTempDir, ArchiveEntryName) + ".bak.old");
+            File.Delete(UpdateEntryPath + ".bak.old");
 
             // remove the old zip file
             // setup a new one from the directory
@@ -621,8 +626,8 @@ namespace SOLLATRA.SeaTag
             // The archive is reopened so that the entries are added to an archive that has already
             // been saved empty.
             updateZip = ZipFile.Open(ArchivePath, ZipArchiveMode.Update);
-            updateZip.CreateEntryFromFile(Path.Combine(updateTempDir, ArchiveEntryName), ArchiveEntryName);
-            updateZip.CreateEntryFromFile(Path.Combine(updateTempDir, ArchiveEntryName) + ".bak", ArchiveEntryName + ".bak");
+            updateZip.CreateEntryFromFile(UpdateEntryPath, ArchiveEntryName);
+            updateZip.CreateEntryFromFile(UpdateEntryPath + ".bak", ArchiveEntryName + ".bak");
             updateZip.Dispose();
 
             Directory.Delete(updateTempDir, true);
