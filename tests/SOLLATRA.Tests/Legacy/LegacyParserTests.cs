@@ -200,6 +200,22 @@ namespace SOLLATRA.Tests.Legacy
             Assert.Equal(new[] { "12|AB", "7|CD" }, ok);
             Assert.Empty(failed);
         }
+
+        [Fact]
+        public void IncrementalParserPassesOnAFailureSubscribersExceptionAndGoesOn()
+        {
+            var ok = new List<string>();
+            var failed = new List<string>();
+            var parser = WithPhases(new PhasedIncrementalParser());
+            parser.Success += (s, e) => ok.Add(String.Join("|", e.Data));
+            parser.Failure += (s, e) => { failed.Add(e.FailedSentence); if (failed.Count == 1) throw new InvalidOperationException(); };
+
+            Assert.Throws<InvalidOperationException>(() => parser.AddPart("$1,A1"));
+            parser.AddPart("$7,CD\r\n");
+
+            Assert.Equal(new[] { "7|CD" }, ok);
+            Assert.Equal(new[] { "$1,A1" }, failed);
+        }
     }
 
     public class StaticParserTests

@@ -87,8 +87,6 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
 
         private void onError(string Sentence, string Message)
         {
-            if (OnFailure != null)
-                OnFailure(this, new IncrementalParserFailureEventArgs(Sentence));
             // Counters go back to -1 so the next character increments them to index 0.
             _curPhase = -1;
             _curPos = -1;
@@ -108,6 +106,9 @@ namespace SOLLATRA.Legacy.Communication.DataSentences
             _suffixPos = 0;
             // Prefix matching starts again from the beginning on the next character.
             _prefixPos = -1;
+            // Raised once the state is reset, as in onSuccess.
+            if (OnFailure != null)
+                OnFailure(this, new IncrementalParserFailureEventArgs(Sentence));
         }
 
         private void onSuccess(List<string> Data)
