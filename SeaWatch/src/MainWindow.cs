@@ -71,12 +71,6 @@ namespace SeaWatch
             Microsoft.Win32.SystemEvents.SessionEnding += new SessionEndingEventHandler(SystemEvents_SessionEnding);
 
             Dispatcher.BeginInvoke(new Action(() => {
-                ConnectorUI.UsernameChanged += ConnectorUI_UsernameChanged;
-                ArgosConnector.Instance.Password = UnprotectPassword(Properties.Settings.Default.Password);
-                ArgosConnector.Instance.Username = Properties.Settings.Default.Username;
-
-                ConnectorUI.DataContext = ArgosConnector.Instance;
-                ConnectorUI.UpdatePassword();
                 //exit recovery mode if necessary
                 if (Properties.Settings.Default.RecoveryMode)
                 {
@@ -94,6 +88,16 @@ namespace SeaWatch
                     Properties.Settings.Default.Save();
                 }
             }));                
+        }
+
+        /// <summary>
+        /// Saves the connector's account in the user settings.
+        /// </summary>
+        private void SaveAccount()
+        {
+            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
+            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
+            Properties.Settings.Default.Save();
         }
 
         /// <summary>
@@ -121,24 +125,18 @@ namespace SeaWatch
 
         private void SystemEvents_SessionEnding(object sender, SessionEndingEventArgs e)
         {
-            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
-            Properties.Settings.Default.Save();
+            SaveAccount();
         }
 
         private void SystemEvents_PowerModeChanged(object sender, PowerModeChangedEventArgs e)
         {
-            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
-            Properties.Settings.Default.Save();
+            SaveAccount();
         }
 
         private void ConnectorUI_UsernameChanged(object sender, EventArgs e)
         {
             ManagerUI.ClearAvailable();
-            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
-            Properties.Settings.Default.Save();
+            SaveAccount();
         }
 
         async void UpdateTimer_Tick(object sender, EventArgs e)
@@ -180,9 +178,7 @@ namespace SeaWatch
 
         private void MainWindow_Closed(object sender, EventArgs e)
         {
-            Properties.Settings.Default.Username = ArgosConnector.Instance.Username;
-            Properties.Settings.Default.Password = ProtectPassword(ArgosConnector.Instance.Password);
-            Properties.Settings.Default.Save();
+            SaveAccount();
 
             _icon.Dispose();
         }
