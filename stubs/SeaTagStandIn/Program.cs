@@ -28,6 +28,9 @@ namespace SeaTagStandIn
     {
         private const int O_RDWR = 2;
         private const int O_NOCTTY = 0x100;
+        // A tag on a serial line answers after the line's transfer time. SOLLATRACommandGate drops a
+        // reply that arrives before the caller waits for it, and callers send first and then wait,
+        // so the replies from this pty, which would come at once, wait this long.
         private static readonly TimeSpan ReplyDelay = TimeSpan.FromMilliseconds(30);
 
         [DllImport("libc", SetLastError = true)] private static extern int posix_openpt(int flags);
@@ -46,7 +49,6 @@ namespace SeaTagStandIn
         private static int _logIndex;
         private const string Id = "0";
         private static int _master;
-        private static readonly object WriteLock = new object();
 
         private static int Main(string[] args)
         {
@@ -128,29 +130,26 @@ namespace SeaTagStandIn
                     }
                     break;
                 case "AD":
-                    lock (Log)
+                    if (key == "LR")
+                        _logIndex = 0;
+                    else if (key == "LS" && d.Length > 1 && int.TryParse(d[1], out int index))
+                        _logIndex = index;
+                    else if (key == "LN")
                     {
-                        if (key == "LR")
-                            _logIndex = 0;
-                        else if (key == "LS" && d.Length > 1 && int.TryParse(d[1], out int index))
-                            _logIndex = index;
-                        else if (key == "LN")
-                        {
-                            Reply(request, "RT", key, _logIndex < Log.Count ? Log[_logIndex++] : "00");
-                            break;
-                        }
-                        else if (key == "E")
-                        {
-                            Log.Clear();
-                            _logIndex = 0;
-                        }
-                        else
-                        {
-                            Reply(request, "NO", key);
-                            break;
-                        }
-                        Reply(request, "OK", key);
+                        Reply(request, "RT", key, _logIndex < Log.Count ? Log[_logIndex++] : "00");
+                        break;
                     }
+                    else if (key == "E")
+                    {
+                        Log.Clear();
+                        _logIndex = 0;
+                    }
+                    else
+                    {
+                        Reply(request, "NO", key);
+                        break;
+                    }
+                    Reply(request, "OK", key);
                     break;
                 default:
                     Reply(request, "NO", request.Command);
@@ -163,7 +162,7 @@ namespace SeaTagStandIn
             var reply = new SOLLATRACommand(Id, request.Source, code, data);
             Thread.Sleep(ReplyDelay);
             byte[] bytes = Encoding.ASCII.GetBytes(reply.CommandText);
-            lock (WriteLock) write(_master, bytes, (IntPtr)bytes.Length);
+            write(_master, bytes, (IntPtr)bytes.Length);
             Console.WriteLine("< " + reply.CommandTextNoEnd);
         }
     }
