@@ -194,7 +194,7 @@ namespace SOLLATRA.Tests.Tag
                 var log = bench.Feature<LogFeature>(SeaTagFeatureTypes.LogTagFeature);
                 var csv = new StringWriter();
                 // LogFeatureUI.DownloadBtn_Click without its file dialog.
-                using (SOLLATRAComInterface session = await bench.Tag.BeginComsSection())
+                using (await bench.Tag.BeginComsSection())
                 {
                     Assert.True(await log.StartLogRead());
                     Packet packet;
