@@ -55,10 +55,10 @@ namespace SOLLATRA.SeaTag.Tags
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.RLT_DT_TEMP, timeout), 4);
             ReleaseDeltaTTime = new HardwareProperty(parent, "Release Delta-T Time",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.RLT_DT_TIME, timeout,
-                    AcousticRecorderFeature.timespanReader, AcousticRecorderFeature.timespanWriter), 4);
+                    SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
             ReleaseDarkTime = new HardwareProperty(parent, "Release Darkness Time",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.RLT_DARK_TIME, timeout,
-                    AcousticRecorderFeature.timespanReader, AcousticRecorderFeature.timespanWriter), 4);
+                    SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
 
             properties.AddRange(new HardwareProperty[] { Clock, TagState, MissionEnd, ReleaseEnabled,
                 ReleaseCode, ReleaseMinTemperature, ReleaseDeltaTTemperature, ReleaseDeltaTTime,

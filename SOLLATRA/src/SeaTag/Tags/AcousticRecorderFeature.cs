@@ -15,27 +15,6 @@ namespace SOLLATRA.SeaTag.Tags {
         private HardwareProperty recordingMode;
         private HardwareProperty segmentSize;
         /// <summary>
-        /// Field value is whole seconds in Data[1], e.g. "90" becomes 00:01:30. Text that won't
-        /// parse gives TimeSpan.MinValue rather than null.
-        /// </summary>
-        internal static object timespanReader(SOLLATRACommand cmd) {
-            uint seconds;
-            if (uint.TryParse(cmd.Data[1], out seconds)) {
-                return TimeSpan.FromSeconds(seconds);
-            } else return TimeSpan.MinValue;
-        }
-
-        /// <summary>
-        /// Fractional seconds are truncated by the uint cast, so 90.7 s is sent as "90". Anything
-        /// that is not a TimeSpan is sent as "0".
-        /// </summary>
-        internal static string timespanWriter(object obj) {
-            if (obj is TimeSpan timespan) {
-                return ((uint)timespan.TotalSeconds).ToString();
-            } else return "0";
-        }
-
-        /// <summary>
         /// Any unsigned number is cast to RecordingMode, even one with no named member. Text that
         /// won't parse gives null.
         /// </summary>
@@ -77,10 +56,10 @@ namespace SOLLATRA.SeaTag.Tags {
                 TimeSpan.FromMilliseconds(2500), null, null), 4);
             DutyOn = new HardwareProperty(parent, "Duty Cycle On Timespan",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.DUTY_ON,
-                TimeSpan.FromMilliseconds(2500), timespanReader, timespanWriter), 4);
+                TimeSpan.FromMilliseconds(2500), SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
             DutyOff = new HardwareProperty(parent, "Duty Cycle Off Timespan",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.DUTY_OFF,
-                TimeSpan.FromMilliseconds(2500), timespanReader, timespanWriter), 4);
+                TimeSpan.FromMilliseconds(2500), SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
             AcousticEventThreshold = new HardwareProperty(parent, "Acoustic Event Threshold",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.AE_THOLD,
                 TimeSpan.FromMilliseconds(2500), null, null), 4);
@@ -89,7 +68,7 @@ namespace SOLLATRA.SeaTag.Tags {
                 TimeSpan.FromMilliseconds(2500), recordingModeReader, recordingModeWriter), 4);
             SegmentSize = new HardwareProperty(parent, "Segment Size",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.SEGMENT_SIZE,
-                TimeSpan.FromMilliseconds(2500), timespanReader, timespanWriter), 4);
+                TimeSpan.FromMilliseconds(2500), SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
 
             // This order sets the order of reads and verifies, and the order of the write-all
             // fallback in WriteAsync.

@@ -40,10 +40,10 @@ namespace SOLLATRA.SeaTag.Tags
                     ReadTransmitMode, WriteTransmitMode), 4);
             RepetitionPeriod = new HardwareProperty(parent, "Repetition Period",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.ATXREP, timeout,
-                    AcousticRecorderFeature.timespanReader, AcousticRecorderFeature.timespanWriter), 4);
+                    SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
             PseudoRandomDelay = new HardwareProperty(parent, "Pseudo-Random Delay",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.ATXPWD, timeout,
-                    AcousticRecorderFeature.timespanReader, AcousticRecorderFeature.timespanWriter), 4);
+                    SeaTagFieldConverters.timespanReader, SeaTagFieldConverters.timespanWriter), 4);
             TransmitStart = new HardwareProperty(parent, "Transmit Start",
                 new SeaTagDataFieldAccessMethod(parent, SOLLATRASeaTagDataField.AVTXS, timeout,
                     SeaTagFieldConverters.DateTimeReader(TransmitWindowFormat),

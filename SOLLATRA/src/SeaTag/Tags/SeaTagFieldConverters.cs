@@ -5,8 +5,8 @@ using System.Globalization;
 namespace SOLLATRA.SeaTag.Tags
 {
     /// <summary>
-    /// Converters between data-field text and property values. Each reader gives null for text it
-    /// can't parse (the access method then keeps the text).
+    /// Converters between data-field text and property values. Each reader but timespanReader gives
+    /// null for text it can't parse (the access method then keeps the text).
     /// </summary>
     internal static class SeaTagFieldConverters
     {
@@ -58,6 +58,27 @@ namespace SOLLATRA.SeaTag.Tags
         public static string WriteEnum(object obj)
         {
             return Convert.ToInt32(obj).ToString();
+        }
+
+        /// <summary>
+        /// Field value is whole seconds in Data[1], e.g. "90" becomes 00:01:30. Text that won't
+        /// parse gives TimeSpan.MinValue rather than null.
+        /// </summary>
+        public static object timespanReader(SOLLATRACommand cmd) {
+            uint seconds;
+            if (uint.TryParse(cmd.Data[1], out seconds)) {
+                return TimeSpan.FromSeconds(seconds);
+            } else return TimeSpan.MinValue;
+        }
+
+        /// <summary>
+        /// Fractional seconds are truncated by the uint cast, so 90.7 s is sent as "90". Anything
+        /// that is not a TimeSpan is sent as "0".
+        /// </summary>
+        public static string timespanWriter(object obj) {
+            if (obj is TimeSpan timespan) {
+                return ((uint)timespan.TotalSeconds).ToString();
+            } else return "0";
         }
 
         /// <summary>
